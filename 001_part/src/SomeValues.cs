@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SomeValues : MonoBehaviour
+{
+	void  Start (){}
+	void  Update (){}
+}

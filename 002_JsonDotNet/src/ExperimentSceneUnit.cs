@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ExperimentSceneUnit: SceneUnit {
+	
+	public override void generateScene() {
+		
+	}
+}

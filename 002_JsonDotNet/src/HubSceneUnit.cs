@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class HubSceneUnit : SceneUnit {
+	private static HubSceneUnit hubSceneUnit;
+
+	public HubSceneUnit(){
+
+	}
+
+	public static HubSceneUnit getInstance(){
+		if(hubSceneUnit==null){
+			hubSceneUnit=new HubSceneUnit();
+		}
+
+		return hubSceneUnit;
+	}
+
+	public override void generateScene(){
+
+	}
+}

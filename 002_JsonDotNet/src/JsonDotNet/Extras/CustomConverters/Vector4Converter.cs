@@ -1,0 +1,52 @@
+/*
+ * A Json.NET write-only converter for Vector4. It serializes the vector normally and then puts a
+ * "Keys" array first, listing which of w, x, y and z appeared.
+ */
+using System;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace JsonDotNet.Extras.CustomConverters
+{
+    public class Vector4Converter : JsonConverter
+    {
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            var token = JToken.FromObject(value);
+
+            if (token.Type != JTokenType.Object)
+            {
+                token.WriteTo(writer);
+            }
+            else
+            {
+                var o = (JObject)token; 
+                // The key names follow the serialized property order, not the order written in
+                // this filter.
+                var keysRequired = o.Properties().Where(p => p.Name == "w" || p.Name == "x" || p.Name == "y" || p.Name == "z")
+                    .Select(p => p.Name).ToList();
+                o.AddFirst(new JProperty("Keys", new JArray(keysRequired)));
+                o.WriteTo(writer);
+            }
+        }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            throw new NotImplementedException("Unnecessary because CanRead is false. The type will skip the converter.");
+        }
+        public override bool CanRead
+        {
+            // With CanRead false, Json.NET never calls ReadJson and reads Vector4 with its default
+            // handling.
+            get { return false; }
+        }
+
+        public override bool CanConvert(Type objectType)
+        {
+            // Only an exact Vector4 type matches.
+            return objectType == typeof (Vector4);
+        }
+    }
+}

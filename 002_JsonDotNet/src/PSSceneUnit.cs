@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PSSceneUnit: SceneUnit {
+
+	public override void generateScene() {
+
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Player : MonoBehaviour {
+
+    public string playerName;
+    public Sprite headTexture;
+	
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+
+public class SceneSave : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+
+
+     
+}

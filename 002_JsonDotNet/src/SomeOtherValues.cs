@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SomeOtherValues : MonoBehaviour
+{
+    public int integer;
+    public int score;
+}

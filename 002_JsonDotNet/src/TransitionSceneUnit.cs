@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TransitionSceneUnit: SceneUnit {
+	
+	public override void generateScene() {
+		
+	}
+}
