@@ -73,6 +73,11 @@ public class AdjustableObject : MonoBehaviour
 		held = false;
 	}
 
+	public void ToggleCanMove()
+	{
+		canMove = !canMove;
+	}
+
 	// Called when user changes the cell size
 	public void SetSize(Bounds b)
 	{

@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using CI.JavaScript;
 
 public class MathPD : DetectableAndPlayable {
 

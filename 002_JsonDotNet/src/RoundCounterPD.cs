@@ -5,7 +5,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using CI.JavaScript;
 
 public class RoundCounterPD : DetectableAndPlayable {
 

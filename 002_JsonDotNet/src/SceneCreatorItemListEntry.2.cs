@@ -1,13 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SceneCreatorItemListEntry : MonoBehaviour {
-
-	public Text nameText;
-	public Toggle visibilityToggle;
-	public Toggle movementToggle;
-
-	public GameObject item;
+public partial class SceneCreatorItemListEntry : MonoBehaviour {
 
 	AdjustmentPanelManager manager;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SceneCreatorItemListEntry : MonoBehaviour
+public partial class SceneCreatorItemListEntry : MonoBehaviour
 {
     public Toggle visibilityToggle;
     public Toggle movementToggle;
@@ -24,7 +24,7 @@ public class SceneCreatorItemListEntry : MonoBehaviour
             targetOpacity = 1f;
         }
         GameControl.instance.furnitureControl.FurnitureSelect(item);
-        GameControl.instance.book.GrabbedGO(item);
+        GameControl.instance.bookNavigation.GrabbedGO(item);
         if(GameControl.instance.character.ReselectFurniture!= null)
             GameControl.instance.character.ReselectFurniture();
         

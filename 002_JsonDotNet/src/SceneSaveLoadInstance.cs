@@ -377,7 +377,7 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 			}
 
 			if (IteratorUtilities.states == null) {
-				IteratorUtilities.states = new SceneStates (null);
+				IteratorUtilities.states = new SceneStates ((MadScene) null);
 				IteratorUtilities.states.scene = scene;
 				IteratorUtilities.states.makeJson (IteratorUtilities.scene.name);
 			} else {
@@ -830,7 +830,7 @@ public class SceneSavedStates {
 	public Manipulation manipulator;
 
 	public SceneStates ToSceneStates () {
-		SceneStates states = new SceneStates (null);
+		SceneStates states = new SceneStates ((MadScene) null);
 		states.scene = scene;
 
 		states.started = started;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.SceneManagement;
 using System.Linq;
-using DG.Tweening;
 using System.Xml.Serialization;
 
 public class ScriptorSceneControl : MonoBehaviour {

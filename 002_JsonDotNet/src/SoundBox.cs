@@ -19,6 +19,18 @@ public class SoundBox : MonoBehaviour {
 	public AudioClip soundBuzz;
 
 	public AudioClip currentPlaying;
+	public AudioClip soundClick;
+	public AudioClip themeSong;
+
+	public void PlayClick() {
+		GetComponent<AudioSource>().PlayOneShot(soundClick);
+	}
+
+	public void PlayThemeSong() {
+		GetComponent<AudioSource>().clip = themeSong;
+		GetComponent<AudioSource>().loop = true;
+		GetComponent<AudioSource>().Play();
+	}
 
 
 	public void PlayDing() {

@@ -53,7 +53,7 @@ public class StickerManager : MonoBehaviour
 		isScriptLoaded = false;
 		sceneName = string.Empty;
 		IteratorUtilities.sm = this;
-		scene = new SceneStates (null);
+		scene = new SceneStates ((MadScene) null);
 		StateNode headState = new StateNode ();
 		headState.done = true;
 		allLines = new List<Line> ();

@@ -71,7 +71,6 @@ public class TakeScreenShot : MonoBehaviour {
 
 	//show the screenshot on the material
 	void ApplyScreenshot () {
-		Sprite s = new Sprite ();
 		mat.mainTexture = tex;
 
 		Debug.Log (testObject);

@@ -61,7 +61,7 @@ namespace TELVOZO.ExpressionParser
 		private IValue m_Value;
 		private IValue m_Power;
 		public OperationPower(IValue aValue, IValue aPower) { m_Value = aValue; m_Power = aPower; }
-		public double Value { get { return Math.Pow(m_Value.Value, m_Power.Value); } }
+		public double Value { get { return System.Math.Pow(m_Value.Value, m_Power.Value); } }
 		public override string ToString() { return "( " + m_Value + "^" + m_Power + " )"; }
 	}
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ExperimentCameraMovement : MonoBehaviour {
+
+	public bool isInExperiment;
+}

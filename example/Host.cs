@@ -1,0 +1,166 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+// The Unity player's part: registers the scenes and prefabs the game loads by name, starts the first scene and runs frames.
+public static partial class Host
+{
+	static Dictionary<FieldInfo, object> statics;
+
+	public static void Start(string streamingAssets)
+	{
+		Reset();
+		Application.streamingAssetsPath = Path.GetFullPath(streamingAssets);
+		Directory.CreateDirectory(Application.streamingAssetsPath);
+		Resources.Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		Scenes.Register();
+		SceneManager.LoadScene("titleScreen");
+		Frames(2);
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Engine.Step();
+	}
+
+	// A fresh player: no objects, and the game's static fields as they were at the first start.
+	static void Reset()
+	{
+		Engine.Reset();
+		Assembly game = typeof(GameControl).Assembly;
+		if (statics == null)
+		{
+			statics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in game.GetTypes().Where(t => !t.ContainsGenericParameters))
+			{
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) statics[f] = f.GetValue(null);
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in statics)
+		{
+			object v = s.Value;
+			if (v is Array) v = ((Array)v).Clone();
+			else if (v is IList || v is IDictionary)
+			{
+				object copy = Activator.CreateInstance(v.GetType());
+				if (v is IList) foreach (object item in (IList)v) ((IList)copy).Add(item);
+				else foreach (DictionaryEntry e in (IDictionary)v) ((IDictionary)copy).Add(e.Key, e.Value);
+				v = copy;
+			}
+			s.Key.SetValue(null, v);
+		}
+	}
+
+	// ---- what a person sees and does ----
+
+	public static IEnumerable<GameObject> Shown()
+	{
+		foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.root.gameObject).Distinct())
+			foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				yield return t.gameObject;
+	}
+
+	public static List<string> Screen()
+	{
+		List<string> lines = new List<string>();
+		HashSet<Text> parts = new HashSet<Text>();
+		foreach (GameObject go in Shown())
+		{
+			Button b = go.GetComponent<Button>();
+			InputField f = go.GetComponent<InputField>();
+			Dropdown d = go.GetComponent<Dropdown>();
+			Text t = go.GetComponent<Text>();
+			if (b != null && b.enabled)
+			{
+				Text[] labels = go.GetComponentsInChildren<Text>();
+				foreach (Text l in labels) parts.Add(l);
+				lines.Add("[" + (labels.Length > 0 ? string.Join(" | ", labels.Select(l => l.text).Where(s => s != "")) : go.name) + "]");
+			}
+			else if (f != null && f.enabled)
+			{
+				foreach (Text l in go.GetComponentsInChildren<Text>()) parts.Add(l);
+				lines.Add(go.name + ": <" + f.text + ">");
+			}
+			else if (d != null && d.enabled)
+			{
+				foreach (Text l in go.GetComponentsInChildren<Text>()) parts.Add(l);
+				lines.Add(go.name + ": {" + (d.value < d.options.Count ? d.options[d.value].text : "") + "} of " + d.options.Count);
+			}
+			else if (t != null && t.enabled && !parts.Contains(t) && t.text != "") lines.Add(t.text);
+		}
+		return lines;
+	}
+
+	static T Find<T>(string name) where T : Component
+	{
+		return Shown().SelectMany(g => g.GetComponents<T>())
+			.FirstOrDefault(c => c.name == name || (c is Button && c.GetComponentsInChildren<Text>().Any(l => l.text == name)));
+	}
+
+	public static bool Click(string name)
+	{
+		Button b = Find<Button>(name);
+		if (b == null || !b.interactable) return false;
+		b.onClick.Invoke();
+		return true;
+	}
+
+	public static bool Type(string name, string text)
+	{
+		InputField f = Find<InputField>(name);
+		if (f == null) return false;
+		f.Select();
+		f.text = text;
+		f.onEndEdit.Invoke(text);
+		return true;
+	}
+
+	public static bool Pick(string name, int value)
+	{
+		Dropdown d = Find<Dropdown>(name);
+		if (d == null) return false;
+		d.value = value;
+		return true;
+	}
+
+	public static void Key(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		Engine.Step();
+		Input.SetKey(key, false);
+	}
+
+	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, frames N.
+	public static string Do(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 2);
+		string rest = words.Length > 1 ? words[1] : "";
+		bool ok = true;
+		switch (words[0])
+		{
+			case "click": ok = Click(rest); break;
+			case "type":
+				string[] nt = rest.Split(new[] { ' ' }, 2);
+				ok = Type(nt[0], nt.Length > 1 ? nt[1] : "");
+				break;
+			case "pick":
+				string[] nv = rest.Split(' ');
+				ok = Pick(nv[0], int.Parse(nv[1]));
+				break;
+			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+			case "frames": Frames(int.Parse(rest)); return null;
+			case "": return null;
+			default: return "unknown command: " + line;
+		}
+		Frames(3);
+		return ok ? null : "nothing called " + rest;
+	}
+}
