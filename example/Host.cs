@@ -99,10 +99,21 @@ public static partial class Host
 		return lines;
 	}
 
+	// NAME is an object name or a button label; SCOPE/NAME takes the one nearest to a text reading SCOPE.
 	static T Find<T>(string name) where T : Component
 	{
-		return Shown().SelectMany(g => g.GetComponents<T>())
-			.FirstOrDefault(c => c.name == name || (c is Button && c.GetComponentsInChildren<Text>().Any(l => l.text == name)));
+		System.Func<T, bool> match = c => c.name == name || (c is Button && c.GetComponentsInChildren<Text>().Any(l => l.text == name));
+		int slash = name.LastIndexOf('/');
+		if (slash <= 0) return Shown().SelectMany(g => g.GetComponents<T>()).FirstOrDefault(c => match(c));
+		string scope = name.Substring(0, slash);
+		name = name.Substring(slash + 1);
+		Text anchor = Shown().Select(g => g.GetComponent<Text>()).FirstOrDefault(t => t != null && t.text == scope && t.GetComponentInParent<Dropdown>() == null && t.GetComponentInParent<InputField>() == null);
+		for (Transform p = anchor != null ? anchor.transform : null; p != null; p = p.parent)
+		{
+			T hit = p.GetComponentsInChildren<T>().FirstOrDefault(c => match(c));
+			if (hit != null) return hit;
+		}
+		return null;
 	}
 
 	public static bool Click(string name)

@@ -23,6 +23,7 @@ public static partial class Scenes
 		GameObject go = new GameObject("GameControl");
 		GameControl gc = go.AddComponent<GameControl>();
 		gc.resources = go.AddComponent<ResourceLibrary>();
+		Catalog(gc.resources);
 		gc.sound = go.AddComponent<SoundBox>();
 		gc.sound.soundClick = new AudioClip { name = "click" };
 		gc.sound.themeSong = new AudioClip { name = "theme" };

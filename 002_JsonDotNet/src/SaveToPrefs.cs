@@ -93,6 +93,9 @@ public class SaveToPrefs : ScriptableObject
 
             string path = mainDirectory + Path.DirectorySeparatorChar + prefix + projectList[i].title;
             Directory.CreateDirectory(path);
+            ProjectInfo saved = projectList[i];
+            saved.pathName = prefix + saved.title;
+            projectList[i] = saved;
 
             string fullPath = path + Path.DirectorySeparatorChar + "00_" + projectList[i].title + ".json";
             writeToFile(fullPath, projectList[i].recreateJSON());
@@ -108,6 +111,9 @@ public class SaveToPrefs : ScriptableObject
 
                 string saveName = path + Path.DirectorySeparatorChar +
                         sceneIndexPrefix + projectList[i].sceneList[ii].title + ".json";
+                SceneInfo savedScene = projectList[i].sceneList[ii];
+                savedScene.pathName = sceneIndexPrefix + savedScene.title;
+                projectList[i].sceneList[ii] = savedScene;
 
                 writeToFile(saveName, projectList[i].sceneList[ii].jsonText);
             }
@@ -129,6 +135,7 @@ public class SaveToPrefs : ScriptableObject
     {
         List<string> retv = new List<string>();
         string[] folders = Directory.GetDirectories(fullPath);
+        Array.Sort(folders, StringComparer.Ordinal);
         foreach (string curFolder in folders)
         {
             string justDirectory = curFolder.Substring(fullPath.Length);
@@ -145,6 +152,7 @@ public class SaveToPrefs : ScriptableObject
         List<string> retv = new List<string>();
 
         string[] files = Directory.GetFiles(fullPath);
+        Array.Sort(files, StringComparer.Ordinal);
         foreach (string curFile in files)
         {
             string justFile = curFile.Substring(fullPath.Length);

@@ -451,7 +451,11 @@ namespace UnityEngine
 				Object target = d.Target as Object;
 				Object mapped;
 				if (target != null && map.TryGetValue(target, out mapped)) return Delegate.CreateDelegate(d.GetType(), mapped, d.Method);
-				return d;
+				if (d.Target == null || !d.Target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return d;
+				object closure = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(d.Target.GetType());
+				foreach (FieldInfo f in closure.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(closure, CopyValue(f.GetValue(d.Target), map, true));
+				return Delegate.CreateDelegate(d.GetType(), closure, d.Method);
 			}
 			Array array = value as Array;
 			if (array != null)
