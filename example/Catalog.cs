@@ -6,5 +6,7 @@ public static partial class Scenes
 	static void Catalog(ResourceLibrary lib)
 	{
 		lib.Add("Background9", Ui.Sprite("Background9"), new[] { "Backgrounds" }, "", "");
+		CatalogBook(lib);
+		CatalogProps(lib);
 	}
 }

@@ -104,10 +104,4 @@ public static partial class Scenes
 		Ui.Button("NoButton", go.transform, "No", cpc.noHit);
 		return go;
 	}
-
-	static void SceneCreator() { MainCamera(); Ui.EventSystem(); }
-	static void Scriptor() { MainCamera(); Ui.EventSystem(); }
-	static void ScenarioRunner() { MainCamera(); Ui.EventSystem(); }
-	static void Descriptor() { MainCamera(); Ui.EventSystem(); }
-	static void CharCreator() { MainCamera(); Ui.EventSystem(); }
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	static void Scriptor()
+	{
+		MainCamera();
+		Ui.EventSystem();
+	}
+}
