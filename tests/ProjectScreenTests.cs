@@ -83,7 +83,7 @@ namespace Tests
 			SceneManager.LoadScene("projectScreen");
 			Do("frames 2", "click Scene 2/Play");
 			Assert.Equal("ScenarioRunner", SceneManager.GetActiveScene().name);
-			Assert.True(SceneSaveLoad.loadSceneOnStart);
+			Assert.Equal("Scene 2", SceneSaveLoad.scriptorSaveName);
 		}
 
 		[Fact]

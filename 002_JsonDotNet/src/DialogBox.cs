@@ -140,7 +140,8 @@ public class DialogBox : MonoBehaviour {
 		if (IteratorUtilities.iterator.choiceChosenText != string.Empty) {
 		}
 		IteratorUtilities.iterator.choiceChosenText = string.Empty;
-		IteratorUtilities.iterator.sceneStates.currentState.done = true;
+		gotoNext = IteratorUtilities.iterator.sceneStates.currentState.getType () == "dialogue";
+		IteratorUtilities.iterator.sceneStates.currentState.done = !gotoNext;
 		IteratorUtilities.iterator.choiceChosen = choiceOn;
 	}
 

@@ -96,7 +96,7 @@ public class DialogStateNode : StateNode
 
 			dBox.ShowDialog (dialogueOwner, content);
 
-			if (owner != null) {
+			if (owner != null && GameControl.instance.objectList.speakingAssets.ContainsKey (owner)) {
 				dBox.speaker.SetHead (GameControl.instance.objectList.speakingAssets [owner]);
 			} else {
 				dBox.speaker.SetHead (null);

@@ -70,7 +70,8 @@ public static class IteratorUtilities {
 			
 			if(states.customVariables != null) {
 				foreach(Variable v in states.customVariables.variables) {
-					allVars.Add("Custom:" + v.name, v.value);
+					string value = iterator.variableManager.GetVariableValue("Custom:" + v.name);
+					allVars.Add("Custom:" + v.name, value != "None" ? value : v.value);
 				}
 			}
 			

@@ -59,14 +59,14 @@ public static class ListExtensions {
     }
 
     /// <summary>
-    /// Marks every entry whose content and index both match, duplicates included, and returns the
-    /// same list instance.
+    /// Marks every once-only entry whose content and index both match, duplicates included, and
+    /// returns the same list instance.
     /// </summary>
     public static List<IndexAndContent> SetChoiceAsPicked(this List<IndexAndContent> list, IndexAndContent ic)
     {
         foreach (IndexAndContent ic2 in list)
         {
-            if (ic2.content == ic.content && ic2.index == ic.index)
+            if (ic2.content == ic.content && ic2.index == ic.index && ic2.once)
             {
                 ic2.SetAsPicked();
             }

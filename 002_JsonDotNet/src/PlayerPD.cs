@@ -12,6 +12,7 @@ public class PlayerPD : NPCPD {
 	// Use this for initialization
 	new public void Start () {
 		base.Start ();
+		actions.Add(new MadAction("Pick Character", new string[] { }));
 		Setup ();
     }
 
@@ -52,7 +53,7 @@ public class PlayerPD : NPCPD {
     public override void playAction(int actionIndex, List<string> pList)
     {
 		switch (actionIndex) {
-		case 1:
+		case 2:
 			selected = false;
 			characterSelectPanel.gameObject.SetActive(true);
 			break;
@@ -67,7 +68,7 @@ public class PlayerPD : NPCPD {
         CharacterMoveScript charMove = gameObject.GetComponent<CharacterMoveScript>();
         switch (detectionIndex)
         {
-            case 1:
+            case 2:
                 return selected;
             default:
                 return base.runDetection(detectionIndex);

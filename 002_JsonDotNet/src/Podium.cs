@@ -13,7 +13,7 @@ public class Podium : MonoBehaviour {
 	void Start () {
 		scoreText = gameObject.transform.Find ("ScoreBoard").GetChild(0).gameObject;
 		scoreText.GetComponent<TextMesh> ().text = score + string.Empty;
-		player = GameObject.Find ("Player");
+		player = FindObjectOfType<PlayerPD> ().gameObject;
 	}
 	
 	// Update is called once per frame

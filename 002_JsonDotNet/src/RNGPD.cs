@@ -65,11 +65,11 @@ public class RNGPD : DetectableAndPlayable {
                                 name = dap.gameObject.name + "." + key;
                             if (name.Contains("min"))
                             {
-                                dap.variables[name].value = min.ToString();
+                                dap.variables[key].value = min.ToString();
                             }
                             if (name.Contains("max"))
                             {
-                                dap.variables[name].value = max.ToString();
+                                dap.variables[key].value = max.ToString();
                             }
                         }
                         if (timeValid)
@@ -90,11 +90,11 @@ public class RNGPD : DetectableAndPlayable {
                         // to parse sets its bound to 0.
                         if (name.Contains("Min"))
                         {
-                            int.TryParse(dap.variables[name].value, out min);
+                            int.TryParse(dap.variables[key].value, out min);
                         }
                         if (name.Contains("Max"))
                         {
-                            int.TryParse(dap.variables[name].value, out max);
+                            int.TryParse(dap.variables[key].value, out max);
                         }
                     }
                     // Equal or reversed bounds, including both left at 0, fall back to the RNG

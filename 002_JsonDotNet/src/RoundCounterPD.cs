@@ -54,9 +54,8 @@ public class RoundCounterPD : DetectableAndPlayable {
     {
         rc = gameObject.GetComponent<RoundCounter>();
         int current;
-        // Reads the lowercase key round and leaves the counter unchanged if the value is not an
-        // integer.
-        if (int.TryParse(variables["round"].value, out current))
+        // Reads the key Round and leaves the counter unchanged if the value is not an integer.
+        if (int.TryParse(variables["Round"].value, out current))
         {
             rc.SetRound(current);
         }

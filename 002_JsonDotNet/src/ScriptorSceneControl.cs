@@ -264,7 +264,7 @@ public class ScriptorSceneControl : MonoBehaviour {
 				}
 
 				// Only do this once on the first scene Update.
-				if (!sceneStates.started) {
+				if (!sceneStates.started && SceneSaveLoad.doneLoading) {
 
 					variableManager.LoadVariables ();
 

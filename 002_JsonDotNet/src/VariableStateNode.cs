@@ -31,9 +31,7 @@ public class VariableStateNode : StateNode {
         if (vm != null) {
             if (vm.variables.ContainsKey(owner)) {
 
-                int start = newValue.IndexOf("$");
-                int end = newValue.LastIndexOf("$");
-                string toConvert = newValue.Remove(start, end - start);
+                string toConvert = System.Text.RegularExpressions.Regex.Replace(newValue, "\\$[^$]*\\$", "");
 
                 Dictionary<string, ValueAndType> variables = vm.variables[owner];
                 if (variables.ContainsKey(displayName)) {
