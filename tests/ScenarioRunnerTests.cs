@@ -165,17 +165,18 @@ namespace Tests
 			Save("Scene 1", new List<Furniture> { Prop("Math(1)"), Prop("RNG(1)", "rand=0", "min=0", "max=100"), Prop("RandNum(1)"),
 				Prop("RoundCounter(1)", "Round=3"), Prop("GenericMeter(1)", "name=Meter", "value=20", "min=0", "max=100"), Prop("BudgetManager(1)"),
 				Prop("SlideText(1)"), Prop("Podium(1)"), Prop("Player(1)") }, "score=1",
-				Act(1, "Math(1)", "Add", "Custom:score", "10"), If(2, "Custom:score", ">", "5", 3, 12),
-				Act(3, "RNG(1)", "RandomizeNumber", "1", "7", "0.1"), Act(4, "RandNum(1)", "Random Number", "1", "3"),
-				Act(5, "RoundCounter(1)", "increment", "2"), Act(6, "GenericMeter(1)", "Setup", "Health", "0", "50"),
-				Act(7, "GenericMeter(1)", "Increase", "5"), Act(8, "BudgetManager(1)", "AdjustBudget", "2000"),
-				Act(9, "SlideText(1)", "Slide", "Round two"), Act(10, "Podium(1)", "Player At Podium"), Act(11, "Podium(1)", "Add Score"),
-				Say(12, -1, "None", "Roll [RNG(1):rand], round [RoundCounter(1):Round], health [GenericMeter(1):value]"));
+				Act(1, "Math(1)", "Add", "Custom:score", "10"), If(2, "Custom:score", ">", "5", 3, 13),
+				Act(3, "RNG(1)", "RandomizeNumber", "1", "7", "0.1"), Act(4, "Math(1)", "Multiply", "RNG(1):max", "2"),
+				Act(5, "RandNum(1)", "Random Number", "1", "3"), Act(6, "RoundCounter(1)", "increment", "2"),
+				Act(7, "GenericMeter(1)", "Setup", "Health", "0", "50"), Act(8, "GenericMeter(1)", "Increase", "5"),
+				Act(9, "BudgetManager(1)", "AdjustBudget", "2000"), Act(10, "SlideText(1)", "Slide", "Round two"),
+				Act(11, "Podium(1)", "Player At Podium"), Act(12, "Podium(1)", "Add Score"),
+				Say(13, -1, "None", "Roll [RNG(1):rand] of [RNG(1):max], round [RoundCounter(1):Round], health [GenericMeter(1):value]"));
 			Play();
 			Do("frames 30");
 			string roll = Placed<RNG>("RNG(1)").rightText.text;
 			Assert.InRange(int.Parse(roll), 1, 6);
-			Assert.Contains("Roll " + roll + ", round 5, health 25", Host.Screen());
+			Assert.Contains("Roll " + roll + " of 14, round 5, health 25", Host.Screen());
 			Assert.Equal(11, GameControl.instance.session.GetInt("Custom:score"));
 			Assert.Equal("5", Placed<RoundCounter>("RoundCounter(1)").currentRoundText.text);
 			GenericMeter meter = Placed<GenericMeter>("GenericMeter(1)");

@@ -2,7 +2,7 @@
  * Runs a math action during play: pList[0] names the target variable and pList[1] is an
  * expression. The current value is the session's stored int when present, otherwise the name
  * evaluated as an expression. The result is saved to the session as an int and, for names shaped
- * like Object.field, copied into matching scene props. Setting onDetection at the end is what
+ * like Object:field, copied into matching scene props. Setting onDetection at the end is what
  * makes runDetection report completion.
  */
 using UnityEngine;
@@ -58,7 +58,7 @@ public class MathPD : DetectableAndPlayable {
             GameControl.instance.session.Save(savedName, (int)ans);
 
             string name = savedName.Replace("[", "").Replace("]", "");
-            string[] ident = name.Split('.');
+            string[] ident = name.Split(':');
             if (ident.Length > 1)
             {
                 // The prefix Custom is looked up as the scene object named Math.
