@@ -82,7 +82,7 @@ public static partial class Host
 			{
 				Text[] labels = go.GetComponentsInChildren<Text>();
 				foreach (Text l in labels) parts.Add(l);
-				lines.Add("[" + (labels.Length > 0 ? string.Join(" | ", labels.Select(l => l.text).Where(s => s != "")) : go.name) + "]");
+				lines.Add("[" + (labels.Length > 0 ? string.Join(" | ", labels.Select(l => l.text).Where(s => s != "")) : Picture(b)) + "]");
 			}
 			else if (f != null && f.enabled)
 			{
@@ -99,10 +99,17 @@ public static partial class Host
 		return lines;
 	}
 
-	// NAME is an object name or a button label; SCOPE/NAME takes the one nearest to a text reading SCOPE.
+	// A button without a label shows its picture.
+	static string Picture(Button b)
+	{
+		Image i = b.targetGraphic as Image;
+		return i != null && i.sprite != null ? i.sprite.name : b.name;
+	}
+
+	// NAME is an object name, a button label or picture; SCOPE/NAME takes the one nearest to a text reading SCOPE.
 	static T Find<T>(string name) where T : Component
 	{
-		System.Func<T, bool> match = c => c.name == name || (c is Button && c.GetComponentsInChildren<Text>().Any(l => l.text == name));
+		System.Func<T, bool> match = c => c.name == name || (c is Button && (c.GetComponentsInChildren<Text>().Any(l => l.text == name) || Picture(c as Button) == name));
 		int slash = name.LastIndexOf('/');
 		if (slash <= 0) return Shown().SelectMany(g => g.GetComponents<T>()).FirstOrDefault(c => match(c));
 		string scope = name.Substring(0, slash);

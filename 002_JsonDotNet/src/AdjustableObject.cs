@@ -120,8 +120,8 @@ public class AdjustableObject : MonoBehaviour
 		if (book == null) {
 			book = BookNavigation.instance;
 		}
-		// Objects still in the tube can never be grabbed with the left button.
-		if (!inTube) {
+		// Objects still in the book can never be grabbed with the left button.
+		if (!inBook) {
 
 			bool didGrab = false;
 			// When canMove is false, grabbing is blocked, but the right-click menu still works.

@@ -1062,7 +1062,7 @@ public class BookNavigation : MonoBehaviour
             }
             else
             {
-                AdjustableObject child = go.GetComponentInChildren<AdjustableObject>();
+                AdjustableObject child = go.GetComponentInChildren<AdjustableObject>(true);
                 if (child != null)
                 {
                     if (child.name.ToLower().StartsWith(start.ToLower()))

@@ -78,6 +78,19 @@ namespace UnityEngine.EventSystems
 
 	public class UIBehaviour : MonoBehaviour { }
 
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp }
+
+	// Calls the entries set in the inspector for a pointer event on its object.
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+	{
+		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+		[Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+		public List<Entry> triggers = new List<Entry>();
+		void Run(EventTriggerType id, BaseEventData data) { foreach (Entry e in triggers) if (e.eventID == id) e.callback.Invoke(data); }
+		public virtual void OnPointerDown(PointerEventData eventData) { Run(EventTriggerType.PointerDown, eventData); }
+		public virtual void OnPointerUp(PointerEventData eventData) { Run(EventTriggerType.PointerUp, eventData); }
+	}
+
 	public class EventSystem : UIBehaviour
 	{
 		static List<EventSystem> s_Systems = new List<EventSystem>();
@@ -357,6 +370,23 @@ namespace UnityEngine.UI
 		public float verticalNormalizedPosition, horizontalNormalizedPosition;
 		public void StopMovement() { }
 		public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
+	}
+
+	// Lays its active children out from its top edge down, as the layout pass at the end of a frame does.
+	public class VerticalLayoutGroup : UIBehaviour
+	{
+		public float spacing;
+		void LateUpdate()
+		{
+			float y = ((RectTransform)transform).rect.yMax;
+			foreach (Transform child in transform)
+			{
+				RectTransform rt = child as RectTransform;
+				if (rt == null || !rt.gameObject.activeSelf) continue;
+				rt.localPosition = new Vector3(rt.localPosition.x, y - rt.rect.yMax, rt.localPosition.z);
+				y -= rt.rect.height + spacing;
+			}
+		}
 	}
 
 	public class GridLayoutGroup : UIBehaviour
