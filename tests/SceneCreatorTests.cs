@@ -61,6 +61,23 @@ namespace Tests
 
 		static List<string> Screen() { return Host.Screen(); }
 
+		// The rows of the layers list, front first.
+		static string[] Rows()
+		{
+			return Screen().Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^\[\w+\(\d+\)\]$")).ToArray();
+		}
+
+		static void Toggle(string name, bool on)
+		{
+			Host.Shown().Select(g => g.GetComponent<Toggle>()).First(t => t != null && t.name == name).isOn = on;
+			Host.Frames(1);
+		}
+
+		static int Handles(GameObject go)
+		{
+			return go.transform.Cast<Transform>().Count(t => t.CompareTag("circle") && t.gameObject.activeSelf);
+		}
+
 		static void Near(Vector3 expected, Vector3 actual)
 		{
 			Assert.True((expected - actual).magnitude < 0.001f, "expected " + expected + ", was " + actual);
@@ -115,6 +132,134 @@ namespace Tests
 			Assert.Equal("Lamp(2)", Place("Lamp", new Vector2(-2f, 1f)).name);
 			Assert.Contains("[Lamp(2)]", Screen());
 			Assert.Contains("[Lamp(1)]", Screen());
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void J18_MoveLayerLockDeleteAndHandles()
+		{
+			GameObject lamp = Place("Lamp", new Vector2(2f, 1f));
+			GameObject couch = Place("Couch", new Vector2(-2f, -1f));
+			Assert.Equal(new[] { "[Couch(1)]", "[Lamp(1)]" }, Rows());
+			Drag(new Vector2(2f, 1f), new Vector2(3f, 2f));
+			Near(new Vector2(3f, 2f), (Vector2)lamp.transform.position);
+			Do("click To Front");
+			Assert.Equal(new[] { "[Lamp(1)]", "[Couch(1)]" }, Rows());
+			Do("click Backward");
+			Assert.Equal(new[] { "[Couch(1)]", "[Lamp(1)]" }, Rows());
+			Do("click Forward");
+			Assert.True(lamp.transform.position.z < couch.transform.position.z);
+			Do("click To Back");
+			Assert.True(lamp.transform.position.z > couch.transform.position.z);
+			Toggle("LockX", true);
+			Drag(new Vector2(3f, 2f), new Vector2(5f, 0f));
+			Near(new Vector2(3f, 0f), (Vector2)lamp.transform.position);
+			Toggle("LockX", false);
+			Assert.Equal(4, Handles(lamp));
+			Assert.Equal(0, Handles(couch));
+			Do("click Adjust");
+			Assert.Contains("[Add...]", Screen());
+			Assert.Equal(4, Handles(couch));
+			Do("click Add...");
+			Assert.Equal(0, Handles(lamp) + Handles(couch));
+			Do("key Delete");
+			Assert.True(lamp == null);
+			Assert.Equal(new[] { couch }, book.sceneGOs);
+			Assert.Equal(new[] { "[Couch(1)]" }, Rows());
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void J19_ScaleAndFlipByACorner()
+		{
+			GameObject lamp = Place("Lamp", new Vector2(2f, 1f));
+			Drag(new Vector2(2.5f, 1.5f), new Vector2(3.5f, 2.5f));
+			Near(new Vector3(2f, 2f, 1f), lamp.transform.localScale);
+			Near(new Vector2(2.5f, 1.5f), (Vector2)lamp.transform.position);
+			Assert.False(lamp.GetComponent<SpriteRenderer>().flipX);
+			Drag(new Vector2(1.5f, 2.5f), new Vector2(4.5f, -0.5f));
+			Near(new Vector3(1f, 1f, 1f), lamp.transform.localScale);
+			Near(new Vector2(4f, 0f), (Vector2)lamp.transform.position);
+			Assert.True(lamp.GetComponent<SpriteRenderer>().flipX);
+			Assert.True(lamp.GetComponent<SpriteRenderer>().flipY);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void J20_SetTheBackground()
+		{
+			SpriteRenderer stage = GameObject.Find("SceneBackground").GetComponent<SpriteRenderer>();
+			Assert.Equal("Background9", stage.sprite.name);
+			Do("click Backgrounds", "click Park");
+			Assert.Equal("Park", stage.sprite.name);
+			Assert.Equal("Park", SceneSaveLoad.instance.background);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void J21_VariablesAndReferenceName()
+		{
+			Do("type Search Hour");
+			GameObject hourglass = Place("Hourglass", new Vector2(-2f, -1f));
+			Click(1, true);
+			Click(1, false);
+			Assert.Contains("ReferenceName: <Hourglass(1)>", Screen());
+			Assert.Contains("seconds", Screen());
+			Assert.Contains("ReferenceName(Clone): <3>", Screen());
+			Do("type ReferenceName Timer", "type ReferenceName(Clone) 10", "click Save");
+			Assert.DoesNotContain("seconds", Screen());
+			Assert.Equal("Timer", hourglass.GetComponent<GenericObjectActions>().refrenceName);
+			Assert.Equal("10", hourglass.GetComponent<TimerPD>().variables["seconds"].value);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void J22_LayersListRows()
+		{
+			GameObject lamp = Place("Lamp", new Vector2(2f, 1f));
+			GameObject couch = Place("Couch", new Vector2(-2f, -1f));
+			GameObject fern = Place("Fern", new Vector2(0f, -3f));
+			Assert.Equal(new[] { "[Fern(1)]", "[Couch(1)]", "[Lamp(1)]" }, Rows());
+			MouseAt(new Vector2(-5f, -4f));
+			Do("click Lamp(1)");
+			Assert.Same(lamp, book.grabbedGO);
+			Click(0, true);
+			Click(0, false);
+			SceneCreatorItemListEntry[] rows = book.sceneItemListParent.GetComponentsInChildren<SceneCreatorItemListEntry>();
+			rows[1].visibilityToggle.isOn = false;
+			Assert.False(couch.activeSelf);
+			rows[1].visibilityToggle.isOn = true;
+			Assert.True(couch.activeSelf);
+			rows[2].movementToggle.isOn = true;
+			Drag(new Vector2(2f, 1f), new Vector2(3f, 3f));
+			Near(new Vector2(2f, 1f), (Vector2)lamp.transform.position);
+			Input.mousePosition = rows[2].transform.Find("Handle").position;
+			Click(0, true);
+			Input.mousePosition = rows[0].transform.position + new Vector3(0f, 30f, 0f);
+			Host.Frames(2);
+			Click(0, false);
+			Assert.Equal(new[] { "[Lamp(1)]", "[Fern(1)]", "[Couch(1)]" }, Rows());
+			Assert.True(lamp.transform.position.z < fern.transform.position.z && fern.transform.position.z < couch.transform.position.z);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void J23_ZoomAndGridSnapping()
+		{
+			Toggle("Snap", true);
+			MouseAt(new Vector2(1.13f, 0.77f));
+			Near(new Vector3(1f, 1f, -0.21f), GameObject.Find("mouse").transform.position);
+			GameObject lamp = Place("Lamp", new Vector2(2.2f, 1.1f));
+			Near(new Vector2(2f, 1f), (Vector2)lamp.transform.position);
+			Toggle("Snap", false);
+			Input.SetAxis("Mouse ScrollWheel", -0.1f);
+			Host.Frames(6);
+			Assert.InRange(Camera.main.orthographicSize, 5.99f, 6.01f);
+			Host.Frames(60);
+			Assert.Equal(10f, Camera.main.orthographicSize);
+			Input.SetAxis("Mouse ScrollWheel", 0.1f);
+			Host.Frames(60);
+			Assert.Equal(2f, Camera.main.orthographicSize);
 			Assert.Empty(Engine.exceptions);
 		}
 	}

@@ -418,6 +418,7 @@ public class BookNavigation : MonoBehaviour
             if (sceneGOs.Contains(grabbedGO))
                 sceneGOs.Remove(grabbedGO);
             Destroy(grabbedGO);
+            UpdateSceneContentsList();
         }
     }
 
