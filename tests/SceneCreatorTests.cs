@@ -262,5 +262,40 @@ namespace Tests
 			Assert.Equal(2f, Camera.main.orthographicSize);
 			Assert.Empty(Engine.exceptions);
 		}
+
+		[Fact]
+		public void J24_SaveLeaveAndReopen()
+		{
+			// The scene's script holds a custom variable, as the scriptor leaves it.
+			Do("key Escape", "frames 2");
+			string json = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "DefaultScene.json"));
+			SaveToPrefs.changeSceneJSON("New Project", "Scene 1", json.Replace("\"variables\":[]", "\"variables\":[{\"name\":\"score\",\"type\":0,\"value\":\"5\"}]"));
+			Do("click Scene 1/Layout");
+			book = BookNavigation.instance;
+			Place("Lamp", new Vector2(2f, 1f));
+			Drag(new Vector2(2.5f, 1.5f), new Vector2(3.5f, 2.5f));
+			Do("type Search Hour");
+			Place("Hourglass", new Vector2(-2f, -1f));
+			Click(1, true);
+			Click(1, false);
+			Do("type ReferenceName Timer", "type ReferenceName(Clone) 10", "click Save", "click Backgrounds", "click Park", "click Project");
+			Assert.Equal("projectScreen", SceneManager.GetActiveScene().name);
+			string saved = File.ReadAllText(Path.Combine(assets, "NewProjectSystem", "00_New Project", "01_Scene 1.json"));
+			Assert.Contains("\"score\"", saved);
+			Assert.Contains("\"Park\"", saved);
+
+			Do("click Scene 1/Layout");
+			GameObject lamp = GameObject.Find("Lamp(1)"), hourglass = GameObject.Find("Hourglass(1)");
+			Assert.Equal("Furniture", lamp.transform.parent.name);
+			Near(new Vector3(2.5f, 1.5f, -5f), lamp.transform.localPosition);
+			Near(new Vector3(2f, 2f, 1f), lamp.transform.localScale);
+			Near(new Vector3(-2f, -1f, -5.01f), hourglass.transform.localPosition);
+			Assert.Equal("Timer", hourglass.GetComponent<GenericObjectActions>().refrenceName);
+			Assert.Equal("10", hourglass.GetComponent<TimerPD>().variables["seconds"].value);
+			Assert.Equal("Park", GameObject.Find("SceneBackground").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal(new[] { "[Hourglass(1)]", "[Lamp(1)]" }, Rows());
+			Assert.Equal("score", IteratorUtilities.states.customVariables.variables[0].name);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }

@@ -50,6 +50,9 @@ public static class SceneSaveLoad {
 		SceneStates state = new SceneStates(scene);
 	
 		state.dictNodes = IteratorUtilities.states.dictNodes;
+		state.customVariables = IteratorUtilities.states.customVariables;
+		state.descriptorName = IteratorUtilities.states.descriptorName;
+		state.manipulator = IteratorUtilities.states.manipulator;
         state.makeJson(scene.name);
 
 
