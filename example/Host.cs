@@ -156,7 +156,7 @@ public static partial class Host
 		Input.SetKey(key, false);
 	}
 
-	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, frames N.
+	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, mouse X Y (screen pixels), press [BUTTON], release [BUTTON], frames N.
 	public static string Do(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
@@ -174,6 +174,12 @@ public static partial class Host
 				ok = Pick(nv[0], int.Parse(nv[1]));
 				break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+			case "mouse":
+				string[] xy = rest.Split(' ');
+				Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+				break;
+			case "press": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), true); break;
+			case "release": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), false); break;
 			case "frames": Frames(int.Parse(rest)); return null;
 			case "": return null;
 			default: return "unknown command: " + line;

@@ -297,5 +297,40 @@ namespace Tests
 			Assert.Equal("score", IteratorUtilities.states.customVariables.variables[0].name);
 			Assert.Empty(Engine.exceptions);
 		}
+
+		// The older machine is in the scene switched off; nothing in the game opens its flip menu.
+		[Fact]
+		public void J25_OlderCreatorMachine()
+		{
+			Resources.FindObjectsOfTypeAll<SceneCreate>()[0].transform.root.gameObject.SetActive(true);
+			Host.Frames(2);
+			FurnitureCreator fc = GameObject.Find("FurnitureCreator").GetComponent<FurnitureCreator>();
+			Vector2 holder = fc.transform.position + new Vector3(0.2f, 0.2f, 0f);
+			MouseAt(new Vector2(4.5f, 0f));
+			Click(0, true);
+			Click(0, false);
+			GameObject chair = GameObject.FindGameObjectWithTag("CreatorItem");
+			Assert.Equal("Chair(Clone)", chair.name);
+			Drag(holder, new Vector2(0.1f, 0.1f));
+			Assert.Equal("Chair_0", chair.name);
+			Assert.Equal(new[] { chair }, fc.furnList);
+			Assert.Equal(new[] { 9, 6 }, new[] { chair.GetComponent<AdjustableObject>().originWidthIndex, chair.GetComponent<AdjustableObject>().originHeightIndex });
+			MouseAt(new Vector2(4.5f, 0f));
+			Click(0, true);
+			Click(0, false);
+			GameObject second = GameObject.FindGameObjectWithTag("CreatorItem");
+			Drag(holder, new Vector2(0.1f, 0.1f));
+			Assert.Single(fc.furnList);
+			Assert.Equal("FurnitureHolder", second.transform.parent.name);
+			CreatorContextMenu menu = chair.GetComponent<CreatorContextMenu>();
+			menu.getGUIBoxRect();
+			menu.showGUI = true;
+			Input.mousePosition = new Vector3(menu.guiBoxRect.x + 10f, UnityEngine.Screen.height - menu.guiBoxRect.y - 10f, 0f);
+			Click(0, true);
+			Click(0, false);
+			Assert.True(chair.transform.localScale.x < 0f);
+			Assert.False(menu.showGUI);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }

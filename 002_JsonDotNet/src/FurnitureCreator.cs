@@ -163,7 +163,7 @@ public class FurnitureCreator : MonoBehaviour
 		creatorItem.transform.parent = GameObject.Find("FurnitureHolder").transform;
 		creatorItem.transform.localPosition = new Vector3 (0, 0, furn.transform.position.z);
 		creatorItem.tag = "CreatorItem";
-		currentFurn = nextFurn;
+		currentFurn = newFurnName = nextFurn;
 	}
 
 
