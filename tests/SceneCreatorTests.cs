@@ -223,6 +223,7 @@ namespace Tests
 			MouseAt(new Vector2(-5f, -4f));
 			Do("click Lamp(1)");
 			Assert.Same(lamp, book.grabbedGO);
+			// The selected object follows the mouse until the button is let go.
 			Click(0, true);
 			Click(0, false);
 			SceneCreatorItemListEntry[] rows = book.sceneItemListParent.GetComponentsInChildren<SceneCreatorItemListEntry>();
