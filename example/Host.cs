@@ -82,7 +82,7 @@ public static partial class Host
 			{
 				Text[] labels = go.GetComponentsInChildren<Text>();
 				foreach (Text l in labels) parts.Add(l);
-				lines.Add("[" + (labels.Length > 0 ? string.Join(" | ", labels.Select(l => l.text).Where(s => s != "")) : go.name) + "]");
+				lines.Add("[" + (labels.Length > 0 ? string.Join(" | ", labels.Select(l => l.text).Where(s => s != "")) : Picture(b)) + "]");
 			}
 			else if (f != null && f.enabled)
 			{
@@ -99,10 +99,17 @@ public static partial class Host
 		return lines;
 	}
 
-	// NAME is an object name or a button label; SCOPE/NAME takes the one nearest to a text reading SCOPE.
+	// A button without a label shows its picture.
+	static string Picture(Button b)
+	{
+		Image i = b.targetGraphic as Image;
+		return i != null && i.sprite != null ? i.sprite.name : b.name;
+	}
+
+	// NAME is an object name, a button label or picture; SCOPE/NAME takes the one nearest to a text reading SCOPE.
 	static T Find<T>(string name) where T : Component
 	{
-		System.Func<T, bool> match = c => c.name == name || (c is Button && c.GetComponentsInChildren<Text>().Any(l => l.text == name));
+		System.Func<T, bool> match = c => c.name == name || (c is Button && (c.GetComponentsInChildren<Text>().Any(l => l.text == name) || Picture(c as Button) == name));
 		int slash = name.LastIndexOf('/');
 		if (slash <= 0) return Shown().SelectMany(g => g.GetComponents<T>()).FirstOrDefault(c => match(c));
 		string scope = name.Substring(0, slash);
@@ -149,7 +156,7 @@ public static partial class Host
 		Input.SetKey(key, false);
 	}
 
-	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, frames N.
+	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, mouse X Y (screen pixels), press [BUTTON], release [BUTTON], frames N.
 	public static string Do(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
@@ -167,6 +174,12 @@ public static partial class Host
 				ok = Pick(nv[0], int.Parse(nv[1]));
 				break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+			case "mouse":
+				string[] xy = rest.Split(' ');
+				Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+				break;
+			case "press": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), true); break;
+			case "release": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), false); break;
 			case "frames": Frames(int.Parse(rest)); return null;
 			case "": return null;
 			default: return "unknown command: " + line;

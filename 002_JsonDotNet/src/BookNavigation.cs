@@ -418,6 +418,7 @@ public class BookNavigation : MonoBehaviour
             if (sceneGOs.Contains(grabbedGO))
                 sceneGOs.Remove(grabbedGO);
             Destroy(grabbedGO);
+            UpdateSceneContentsList();
         }
     }
 
@@ -1062,7 +1063,7 @@ public class BookNavigation : MonoBehaviour
             }
             else
             {
-                AdjustableObject child = go.GetComponentInChildren<AdjustableObject>();
+                AdjustableObject child = go.GetComponentInChildren<AdjustableObject>(true);
                 if (child != null)
                 {
                     if (child.name.ToLower().StartsWith(start.ToLower()))
