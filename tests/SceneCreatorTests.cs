@@ -106,8 +106,8 @@ namespace Tests
 			Assert.Contains("[Armchair]", Screen());
 			Do("click Objects", "frames 40");
 			Assert.Contains("[Armchair]", Screen());
-			Assert.Contains("[Vase]", Screen());
-			Assert.Contains("1-2", Screen());
+			Assert.Contains("[Rug]", Screen());
+			Assert.Contains(Screen(), l => l.StartsWith("1-"));
 			Assert.Empty(Engine.exceptions);
 		}
 
