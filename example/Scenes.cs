@@ -14,6 +14,7 @@ public static partial class Scenes
 		Engine.RegisterScene("descriptor", () => { Services(); Descriptor(); });
 		Engine.RegisterScene("charCreator", () => { Services(); CharCreator(); });
 		RegisterTitlePrefabs();
+		RegisterHub();
 	}
 
 	// The persistent GameControl with its services, made once in the first scene and kept across loads.

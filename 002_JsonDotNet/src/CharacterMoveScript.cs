@@ -55,6 +55,33 @@ public class CharacterMoveScript : MonoBehaviour {
                 }
             }
         }
+        if (isOnTargetMoving) {
+            if (detectReachTarget()) {
+                isOnTargetMoving = false;
+                if (goSit) {
+                    if (faceRight != sitToRight) {
+                        TurnAround();
+                    }
+                    goSit = false;
+                    isSit = true;
+                }
+                if (rtcallback != null) {
+                    rtcallback();
+                }
+            } else {
+                moveHorizontal(targetingPoint > transform.position.x, false);
+            }
+        }
+        if (isOnDetectMoving) {
+            if (detectTarget != null && (reachCenter ? Mathf.Abs(detectTarget.transform.position.x - transform.position.x) < Mathf.Abs(maxSpeed * Time.deltaTime) : isPlayerEnterCollider(detectTarget))) {
+                isOnDetectMoving = false;
+                if (rtcallback != null) {
+                    rtcallback();
+                }
+            } else {
+                moveHorizontal(chaseRight, false);
+            }
+        }
     }
 
     public void addNewCallBack(ReachTargetCallback newCallback) {

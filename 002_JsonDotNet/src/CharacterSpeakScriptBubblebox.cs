@@ -96,6 +96,9 @@ public class CharacterSpeakScriptBubblebox : MonoBehaviour
 		
 			content.GetComponent<Button> ().onClick.RemoveAllListeners ();
 			contentText.text = choiceStrs [currPage];
+			btnSelect.SetActive (true);
+			btnLeft.SetActive (true);
+			btnRight.SetActive (true);
 			btnSelect.GetComponent<Button> ().onClick.RemoveAllListeners ();
 			btnSelect.GetComponent<Button> ().onClick.AddListener (() => {
 				choiceClick ();

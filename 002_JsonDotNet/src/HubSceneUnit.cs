@@ -10,6 +10,7 @@ public class HubSceneUnit : SceneUnit {
 	public static HubSceneUnit getInstance(){
 		if(hubSceneUnit==null){
 			hubSceneUnit=new HubSceneUnit();
+			new HubSceneReader();
 		}
 
 		return hubSceneUnit;

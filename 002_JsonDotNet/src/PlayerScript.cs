@@ -15,7 +15,7 @@ public class PlayerScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-       
+        bottomGround = GameObject.FindGameObjectsWithTag("BottomGround")[0];
         animator = GetComponent<Animator>();
     }
 

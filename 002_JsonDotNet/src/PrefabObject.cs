@@ -18,6 +18,7 @@ public class PrefabObject : MonoBehaviour {
 	public PrefabObject(string name, string path, Vector3 poz) {
 		this.poz = poz;		
 		this.name = name;		
+		this.path = path;
 	}
 	
 	public string Name {
@@ -60,7 +61,7 @@ public class PrefabObject : MonoBehaviour {
 	}
 	
 	public void instantiatePrefab(Vector3 offset) {
-		GameObject go = GameObject.Instantiate (prefabGameObject) as GameObject;
+		GameObject go = GameObject.Instantiate (Resources.Load (path)) as GameObject;
 		go.transform.position = poz + offset;
 	}
 

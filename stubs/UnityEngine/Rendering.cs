@@ -204,6 +204,22 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> m_Params = new Dictionary<string, object>();
 		string m_State = "";
+		List<string[]> m_Transitions = new List<string[]>();
+		// Host side: a transition of the controller asset, taken when the state is next read and every condition holds ("p": bool p set, "!p": not set; none: the state has played).
+		public void AddTransition(string from, string to, params string[] conditions)
+		{
+			string[] t = new string[conditions.Length + 2];
+			t[0] = from; t[1] = to;
+			conditions.CopyTo(t, 2);
+			m_Transitions.Add(t);
+		}
+		bool Holds(string[] t)
+		{
+			if (t[0] != m_State) return false;
+			for (int i = 2; i < t.Length; i++)
+				if (t[i].StartsWith("!") == GetBool(t[i].TrimStart('!'))) return false;
+			return true;
+		}
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
 		public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && (bool)v; }
 		public void SetFloat(string name, float value) { m_Params[name] = value; }
@@ -212,7 +228,11 @@ namespace UnityEngine
 		public int GetInteger(string name) { object v; return m_Params.TryGetValue(name, out v) ? (int)v : 0; }
 		public void SetTrigger(string name) { m_Params[name] = true; }
 		public void Play(string stateName) { m_State = stateName; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { m_Name = m_State, normalizedTime = 1f }; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+		{
+			foreach (string[] t in m_Transitions) if (Holds(t)) { m_State = t[1]; break; }
+			return new AnimatorStateInfo { m_Name = m_State, normalizedTime = 1f };
+		}
 	}
 
 	public class AudioClip : Object
