@@ -13,7 +13,7 @@ public class Podium : MonoBehaviour {
 	void Start () {
 		scoreText = gameObject.transform.Find ("ScoreBoard").GetChild(0).gameObject;
 		scoreText.GetComponent<TextMesh> ().text = score + string.Empty;
-		player = FindObjectOfType<PlayerPD> ().gameObject;
+		player = GameObject.Find ("Player") ?? FindObjectOfType<PlayerPD> ().gameObject;
 	}
 	
 	// Update is called once per frame
