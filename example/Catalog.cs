@@ -8,5 +8,6 @@ public static partial class Scenes
 		lib.Add("Background9", Ui.Sprite("Background9"), new[] { "Backgrounds" }, "", "");
 		CatalogBook(lib);
 		CatalogProps(lib);
+		CatalogScriptor(lib);
 	}
 }

@@ -34,7 +34,6 @@ public class ActionContentInput : MonoBehaviour {
 		index = 0;
 		prevAction = "";
 		prevParam1Input = "Input Object";
-		ScriptorControl.instance.panel.initObjectList (ownerDropDown);
 	}
 
 	public void setContent (ActionStateNode a) {
@@ -95,11 +94,12 @@ public class ActionContentInput : MonoBehaviour {
 		}
         //for the paramlist
         i = 0;
-        foreach (string s in asn.pList)
+        foreach (string s in asn.pList.ToArray ())
         {
             parameterInput[i].text = s;
             i++;
         }
+        dropdownInput.value = dropdownInput.options.FindIndex (o => asn.pList.Contains (o.text));
     }
 
     public void SetActionDropDown(int i) {

@@ -108,9 +108,8 @@ using System.Linq;
                 ChoiceStateNode state = draggy.state as ChoiceStateNode;
                 state.choices.Add (new IndexAndContent());
                 draggy.state = state;
-            } else {
-                so.SetInputFieldContent (newContent, once);
             }
+            so.SetInputFieldContent (newContent, once);
 
             // Fix length if necessary
             if (choices.Count > 2) {

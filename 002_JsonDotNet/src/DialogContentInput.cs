@@ -16,7 +16,6 @@ public class DialogContentInput : MonoBehaviour {
 	void Start () {
 		this.prevStr = string.Empty;
 		this.prevOwner = string.Empty;
-		ScriptorControl.instance.panel.initOwnerList(this.ownerLB);
 	}
 
 	public void setContent(DialogStateNode d) {
@@ -34,6 +33,7 @@ public class DialogContentInput : MonoBehaviour {
 			ownerLB.value = index;
 		}
 		this.field.text = dsn.content;
+		tt.toggle.isOn = !dsn.speaking;
 	}
 
 	public void setDsn(DialogStateNode d) {

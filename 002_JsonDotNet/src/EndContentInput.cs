@@ -51,7 +51,6 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 		variablePasses = 0;
 		passes.Add(passVariables);
 		myVariables = new List<string>();
-		otherScriptVariables = new List<string>();
 	}
 	/// <summary>
 	/// Stays false while saved pairs still wait to become rows; meanwhile Update does not write the
@@ -91,9 +90,9 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 			Dropdown left = go.transform.Find("LeftSideVariableDropdown").GetComponent<Dropdown>();
 			Dropdown right = go.transform.Find("RightSideVariableDropdown").GetComponent<Dropdown>();
 			if(left.value > 0 && right.value > 0) {
-				// Passes the left (this script) name first; AddVariablePair keys the pair by the
-				// right-side name.
-				esn.AddVariablePair(left.options[left.value].text,right.options[right.value].text);
+				// Passes the right (next script) name first, so AddVariablePair keys the pair by the
+				// left-side name that run reads.
+				esn.AddVariablePair(right.options[right.value].text,left.options[left.value].text);
 			}
 		}
 	}
@@ -115,11 +114,11 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 			}
 		}
 		// Restores the saved pairs once, after the next script's variables exist to match against;
-		// each key goes to the right dropdown and each value to the left one.
+		// each key goes to the left dropdown and each value to the right one.
 		if(otherScriptVariables.Count > 0 && !SetFaceFromSave && otherVariablesLoaded) {
 			foreach(string key in esn.variablePairs.Keys) {
 				Debug.Log("adding variable pair "+key+" "+esn.variablePairs[key]);
-				AddVariablePass(key, esn.variablePairs[key]);
+				AddVariablePass(esn.variablePairs[key], key);
 			}
 			SetFaceFromSave = true;
 		}
@@ -278,6 +277,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 	public void SetUpLeftVariablePass(GameObject pass) {
 		RefreshMyVariables();
 		Transform passVariableDropdown = pass.transform.Find("LeftSideVariableDropdown");
+		int chosen = passVariableDropdown.GetComponent<Dropdown>().value;
 		passVariableDropdown.GetComponent<Dropdown>().ClearOptions();
 		List<Dropdown.OptionData> opts = new List<Dropdown.OptionData>();
 		opts.Add(new Dropdown.OptionData("None"));
@@ -285,6 +285,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 			opts.Add(new Dropdown.OptionData(s));
 		}
 		passVariableDropdown.GetComponent<Dropdown>().AddOptions(opts);
+		passVariableDropdown.GetComponent<Dropdown>().value = chosen;
 	}
 	/// <summary>
 	/// Builds the right-side options from the next script's variables, leaving out any value
@@ -292,6 +293,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public void SetUpRightVariablePass(GameObject pass,int passNum = 99) {
 		Transform passVariableDropdown = pass.transform.Find("RightSideVariableDropdown");
+		int chosen = passVariableDropdown.GetComponent<Dropdown>().value;
 		passVariableDropdown.GetComponent<Dropdown>().ClearOptions();
 		List<string> used = new List<string>();
 		int counter = 0;
@@ -312,6 +314,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 			}
 		}
 		passVariableDropdown.GetComponent<Dropdown>().AddOptions(opts);
+		passVariableDropdown.GetComponent<Dropdown>().value = chosen;
 	}
 
 

@@ -151,7 +151,7 @@ public class StickerManager : MonoBehaviour
 				oldIndex = draggable.state.index;
 				int newIndex = StateFactory.ReturnAndIncrementIndex ();
 
-				GameObject newSticker = createStickerGO (draggable.state);
+				GameObject newSticker = createStickerGO (nodeFromDict (SceneStates.DictFromNode (draggable.state)));
 				newSticker.GetComponent<DraggableSticker> ().state.index = newIndex;
 				newSticker.transform.position = stick.transform.position + new Vector3 (0, -4f, 0); 
 				newStickers.Add (newSticker);
@@ -174,6 +174,8 @@ public class StickerManager : MonoBehaviour
 						if (indexToSticker.ContainsKey (indexAndContent.index)) {
 							Debug.Log (j);
 							connect (newS, indexToSticker [indexAndContent.index]);
+						} else {
+							indexAndContent.index = -1;
 						}
 						j++;
 					}
@@ -181,8 +183,14 @@ public class StickerManager : MonoBehaviour
 
 				}
 
-				if (indexToSticker.ContainsKey (newDraggable.state.next)) {
-					connect (newS, indexToSticker [newDraggable.state.next]);
+				int next = newDraggable.state.next;
+				newDraggable.state.next = -1;
+				IfStateNode ifCopy = newDraggable.state as IfStateNode;
+				if (ifCopy != null) {
+					ifCopy.nextF = -1;
+				}
+				if (indexToSticker.ContainsKey (next)) {
+					connect (newS, indexToSticker [next]);
 				}
 					
 			}
@@ -547,6 +555,12 @@ public class StickerManager : MonoBehaviour
 				if (index >= 0) {
 					cNode.choices [index].index = -1;
 				}
+			}
+			IfStateNode ifNode = sourceState as IfStateNode;
+			if (ifNode != null && ifNode.nextF == targetState.index && targetLine.GetComponent<Line> ().source.GetComponent<StringNode> ().els) {
+				ifNode.nextF = -1;
+			} else if (sourceState.next == targetState.index) {
+				sourceState.next = -1;
 			}
 
 

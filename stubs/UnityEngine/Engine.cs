@@ -35,7 +35,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_Objects.ToList()) if (go.transform.m_Parent == null) DestroyNow(go);
 			foreach (Object asset in s_Assets.Values) if (asset is GameObject) foreach (Transform t in ((GameObject)asset).transform.Subtree()) t.gameObject.m_Destroyed = true;
 			s_Objects.Clear(); s_PendingAwake.Clear(); s_Coroutines.Clear(); s_DestroyQueue.Clear(); s_Invokes.Clear();
-			s_Scenes.Clear(); s_Resources.Clear(); s_Assets.Clear();
+			s_Scenes.Clear(); s_Resources.Clear(); s_Assets.Clear(); s_Order.Clear();
 			s_PendingScene = null; s_MouseTarget = s_MouseOver = null; s_Loading = 0; s_BuildingAsset = false;
 			activeScene = ""; frameCount = 0; Time.time = 0f; Time.deltaTime = 0f;
 			exceptions.Clear(); Debug.log.Clear(); Input.Reset();
@@ -218,9 +218,19 @@ namespace UnityEngine
 			}
 		}
 
+		// The project's script execution order: types given a later order run after the others, each frame's messages in that order.
+		static Dictionary<Type, int> s_Order = new Dictionary<Type, int>();
+		public static void SetExecutionOrder(Type type, int order) { s_Order[type] = order; }
+		static IEnumerable<Behaviour> Ordered()
+		{
+			if (s_Order.Count == 0) return Live();
+			int order;
+			return Live().OrderBy(b => s_Order.TryGetValue(b.GetType(), out order) ? order : 0);
+		}
+
 		static void Broadcast(string name)
 		{
-			foreach (Behaviour b in Live())
+			foreach (Behaviour b in Ordered())
 				if (b.m_Started && !b.m_Destroyed && b.enabled && b.m_GameObject.activeInHierarchy) Call(b, name);
 		}
 
@@ -233,15 +243,11 @@ namespace UnityEngine
 			frameCount++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (Behaviour b in Live())
-			{
-				if (b.m_Started) continue;
-				b.m_Started = true;
-				Call(b, "Start");
-			}
+			StartNew();
 			Broadcast("FixedUpdate");
 			MouseEvents();
 			UnityEngine.EventSystems.EventSystem.Process();
+			StartNew();
 			Broadcast("Update");
 			RunCoroutines(false);
 			RunInvokes();
@@ -249,6 +255,16 @@ namespace UnityEngine
 			Broadcast("OnGUI");
 			RunCoroutines(true);
 			EndFrame();
+		}
+		// Start for behaviours not started yet; those made by the mouse events start before this frame's Update, as Unity's delayed start does.
+		static void StartNew()
+		{
+			foreach (Behaviour b in Ordered())
+			{
+				if (b.m_Started) continue;
+				b.m_Started = true;
+				Call(b, "Start");
+			}
 		}
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
 
@@ -414,6 +430,16 @@ namespace UnityEngine
 					f.SetValue(to, CopyValue(f.GetValue(from), map, ownType));
 				}
 			}
+		}
+
+		// A script added to an object has its serialized lists and arrays empty, never null, as Unity's serializer makes them.
+		internal static void EmptySerializedLists(Component c)
+		{
+			if (!(c is MonoBehaviour) || c.GetType().Assembly == typeof(Engine).Assembly) return;
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if ((f.FieldType.IsArray || f.FieldType.IsGenericType) && Serialized(f) && f.GetValue(c) == null)
+						f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 		}
 
 		static bool Serialized(FieldInfo f)

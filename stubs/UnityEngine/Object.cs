@@ -184,6 +184,7 @@ namespace UnityEngine
 			if (type == typeof(Transform)) return transform;
 			if (type == typeof(RectTransform) && transform is RectTransform) return transform;
 			Component c = AddComponentInternal(type);
+			Engine.EmptySerializedLists(c);
 			Engine.ComponentAdded(c);
 			return c;
 		}
