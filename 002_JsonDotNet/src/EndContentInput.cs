@@ -60,7 +60,6 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 	public List<string> myVariables;
 	public List<string> otherScriptVariables;
 	void RefreshMyVariables() {
-		VariableManager.instance.LoadVariables();
 		myVariables = new List<string>();
 		Dictionary<string,Dictionary<string, ValueAndType>> dict = VariableManager.instance.variables;
 		foreach(string key1 in dict.Keys) {

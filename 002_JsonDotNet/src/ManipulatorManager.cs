@@ -57,6 +57,7 @@ public class ManipulatorManager : MonoBehaviour
     {
         // The map is rebuilt from scratch, so pairs from rows no longer shown or since changed do
         // not survive the save.
+        SetSceneState(IteratorUtilities.states);
         IteratorUtilities.states.manipulator.characterManipulations = new Dictionary<string, List<string>>();
 
         foreach (var input in manipulations)

@@ -506,6 +506,8 @@ public class StickerManager : MonoBehaviour
 
 						setN.Connect (getN);
 						getN.Connect (setN);
+						if (setInput != null)
+							setInput.gameObject.SetActive (false);
 
 						temp.GetComponent<Line> ().source = setN.gameObject;
 						temp.GetComponent<Line> ().target = getN.gameObject;
@@ -929,7 +931,7 @@ public class StickerManager : MonoBehaviour
 								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().leftInput.gameObject, true, true);
 							} if (ifState.right == vstate.Equation ()) {
 
-								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, true, true);
+								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, false, true);
 							}
 						}
 					}
@@ -938,7 +940,7 @@ public class StickerManager : MonoBehaviour
 						int index = 0;
 						bool found = false;
 						foreach (string s in actionState.pList) {
-							if (s == vstate.owner + ":" + vstate.displayName) {
+							if (s == vstate.Equation ()) {
 								found = true;
 								break;
 							}
@@ -967,7 +969,7 @@ public class StickerManager : MonoBehaviour
 							if (ifState.left == vstate.Equation ()) {
 								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().leftInput.gameObject, true, true);
 							} if (ifState.right == vstate.Equation ()) {
-								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, true, true);
+								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, false, true);
 							}
 						}
 					}
@@ -1024,7 +1026,7 @@ public class StickerManager : MonoBehaviour
 								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, d2.GetComponent<IfContentInput> ().leftInput.gameObject, true, true);
 							} if (ifState.right == mstate.Equation ()) {
 
-								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, d2.GetComponent<IfContentInput> ().rightInput.gameObject, true, true);
+								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, d2.GetComponent<IfContentInput> ().rightInput.gameObject, false, true);
 							}
 						}
 						foreach (DraggableSticker actionSticker in actions) {

@@ -52,7 +52,7 @@ public class VariableNode : MonoBehaviour {
     public void RefreshConnection() {
         GameObject oc = connected.gameObject;
         bool then = connected.then;
-        ScriptorControl.instance.stickerManager.disconnect(this.gameObject, connected.gameObject);
+        ScriptorControl.instance.stickerManager.disconnect(this.gameObject, connected.gameObject, true);
         ScriptorControl.instance.stickerManager.connect(this.gameObject, oc, then, true);
     }
     DraggableSticker TopSticker(Transform g) {
