@@ -382,7 +382,8 @@ namespace Tests
 			// dragging the empty board moves it with the mouse
 			Host.Frames(20);
 			Mouse(500, 300); Down(); Mouse(400, 250); Up();
-			Assert.Equal(new Vector3(100f / 76.8f, 50f / 76.8f, -10f).ToString(), cam.transform.position.ToString());
+			Assert.Equal(100f / 76.8f, cam.transform.position.x, 3);
+			Assert.Equal(50f / 76.8f, cam.transform.position.y, 3);
 			Input.SetAxis("Horizontal", 1f); Host.Frames(10); Input.SetAxis("Horizontal", 0f);
 			Assert.Equal(100f / 76.8f + 2f, cam.transform.position.x, 3);
 			Do("click Go to Start", "frames 45");
