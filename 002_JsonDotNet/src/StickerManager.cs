@@ -151,7 +151,7 @@ public class StickerManager : MonoBehaviour
 				oldIndex = draggable.state.index;
 				int newIndex = StateFactory.ReturnAndIncrementIndex ();
 
-				GameObject newSticker = createStickerGO (draggable.state);
+				GameObject newSticker = createStickerGO (nodeFromDict (SceneStates.DictFromNode (draggable.state)));
 				newSticker.GetComponent<DraggableSticker> ().state.index = newIndex;
 				newSticker.transform.position = stick.transform.position + new Vector3 (0, -4f, 0); 
 				newStickers.Add (newSticker);
@@ -174,6 +174,8 @@ public class StickerManager : MonoBehaviour
 						if (indexToSticker.ContainsKey (indexAndContent.index)) {
 							Debug.Log (j);
 							connect (newS, indexToSticker [indexAndContent.index]);
+						} else {
+							indexAndContent.index = -1;
 						}
 						j++;
 					}
@@ -181,8 +183,14 @@ public class StickerManager : MonoBehaviour
 
 				}
 
-				if (indexToSticker.ContainsKey (newDraggable.state.next)) {
-					connect (newS, indexToSticker [newDraggable.state.next]);
+				int next = newDraggable.state.next;
+				newDraggable.state.next = -1;
+				IfStateNode ifCopy = newDraggable.state as IfStateNode;
+				if (ifCopy != null) {
+					ifCopy.nextF = -1;
+				}
+				if (indexToSticker.ContainsKey (next)) {
+					connect (newS, indexToSticker [next]);
 				}
 					
 			}
@@ -498,6 +506,8 @@ public class StickerManager : MonoBehaviour
 
 						setN.Connect (getN);
 						getN.Connect (setN);
+						if (setInput != null)
+							setInput.gameObject.SetActive (false);
 
 						temp.GetComponent<Line> ().source = setN.gameObject;
 						temp.GetComponent<Line> ().target = getN.gameObject;
@@ -547,6 +557,12 @@ public class StickerManager : MonoBehaviour
 				if (index >= 0) {
 					cNode.choices [index].index = -1;
 				}
+			}
+			IfStateNode ifNode = sourceState as IfStateNode;
+			if (ifNode != null && ifNode.nextF == targetState.index && targetLine.GetComponent<Line> ().source.GetComponent<StringNode> ().els) {
+				ifNode.nextF = -1;
+			} else if (sourceState.next == targetState.index) {
+				sourceState.next = -1;
 			}
 
 
@@ -915,7 +931,7 @@ public class StickerManager : MonoBehaviour
 								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().leftInput.gameObject, true, true);
 							} if (ifState.right == vstate.Equation ()) {
 
-								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, true, true);
+								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, false, true);
 							}
 						}
 					}
@@ -924,7 +940,7 @@ public class StickerManager : MonoBehaviour
 						int index = 0;
 						bool found = false;
 						foreach (string s in actionState.pList) {
-							if (s == vstate.owner + ":" + vstate.displayName) {
+							if (s == vstate.Equation ()) {
 								found = true;
 								break;
 							}
@@ -953,7 +969,7 @@ public class StickerManager : MonoBehaviour
 							if (ifState.left == vstate.Equation ()) {
 								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().leftInput.gameObject, true, true);
 							} if (ifState.right == vstate.Equation ()) {
-								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, true, true);
+								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, dif.GetComponent<IfContentInput> ().rightInput.gameObject, false, true);
 							}
 						}
 					}
@@ -1010,7 +1026,7 @@ public class StickerManager : MonoBehaviour
 								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, d2.GetComponent<IfContentInput> ().leftInput.gameObject, true, true);
 							} if (ifState.right == mstate.Equation ()) {
 
-								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, d2.GetComponent<IfContentInput> ().rightInput.gameObject, true, true);
+								connect (t.transform.GetComponent<VisualVariable> ().getNode.gameObject, d2.GetComponent<IfContentInput> ().rightInput.gameObject, false, true);
 							}
 						}
 						foreach (DraggableSticker actionSticker in actions) {
