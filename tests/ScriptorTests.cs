@@ -198,7 +198,7 @@ namespace Tests
 			Pick(Part<Dropdown>(a, "Action"), "Show Image");
 			Dropdown images = Part<Dropdown>(a, "CustomImage");
 			Assert.True(images.gameObject.activeSelf);
-			Assert.Equal(new[] { "ScriptorSmile", "ScriptorFrown" }, Options(images));
+			Assert.Equal(new[] { "transparent", "Arrow", "Star", "ScriptorSmile", "ScriptorFrown" }, Options(images));
 			Pick(images, "ScriptorFrown");
 			Assert.Equal("Show Image ScriptorFrown", node.actionName + " " + node.pList[0]);
 		}
@@ -362,7 +362,7 @@ namespace Tests
 		public void CharacterManipulationIsSaved()
 		{
 			Do("click Add Manipulation", "pick NewCharacter 1", "click Save Manipulations");
-			Assert.Equal(new[] { "ScriptorAnn(0)", "ScriptorBob(0)" }, Options(Object.FindObjectOfType<ManipulationInput>().initialDropdown));
+			Assert.Equal(new[] { "ScriptorAnn(0)", "ScriptorBob(0)", "Bob(0)", "Player(0)" }, Options(Object.FindObjectOfType<ManipulationInput>().initialDropdown));
 			Assert.Equal("ScriptorAnn(0):ScriptorBob", string.Join(";", Saved().manipulator.characterManipulations.Select(p => p.Key + ":" + string.Join(",", p.Value))));
 			Assert.Empty(Engine.exceptions);
 		}
@@ -426,7 +426,7 @@ namespace Tests
 			Assert.Empty(Engine.exceptions);
 		}
 
-		[Fact(Skip = "J38, second half: the ScenarioRunner scene is built on the runner branch; enable after merging it")]
+		[Fact]
 		public void SavedScriptPlaysInTheScenarioRunner()
 		{
 			Drag(Part(SM.headSticker, "OutputNode"), Dialog(300, 450));
