@@ -63,6 +63,7 @@ public static partial class Scenes
 		LabelledToggle("LockX", tools.transform, "Lock X").onValueChanged.AddListener(book.LockX);
 		LabelledToggle("LockY", tools.transform, "Lock Y").onValueChanged.AddListener(book.LockY);
 		LabelledToggle("Snap", tools.transform, "Snap to grid").onValueChanged.AddListener(snap.Snapping);
+		ToolTips(canvas.transform, tools.transform);
 
 		// The layers list: one row per placed object, front first; rows are dragged to reorder.
 		GameObject layers = Ui.Node("LayersPanel", canvas.transform);
@@ -74,6 +75,7 @@ public static partial class Scenes
 		apm.contentPanel.AddComponent<VerticalLayoutGroup>();
 		book.sceneItemListParent = apm.contentPanel;
 		book.sceneItemListPrefab = LayerRow();
+		SlidingLayers(layers, canvas.transform);
 
 		// Right click on an object: its reference name and variables.
 		GameObject varPanel = Ui.Node("VariablePanel", canvas.transform);
@@ -88,6 +90,7 @@ public static partial class Scenes
 		Ui.Button("SaveVariables", varPanel.transform, "Save", () => { va.SaveValues(); varPanel.SetActive(false); });
 		Ui.Button("CloseVariables", varPanel.transform, "Close", () => varPanel.SetActive(false));
 		varPanel.SetActive(false);
+		DraggableVariables(varPanel);
 
 		GameObject nav = Ui.Node("NavBar", canvas.transform);
 		SharedNavControl snc = nav.AddComponent<SharedNavControl>();

@@ -81,6 +81,7 @@ public static partial class Scenes
 		Ui.Button("RestartButton", end.transform, "Play Again", ssc.RestartGame);
 		Ui.Button("SurveyButton", end.transform, "Take the Survey", ssc.OpenSurveyLink);
 		end.SetActive(false);
+		EndFade(dc.transform, end);
 
 		// Loading blocker, the authoring navigation bar, and the settings menu (text size, restart, close).
 		GameObject ui = Ui.Canvas("UI");
@@ -97,7 +98,7 @@ public static partial class Scenes
 		GameObject menu = Ui.Image("Menu", ui.transform).gameObject;
 		SettingsManager settings = menu.AddComponent<SettingsManager>();
 		settings.texts = new Text[] { db.dialogText, db.choiceText };
-		Ui.Button("MenuButton", ui.transform, "Menu", settings.ToggleMenu);
+		HoverFill(Ui.Button("MenuButton", ui.transform, "Menu", settings.ToggleMenu).transform);
 		Ui.Button("BiggerText", menu.transform, "A+", settings.IncreaseTextSize);
 		Ui.Button("SmallerText", menu.transform, "A-", settings.DecreaseTextSize);
 		Ui.Button("RestartButton", menu.transform, "Restart", ssc.RestartGame);

@@ -40,6 +40,7 @@ namespace UnityEngine
 			activeScene = ""; frameCount = 0; Time.time = 0f; Time.deltaTime = 0f;
 			exceptions.Clear(); Debug.log.Clear(); Input.Reset();
 			Application.quit = false; Application.openedURLs.Clear(); Application.evaluated.Clear();
+			Screen.width = 1024; Screen.height = 768; Screen.fullScreen = false;
 		}
 		public static void RegisterResource(string path, Func<Object> create) { s_Resources[path] = create; s_Assets.Remove(path); }
 
@@ -246,6 +247,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvokes();
 			Broadcast("LateUpdate");
+			GUI.labels.Clear();
 			Broadcast("OnGUI");
 			RunCoroutines(true);
 			EndFrame();

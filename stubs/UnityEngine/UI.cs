@@ -51,6 +51,8 @@ namespace UnityEngine.EventSystems
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 
 	public class BaseEventData
 	{
@@ -81,7 +83,7 @@ namespace UnityEngine.EventSystems
 	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp }
 
 	// Calls the entries set in the inspector for a pointer event on its object.
-	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
 	{
 		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
 		[Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
@@ -89,12 +91,15 @@ namespace UnityEngine.EventSystems
 		void Run(EventTriggerType id, BaseEventData data) { foreach (Entry e in triggers) if (e.eventID == id) e.callback.Invoke(data); }
 		public virtual void OnPointerDown(PointerEventData eventData) { Run(EventTriggerType.PointerDown, eventData); }
 		public virtual void OnPointerUp(PointerEventData eventData) { Run(EventTriggerType.PointerUp, eventData); }
+		public virtual void OnPointerEnter(PointerEventData eventData) { Run(EventTriggerType.PointerEnter, eventData); }
+		public virtual void OnPointerExit(PointerEventData eventData) { Run(EventTriggerType.PointerExit, eventData); }
 	}
 
 	public class EventSystem : UIBehaviour
 	{
 		static List<EventSystem> s_Systems = new List<EventSystem>();
 		static PointerEventData s_Pointer;
+		static GameObject s_Hover;
 		public static EventSystem current { get { return s_Systems.LastOrDefault(s => s != null && s.isActiveAndEnabled); } }
 		public GameObject currentSelectedGameObject;
 
@@ -133,12 +138,27 @@ namespace UnityEngine.EventSystems
 			return null;
 		}
 
+		// The handler of pointer enter under the mouse changes: exit to the old one, enter to the new one.
+		static void Hover(EventSystem es, Vector2 pos)
+		{
+			Graphic top = Hits(pos).FirstOrDefault();
+			IPointerEnterHandler enter = Handler<IPointerEnterHandler>(top != null ? top.gameObject : null);
+			GameObject now = enter != null ? ((Component)enter).gameObject : null;
+			if (now == s_Hover) return;
+			IPointerExitHandler exit = s_Hover != null ? Handler<IPointerExitHandler>(s_Hover) : null;
+			s_Hover = now;
+			PointerEventData data = new PointerEventData(es) { position = pos, pointerEnter = now };
+			if (exit != null) exit.OnPointerExit(data);
+			if (enter != null) enter.OnPointerEnter(data);
+		}
+
 		// The pointer input module: pointer down, up and drags for the handler interfaces, from Input's mouse.
 		internal static void Process()
 		{
 			EventSystem es = current;
 			if (es == null) return;
 			Vector2 pos = Input.mousePosition;
+			Hover(es, pos);
 			if (Input.GetMouseButtonDown(0))
 			{
 				Graphic hit = Hits(pos).FirstOrDefault();
