@@ -18,6 +18,7 @@ public static partial class Host
 		Reset();
 		Application.streamingAssetsPath = Path.GetFullPath(streamingAssets);
 		Directory.CreateDirectory(Application.streamingAssetsPath);
+		AssetServer("file://" + Path.Combine(Application.streamingAssetsPath, "AssetServer") + "/");
 		Resources.Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		Scenes.Register();
 		SceneManager.LoadScene("titleScreen");

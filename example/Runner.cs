@@ -103,6 +103,8 @@ public static partial class Scenes
 		Ui.Button("RestartButton", menu.transform, "Restart", ssc.RestartGame);
 		Ui.Button("CloseButton", menu.transform, "Close", settings.CloseMenu);
 		menu.SetActive(false);
+
+		RunnerAcross(control, ui);
 	}
 
 	static List<MadAction> Actions(params string[] names)

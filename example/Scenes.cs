@@ -24,6 +24,7 @@ public static partial class Scenes
 		GameControl gc = go.AddComponent<GameControl>();
 		gc.resources = go.AddComponent<ResourceLibrary>();
 		Catalog(gc.resources);
+		AssetControls(go, gc.resources);
 		gc.sound = go.AddComponent<SoundBox>();
 		gc.sound.soundClick = new AudioClip { name = "click" };
 		gc.sound.themeSong = new AudioClip { name = "theme" };

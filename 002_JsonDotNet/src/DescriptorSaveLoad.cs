@@ -82,6 +82,7 @@ public class DescriptorSaveLoad : MonoBehaviour {
 		// file with that name is overwritten.
 		string saveName = des.name.Replace(" ",string.Empty) + ".json";
 		
+		Directory.CreateDirectory(Application.streamingAssetsPath + "/Descriptions");
 		File.WriteAllText(Path.Combine(Application.streamingAssetsPath + "/Descriptions",saveName),json);
 		
 		Debug.Log("wrote new file to " + saveName);
@@ -116,7 +117,7 @@ public class DescriptorSaveLoad : MonoBehaviour {
 		// wait until the download is done
 		yield return data;
 		
-		SceneStates states = (JsonConvert.DeserializeObject<SceneSavedStates>(data.text)).ToSceneStates();
+		SceneStates states = (JsonConvert.DeserializeObject<SceneSavedStates>(SaveToPrefs.grabSceneByName(GameControl.instance.projectName, fileName).jsonText ?? data.text)).ToSceneStates();
         // Ties the script's states to the descriptor file that was just saved.
         states.descriptorName = descriptorFileName;
         states.makeJson(fileName);

@@ -31,7 +31,7 @@ public class LoadImageControl : MonoBehaviour
     /// </summary>
     public int openDownloads;
 
-    private static string server_URL = "https://assets.example/game-assets/art/";
+    public static string server_URL = "https://assets.example/game-assets/art/";
 
     /// <summary>
     /// The order matters: the JSON must be preloaded and the preload list built before the crawl

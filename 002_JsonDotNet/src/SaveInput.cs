@@ -24,6 +24,7 @@ public class SaveInput : MonoBehaviour {
 	}
 
 	public void LoadFromFile (Descriptor d) {
+		des = d;
 		nam.text = d.name;
 		tagline.text = d.tagline;
 		description.text = d.description;

@@ -698,7 +698,7 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 		if (!loadInManipulator && !testingScript) {
 			jsonText = SaveToPrefs.grabSceneByName (GameControl.instance.projectName, fileName).jsonText;
 		}
-		if (jsonText == string.Empty) {
+		if (string.IsNullOrEmpty (jsonText)) {
 			//If we did not successfully load a JSON file from memory, attempt to load one at the streaming assets path
 
 			string path = "file:///" + Application.streamingAssetsPath + "/Scriptor/" + fileName + ".json";

@@ -126,7 +126,7 @@ public class SceneStates {
     {
         SceneSavedStates sss = MakeSaveState();
         string json = Newtonsoft.Json.JsonConvert.SerializeObject(sss, Newtonsoft.Json.Formatting.Indented);
-        SaveToPrefs.changeSceneJSON(GameControl.instance.projectName, GameControl.instance.sceneName, json);
+        SaveToPrefs.changeSceneJSON(GameControl.instance.projectName, name, json);
     }
 
     public void RunManipulation()
