@@ -115,12 +115,12 @@ public static partial class Host
 		if (slash <= 0) return Shown().SelectMany(g => g.GetComponents<T>()).FirstOrDefault(c => match(c));
 		string scope = name.Substring(0, slash);
 		name = name.Substring(slash + 1);
-		Text anchor = Shown().Select(g => g.GetComponent<Text>()).FirstOrDefault(t => t != null && t.text == scope && t.GetComponentInParent<Dropdown>() == null && t.GetComponentInParent<InputField>() == null);
-		for (Transform p = anchor != null ? anchor.transform : null; p != null; p = p.parent)
-		{
-			T hit = p.GetComponentsInChildren<T>().FirstOrDefault(c => match(c));
-			if (hit != null) return hit;
-		}
+		foreach (Text anchor in Shown().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.text == scope && t.GetComponentInParent<Dropdown>() == null && t.GetComponentInParent<InputField>() == null))
+			for (Transform p = anchor.transform; p != null; p = p.parent)
+			{
+				T hit = p.GetComponentsInChildren<T>().FirstOrDefault(c => match(c));
+				if (hit != null) return hit;
+			}
 		return null;
 	}
 

@@ -98,7 +98,9 @@ public static partial class Scenes
 		GameObject menu = Ui.Image("Menu", ui.transform).gameObject;
 		SettingsManager settings = menu.AddComponent<SettingsManager>();
 		settings.texts = new Text[] { db.dialogText, db.choiceText };
-		HoverFill(Ui.Button("MenuButton", ui.transform, "Menu", settings.ToggleMenu).transform);
+		Button menuButton = Ui.Button("MenuButton", ui.transform, "Menu", settings.ToggleMenu);
+		menuButton.transform.localPosition = new Vector3(450f, 330f, 0f);
+		HoverFill(menuButton.transform);
 		Ui.Button("BiggerText", menu.transform, "A+", settings.IncreaseTextSize);
 		Ui.Button("SmallerText", menu.transform, "A-", settings.DecreaseTextSize);
 		Ui.Button("RestartButton", menu.transform, "Restart", ssc.RestartGame);

@@ -124,7 +124,7 @@ namespace Tests
 			return JsonConvert.DeserializeObject<SceneSavedStates>(Read(file)).scene.furniture.Single(f => f.name == "Bob(1)");
 		}
 
-		[Fact(Skip = "Needs the sceneCreator and scriptor builders, merged later: their nav bar, SceneSaveLoadInstance, book and sticker manager")]
+		[Fact]
 		public void EditorsSaveBeforeTheyHop()
 		{
 			string file = "NewProjectSystem/00_New Project/01_Scene 1.json";
@@ -263,10 +263,10 @@ namespace Tests
 		public void AssetServerGivesScriptsListingsAndTheArtTheyUse()
 		{
 			string root = assets + "-server";
-			Write(root + "/scriptor/Intro.json", Script(Place("Intro", "Park", "Bench(1)"), null, Say(1, "At the park", 2), new EndStateNode { index = 2, nextScript = "Outro" }));
-			Write(root + "/scriptor/Outro.json", Script(Place("Outro", "Park", "Old Chair(1)", "Bench(2)"), null, Say(1, "Night falls")));
+			Write(root + "/scriptor/Intro.json", Script(Place("Intro", "Meadow", "Bench(1)"), null, Say(1, "At the park", 2), new EndStateNode { index = 2, nextScript = "Outro" }));
+			Write(root + "/scriptor/Outro.json", Script(Place("Outro", "Meadow", "Old Chair(1)", "Bench(2)"), null, Say(1, "Night falls")));
 			Write(root + "/scriptor/Old/Extra.json", "{}");
-			foreach (string png in new[] { "Backgrounds/Park", "Embrace/Actors/Bench", "Embrace/Actors/Old Chair", "Embrace/Actors/Unused" })
+			foreach (string png in new[] { "Backgrounds/Meadow", "Embrace/Actors/Bench", "Embrace/Actors/Old Chair", "Embrace/Actors/Unused" })
 			{
 				Write(root + "/art/" + png + ".png", "");
 				File.WriteAllBytes(root + "/art/" + png + ".png", new Texture2D(8, 4).EncodeToPNG());
@@ -282,7 +282,7 @@ namespace Tests
 				ResourceLibrary lib = GameControl.instance.resources;
 				GameControl.instance.StartCoroutine(lib.myLoadImageControl.loadImageListIntoResourceLibrary());
 				Until(() => !lib.myLoadImageControl.loadingIt);
-				foreach (string name in new[] { "Park", "Bench", "Old Chair" })
+				foreach (string name in new[] { "Meadow", "Bench", "Old Chair" })
 					Assert.Equal(new object[] { true, 8 }, new object[] { lib.GetImage(name).imageLoaded, lib.GetImage(name).sprite.texture.width });
 				Assert.Equal("Embrace/Actors/Old%20Chair.png", lib.GetImage("Old Chair").path);
 				Assert.False(lib.Has("Unused"));

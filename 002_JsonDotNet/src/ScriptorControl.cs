@@ -17,6 +17,9 @@ public class ScriptorControl : MonoBehaviour {
 
 	public void SetFilename (string name) {
 		stickerManager.setName(name);
+		if (ManipulatorManager.instance != null) {
+			ManipulatorManager.instance.SetFileName(name);
+		}
 	}
 
 	public void SetTransitionText (string text) {
