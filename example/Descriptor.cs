@@ -52,5 +52,7 @@ public static partial class Scenes
 		LoadScenes load = canvas.AddComponent<LoadScenes>();
 		Ui.Button("LayoutButton", canvas.transform, "Scene Creator", () => load.LoadScene(LoadScenes.SCENE_CREATOR));
 		Ui.Button("ScriptButton", canvas.transform, "Scriptor", () => load.LoadScene(LoadScenes.SCRIPTOR));
+		ColourPicker(canvas.transform);
+		PartPicker(canvas.transform, "FunitureCreator/CustomImages", 2);
 	}
 }

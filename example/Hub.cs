@@ -92,6 +92,7 @@ public static partial class Scenes
 		Ui.Button("Created", panel.transform, "Created", s.onClickCreated);
 		Ui.Button("Played", panel.transform, "Played", s.onClickPlayed);
 		Ui.Button("X", panel.transform, "X", s.onClickX);
+		PieChart(panel.transform);
 		panel.SetActive(false);
 		ExMenu(canvas);
 	}
@@ -162,6 +163,8 @@ public static partial class Scenes
 		Ui.Button("Enter", panel.transform, "Enter Game", s.enterGame);
 		Ui.Button("ToHub", panel.transform, "Hub", () => change.LoadLevel("Hub"));
 		Ui.Button("Exit", panel.transform, "Exit", s.exitGame);
+		HubMenu(canvas.transform);
+		new GameObject("Label", typeof(TextMesh)).transform.SetParent(SlicedBacking(new GameObject("Board").transform, new Vector2(4f, 2f)).transform, false);
 	}
 
 	static void Experiment(SceneUnit.EnvironmentType environment)

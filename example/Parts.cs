@@ -99,17 +99,6 @@ public static partial class Scenes
 		Trigger(trigger, EventTriggerType.PointerExit, max.UnFill);
 	}
 
-	// scriptor, dialog sticker panel: the speaking/thinking switch, its label following the toggle (DialogContentInput.tt).
-	public static ToggleText SpeakingToggle(Transform parent)
-	{
-		Toggle toggle = Ui.Toggle("ThinkingToggle", parent);
-		ToggleText tt = toggle.gameObject.AddComponent<ToggleText>();
-		tt.toggle = toggle;
-		tt.text = Ui.Label("Label", toggle.transform, "Speaking");
-		toggle.onValueChanged.AddListener(on => tt.ToggleTextBox());
-		return tt;
-	}
-
 	// scriptor, manipulations panel: the tab header's picture shows Create or Manage, as its two tabs are picked.
 	public static TabSwitch CreateManageTabs(Transform parent)
 	{

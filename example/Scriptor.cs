@@ -312,6 +312,7 @@ public static partial class Scenes
 		GameObject cube = new GameObject("ColliderCube", typeof(LineCollider));
 		cube.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 1f);
 		cube.transform.SetParent(go.transform, false);
+		LineTexture(go);
 		return go;
 	}
 
@@ -462,6 +463,7 @@ public static partial class Scenes
 		Image panel = Ui.Image("ManipulationPanel", canvas);
 		Place(panel.transform, 75f, 120f, 150f, 200f);
 		panel.gameObject.AddComponent<ManipulatorManager>();
+		CreateManageTabs(panel.transform);
 		CreateManipulation cm = panel.gameObject.AddComponent<CreateManipulation>();
 		cm.holder = Ui.Node("Manipulations", panel.transform);
 		cm.toggles = cm.holder.AddComponent<ToggleGroup>();

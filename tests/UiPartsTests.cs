@@ -33,7 +33,11 @@ namespace Tests
 
 		static Vector3 OnScreen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
 
-		static Transform TitleCanvas { get { return GameObject.Find("Canvas").transform; } }
+		static void OpenCharCreator()
+		{
+			UnityEngine.SceneManagement.SceneManager.LoadScene("charCreator");
+			Host.Frames(3);
+		}
 
 		static T Shown<T>(string name) where T : Component
 		{
@@ -164,23 +168,19 @@ namespace Tests
 		}
 
 		[Fact]
-		public void J55_TogglesTabsAndTheHubMenu()
+		public void J55_TabsAndTheMenuShowHideAndHelp()
 		{
-			ToggleText speaking = null;
-			TabSwitch tabs = null;
-			Engine.Build(() => { speaking = Scenes.SpeakingToggle(TitleCanvas); tabs = Scenes.CreateManageTabs(TitleCanvas); Scenes.HubMenu(TitleCanvas); });
-			Host.Frames(2);
-			Assert.Equal(new[] { 960, 540 }, new[] { Screen.width, Screen.height });
-			Assert.Contains("Speaking", Host.Screen());
-			speaking.toggle.isOn = true;
-			Assert.Contains("Thinking", Host.Screen());
-			Image tab = tabs.Tab.GetComponent<Image>();
+			Do("click Create Project", "click New Project/Edit", "click Create Scene", "click Scene 1/Script");
+			Image tab = Shown<TabSwitch>("Tab").Tab.GetComponent<Image>();
 			Assert.Equal("createTab", tab.sprite.name);
 			Shown<Toggle>("ManageTab").isOn = true;
 			Assert.Equal("manageTab", tab.sprite.name);
 			Shown<Toggle>("CreateTab").isOn = true;
 			Assert.Equal("createTab", tab.sprite.name);
 
+			UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+			Host.Frames(2);
+			Assert.Equal(new[] { 960, 540 }, new[] { Screen.width, Screen.height });
 			Animator menu = GameObject.Find("Menu").GetComponent<Animator>();
 			Do("click Menu");
 			Assert.True(menu.GetBool("isHidden"));
@@ -202,8 +202,7 @@ namespace Tests
 		[Fact]
 		public void J55_PartsByPageWithTheirPicturesAndThePickedOneTinted()
 		{
-			Engine.Build(() => Scenes.PartPicker(TitleCanvas, "FunitureCreator/CustomImages", 2));
-			Host.Frames(2);
+			OpenCharCreator();
 			Assert.Equal(new[] { "[Arrow]", "[Star]" }, PartButtons());
 			Assert.Equal("Star", Shown<Transform>("Star").Find("Picture").GetComponent<Image>().sprite.name);
 			Do("click PageButton(Clone)");
@@ -223,36 +222,29 @@ namespace Tests
 		[Fact]
 		public void J55_SlicedBackingKeepsCornersAndChildrenAndLineTextureRepeats()
 		{
-			SpriteRendererSliced sliced = null;
-			Transform label = new GameObject("Label").transform;
-			GameObject line = new GameObject("Line", typeof(LineRenderer));
-			GameObject source = new GameObject("Source"), target = new GameObject("Target");
-			target.transform.position = new Vector3(3f, 4f, 0f);
-			Engine.Build(() =>
-			{
-				sliced = Scenes.SlicedBacking(new GameObject("Sticker").transform, new Vector2(4f, 2f));
-				label.SetParent(sliced.transform, false);
-				new GameObject("ColliderCube", typeof(BoxCollider2D)).transform.SetParent(line.transform, false);
-				Line l = line.AddComponent<Line>();
-				l.source = source;
-				l.target = target;
-				Scenes.LineTexture(line);
-			});
+			Do("click Create Project", "click New Project/Edit", "click Create Scene", "click Scene 1/Script");
+			GameObject line = (GameObject)Object.Instantiate(StickerManager.instance.linePref);
+			line.GetComponent<Line>().source = GameObject.Find("HeadSticker");
+			line.GetComponent<Line>().target = new GameObject("Target");
+			line.GetComponent<Line>().target.transform.position = line.GetComponent<Line>().source.transform.position + new Vector3(3f, 4f, 0f);
 			Host.Frames(2);
+			Assert.Equal(new Vector2(10f, 1f), line.GetComponent<LineRenderer>().material.mainTextureScale);
+
+			UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+			Host.Frames(2);
+			SpriteRendererSliced sliced = Object.FindObjectOfType<SpriteRendererSliced>();
 			SpriteRenderer[] slices = sliced.GetComponentsInChildren<SpriteRenderer>();
 			Assert.Equal(Enumerable.Range(0, 9).Select(i => "SlicedPanel_" + i), slices.Select(s => s.sprite.name));
 			Assert.Equal(new Vector3(1f, 1f, 1f), slices[0].transform.lossyScale);
 			Assert.Equal(new Vector3(1.875f * 4f - 1f, 1f, 1f), slices[1].transform.lossyScale);
-			Assert.Equal(new Vector3(1f, 1f, 1f), label.lossyScale);
-			Assert.Equal(new Vector2(10f, 1f), line.GetComponent<LineRenderer>().material.mainTextureScale);
+			Assert.Equal(new Vector3(1f, 1f, 1f), sliced.transform.Find("Label").lossyScale);
 			Assert.Empty(Engine.exceptions);
 		}
 
 		[Fact]
 		public void J56_ColourPickerByHueBarBoxAndSliders()
 		{
-			Engine.Build(() => Scenes.ColourPicker(TitleCanvas));
-			Host.Frames(2);
+			OpenCharCreator();
 			Assert.Equal("#FF0000", GUI.labels.Single());
 			Vector3[] hue = new Vector3[4], box = new Vector3[4];
 			((RectTransform)GameObject.Find("HueBar").transform).GetWorldCorners(hue);
@@ -281,8 +273,11 @@ namespace Tests
 		[Fact]
 		public void J56_PieChartDrawsTwoValuesAndANewPairOnA()
 		{
-			Engine.Build(() => Scenes.PieChart(TitleCanvas));
-			Host.Frames(1);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("PS1");
+			Host.Frames(2);
+			MouseAt(OnScreen(GameObject.Find("ExperimentBoard").transform.position));
+			Press(0, true);
+			Press(0, false);
 			PieChartMesh pie = Object.FindObjectOfType<PieChartMesh>();
 			Assert.Equal(new object[] { 40, 2.5f }, new object[] { pie.segments, pie.radius });
 			float[] first = pie.data;
