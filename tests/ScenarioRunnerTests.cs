@@ -240,7 +240,7 @@ namespace Tests
 		{
 			Do("click Create Scene");
 			EndStateNode end = End(2, "Scene 2", "The next day");
-			end.AddVariablePair("Custom:score", "RoundCounter(1):Round");
+			end.AddVariablePair("RoundCounter(1):Round", "Custom:score");
 			Save("Scene 1", new List<Furniture>(), "score=4", Say(1, 2, "None", "Day one"), end);
 			Save("Scene 2", new List<Furniture> { Prop("RoundCounter(1)", "Round=1") }, "", Say(1, 2, "None", "Round [RoundCounter(1):Round]"), End(2));
 			Play();

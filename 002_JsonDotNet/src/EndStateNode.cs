@@ -13,8 +13,8 @@ public class EndStateNode : StateNode {
 	public string nextScript;
 	public string transitionText;
 	/// <summary>
-	/// Maps a variable name of the next script to one of this script; run reads the value of each
-	/// mapped name and passes it on under its key.
+	/// Maps one variable name to another; run reads the value of each key and passes it on under
+	/// the mapped name.
 	/// </summary>
 	public Dictionary<string, string> variablePairs;
 
@@ -56,10 +56,10 @@ public class EndStateNode : StateNode {
 			if(variablePairs != null && variablePairs.Count > 0) {
 				IteratorUtilities.passedVariableValues = new Dictionary<string, string>();
 				foreach(string key in variablePairs.Keys) {
-					string value = GameControl.instance.variableManager.GetVariableValue(this.variablePairs[key]);
+					string value = GameControl.instance.variableManager.GetVariableValue(key);
 					// Keys whose value reads as "None" are left out of the passed values.
 					if(value != "None") {
-						IteratorUtilities.passedVariableValues.Add(key ,value);
+						IteratorUtilities.passedVariableValues.Add(this.variablePairs[key] ,value);
 					}
 				}
 			}
@@ -75,11 +75,11 @@ public class EndStateNode : StateNode {
 		Debug.Log("Ending node.  Variable pair count: "+ variablePairs.Count);
 		SceneSaveLoadInstance saveLoad = SceneSaveLoad.instance;
 		foreach(string variable in variablePairs.Keys) {
-			string value =IteratorUtilities.replaceVariables("[" + variablePairs[variable] + "]");
+			string value =IteratorUtilities.replaceVariables("[" + variable + "]");
 
 			//only save floats
 			float calue = 0.0f;
-			string key = variable;
+			string key = variablePairs[variable];
 			Debug.Log(key+" "+value);
 			// Only values that parse as floats are stored, and an existing float key is never
 			// overwritten: "3.5" is stored the first time, while "abc" is skipped.
