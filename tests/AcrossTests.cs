@@ -11,11 +11,6 @@ namespace Tests
 {
 	public class AcrossTests : GameTest
 	{
-		void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		string Active { get { return SceneManager.GetActiveScene().name; } }
 
 		string Read(string path)

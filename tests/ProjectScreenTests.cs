@@ -16,11 +16,6 @@ namespace Tests
 			return Directory.GetFiles(Projects, "*.json", SearchOption.AllDirectories).Select(f => f.Substring(Projects.Length + 1)).OrderBy(f => f).ToArray();
 		}
 
-		void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		// A project "New Project" with two scenes, open on the project screen.
 		public ProjectScreenTests()
 		{

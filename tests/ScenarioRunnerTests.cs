@@ -9,11 +9,6 @@ namespace Tests
 {
 	public class ScenarioRunnerTests : GameTest
 	{
-		void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		// A project "New Project" with "Scene 1", open on the project screen.
 		public ScenarioRunnerTests()
 		{

@@ -26,11 +26,6 @@ namespace Tests
 			book = BookNavigation.instance;
 		}
 
-		static void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		static void MouseAt(Vector2 world)
 		{
 			Input.mousePosition = Camera.main.WorldToScreenPoint(world);

@@ -26,11 +26,6 @@ namespace Tests
 			Do("click Scene 1/Script", "frames 5");
 		}
 
-		static void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		// ---- the mouse: screen pixels, the board under an orthographic camera ----
 		static void Mouse(float x, float y) { Input.mousePosition = new Vector3(x, y, 0f); Host.Frames(1); }
 		static void Mouse(GameObject go) { Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position); Mouse(p.x, p.y); }

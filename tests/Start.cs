@@ -15,5 +15,11 @@ namespace Tests
 		{
 			Host.Start(assets);
 		}
+
+		// Input lines of the start, each of which must find what it names.
+		protected static void Do(params string[] lines)
+		{
+			foreach (string line in lines) Assert.Null(Host.Do(line));
+		}
 	}
 }

@@ -15,11 +15,6 @@ namespace Tests
 			return Directory.GetFiles(Projects, "*.json", SearchOption.AllDirectories).Select(f => f.Substring(Projects.Length + 1)).OrderBy(f => f).ToArray();
 		}
 
-		void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		[Fact]
 		public void StartLoadsTitleScreenWithPersistentServices()
 		{

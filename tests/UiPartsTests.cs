@@ -9,11 +9,6 @@ namespace Tests
 	// The small UI parts, each where its scene's builder puts it; the parts of scenes still to come are built on the title screen.
 	public class UiPartsTests : GameTest
 	{
-		static void Do(params string[] lines)
-		{
-			foreach (string line in lines) Assert.Null(Host.Do(line));
-		}
-
 		static void OpenCreator()
 		{
 			Do("click Create Project", "click New Project/Edit", "click Create Scene", "click Scene 1/Layout");

@@ -1,8 +1,3 @@
-/*
- * A pick list of strings shown one at a time in valueText. Dragging up or down steps through the
- * options, one per itemHeight pixels, and letting go selects the option shown. Input arrives through
- * a ListBoxEventCatcher; while pressed, the sticker board is told a list box is open.
- */
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

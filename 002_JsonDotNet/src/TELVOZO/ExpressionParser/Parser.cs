@@ -1,7 +1,3 @@
-/*
- * Parses an arithmetic string (numbers, + - * / ^, unary minus, parentheses) into the node tree of
- * ExpressionParser.cs. Malformed text throws a FormatException.
- */
 using System;
 using System.Collections.Generic;
 using System.Globalization;
