@@ -205,10 +205,7 @@ public static partial class Scenes
 		((RectTransform)row.transform).sizeDelta = new Vector2(200f, 30f);
 		SceneCreatorItemListEntry entry = row.AddComponent<SceneCreatorItemListEntry>();
 		GameObject handle = Ui.Image("Handle", row.transform).gameObject;
-		EventTrigger trigger = handle.AddComponent<EventTrigger>();
-		EventTrigger.Entry down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
-		down.callback.AddListener(d => entry.SendGrabbedToManager());
-		trigger.triggers.Add(down);
+		Trigger(handle.AddComponent<EventTrigger>(), EventTriggerType.PointerDown, entry.SendGrabbedToManager);
 		Button name = Ui.Button("Name", row.transform, "", entry.ToggleEntry);
 		entry.nameText = name.GetComponentInChildren<Text>();
 		entry.visibilityToggle = Ui.Toggle("Visible", row.transform);

@@ -4,13 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// Stands for an EventTrigger with a Pointer Down entry, as the scene wires it on a UI object.
-public class PointerDownTrigger : MonoBehaviour, IPointerDownHandler
-{
-	public UnityEvent onDown = new UnityEvent();
-	public void OnPointerDown(PointerEventData data) { onDown.Invoke(); }
-}
-
 public static partial class Scenes
 {
 	// The board where a scene's script is built: stickers in the world under the main camera, panels on the screen canvas.
@@ -81,7 +74,7 @@ public static partial class Scenes
 			creators[i] = b.gameObject.AddComponent<CreateStateBtn>();
 			creators[i].type = prefabs[i];
 			creators[i].minimouseTex = new Texture2D(40, 40);
-			b.gameObject.AddComponent<PointerDownTrigger>().onDown.AddListener(creators[i].mouseDown);
+			Trigger(b.gameObject.AddComponent<EventTrigger>(), EventTriggerType.PointerDown, creators[i].mouseDown);
 		}
 		PopupStickerManager popup = PopupPrefab(canvas.transform, creators);
 
@@ -385,7 +378,7 @@ public static partial class Scenes
 		v.displayText = Ui.Label("Name", go.transform);
 		InputField value = At(Ui.Input("Value", go.transform), 60f, 0f, 60f, 30f);
 		value.onEndEdit.AddListener(v.ValueChanged);
-		go.AddComponent<PointerDownTrigger>().onDown.AddListener(v.CreateWorld);
+		Trigger(go.AddComponent<EventTrigger>(), EventTriggerType.PointerDown, v.CreateWorld);
 		return go;
 	}
 

@@ -9,13 +9,6 @@ namespace Tests
 {
 	public class ProjectScreenTests : GameTest
 	{
-		string Projects { get { return Path.Combine(assets, "NewProjectSystem"); } }
-
-		string[] Disk()
-		{
-			return Directory.GetFiles(Projects, "*.json", SearchOption.AllDirectories).Select(f => f.Substring(Projects.Length + 1)).OrderBy(f => f).ToArray();
-		}
-
 		// A project "New Project" with two scenes, open on the project screen.
 		public ProjectScreenTests()
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,6 +15,14 @@ namespace Tests
 		protected GameTest()
 		{
 			Host.Start(assets);
+		}
+
+		protected string Projects { get { return Path.Combine(assets, "NewProjectSystem"); } }
+
+		// The project files under NewProjectSystem, as folder/file, in name order.
+		protected string[] Disk()
+		{
+			return Directory.GetFiles(Projects, "*.json", SearchOption.AllDirectories).Select(f => f.Substring(Projects.Length + 1)).OrderBy(f => f).ToArray();
 		}
 
 		// Input lines of the start, each of which must find what it names.

@@ -8,13 +8,6 @@ namespace Tests
 {
 	public class TitleScreenTests : GameTest
 	{
-		string Projects { get { return Path.Combine(assets, "NewProjectSystem"); } }
-
-		string[] Disk()
-		{
-			return Directory.GetFiles(Projects, "*.json", SearchOption.AllDirectories).Select(f => f.Substring(Projects.Length + 1)).OrderBy(f => f).ToArray();
-		}
-
 		[Fact]
 		public void StartLoadsTitleScreenWithPersistentServices()
 		{
