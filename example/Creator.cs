@@ -118,8 +118,6 @@ public static partial class Scenes
 		ssli.savePanel = Ui.Node("SavePanel", canvas.transform);
 		ssli.sceneName = Ui.Input("SceneName", ssli.savePanel.transform);
 		ssli.savePanel.SetActive(false);
-
-		CreatorMachine(mouse);
 	}
 
 	// The book of objects, backgrounds and characters, with its tabs, pages and search.
@@ -234,14 +232,24 @@ public static partial class Scenes
 		return t;
 	}
 
-	// The older creator machine, in the scene but switched off: a book of blocks, a machine that hands
-	// out the picked block's furniture to drag onto the stage's grid, a resizable background.
-	static void CreatorMachine(GameObject mouse)
+	// The older creator machine, a scene of its own: a book of blocks, a machine that hands out the picked
+	// block's furniture to drag onto the stage's grid, a resizable background, and the buttons that switch
+	// between placing furniture, adjusting it and characters. A right click on a placed item opens its flip menu.
+	static void CreatorMachine()
 	{
+		MainCamera();
+		Ui.EventSystem();
+		GameObject mouse = new GameObject("mouse");
+		mouse.AddComponent<SnapToGridMouse>();
+		new GameObject("Scene");
 		GameObject root = new GameObject("Creator Machine");
 		Texture2D cursor = new Texture2D(16, 16);
 
 		SceneCreate sc = Child(root, "StageControl").AddComponent<SceneCreate>();
+		Transform canvas = Ui.Canvas("Screen Canvas").transform;
+		Ui.Button("FurnitureButton", canvas, "Furniture", sc.CreateFurn);
+		Ui.Button("AdjustButton", canvas, "Adjust", sc.AdjustPos);
+		Ui.Button("CharacterButton", canvas, "Characters", sc.CreateCharacter);
 		sc.cursorNormal = cursor;
 		sc.widthCut = 20;
 		sc.heightCut = 15;
@@ -288,7 +296,6 @@ public static partial class Scenes
 		GameObject shelf = Child(root, "CharacterShelf");
 		shelf.AddComponent<Animator>();
 		shelf.AddComponent<BookListMove>();
-		root.SetActive(false);
 	}
 
 	static GameObject Child(GameObject parent, string name)
@@ -308,7 +315,10 @@ public static partial class Scenes
 		AdjustableObject ao = go.AddComponent<AdjustableObject>();
 		ao.widthBlockNum = width;
 		ao.heightBlockNum = height;
-		go.AddComponent<CreatorContextMenu>().skin = new GUISkin();
+		GUISkin skin = new GUISkin();
+		string[] menu = { "Flip", "Copy", "Paste" };
+		for (int i = 0; i < menu.Length; i++) skin.customStyles[i].normal.background = new Texture2D(35, 35) { name = menu[i] };
+		go.AddComponent<CreatorContextMenu>().skin = skin;
 		return Engine.MakeAsset(go);
 	}
 

@@ -183,13 +183,26 @@ public static partial class Scenes
 		control.JsonFileName = string.Empty;
 		GameObject npc = Place(Thing("Scientist"), 4f, -2.5f, 0f);
 		npc.AddComponent<NPC>().headTexture = Ui.Sprite("ScientistHead");
-		npc.AddComponent<CharacterSpeakScript>().dc = canvas.GetComponent<DialogCanvas>();
+		CharacterSpeakScript speak = npc.AddComponent<CharacterSpeakScript>();
+		speak.dc = canvas.GetComponent<DialogCanvas>();
 		GameObject box = Ui.Node("DialogBox", null);
 		Ui.Button("Content", box.transform, "");
 		Ui.Button("BtnSelect", box.transform, "Select");
 		Ui.Button("BtnLeft", box.transform, "<");
 		Ui.Button("BtnRight", box.transform, ">");
 		npc.AddComponent<CharacterSpeakScriptBubblebox>().dialogboxPrefab = Engine.MakeAsset(box);
+
+		// The scientist's click event: he says his line; once it is heard, a click on him again offers the choices.
+		Button talk = Ui.Button("ScientistTalk", canvas.transform, null, () =>
+		{
+			if (control.onDetection) speak.speakChoice(new List<string> { "Stay calm", "Smile back", "Walk away" });
+			else speak.speakDialog("Welcome to the lab. Today you will watch how a mood spreads from one person to the people who stand around them.");
+		});
+		talk.targetGraphic = talk.GetComponent<Image>();
+		((Image)talk.targetGraphic).sprite = npc.GetComponent<SpriteRenderer>().sprite;
+		talk.transform.position = Camera.main.WorldToScreenPoint(npc.transform.position);
+		((RectTransform)talk.transform).sizeDelta = new Vector2(80f, 160f);
+		ExMenu(canvas.transform);
 	}
 
 	// The dialog canvas: a dialog line, a choice box with its pagers, the speaker's head.

@@ -13,6 +13,7 @@ public static partial class Scenes
 		Engine.RegisterScene("ScenarioRunner", () => { Services(); ScenarioRunner(); });
 		Engine.RegisterScene("descriptor", () => { Services(); Descriptor(); });
 		Engine.RegisterScene("charCreator", () => { Services(); CharCreator(); });
+		Engine.RegisterScene("CreatorMachine", () => { Services(); CreatorMachine(); });
 		RegisterTitlePrefabs();
 		RegisterHub();
 	}

@@ -190,6 +190,16 @@ namespace Tests
 			Press(KeyCode.D, false);
 			Assert.Equal(16f, Made("BlueBackground").Single().transform.position.x);
 			Assert.Equal(2, ScenePool.getInstance().SceneUnitList.Count);
+
+			// Home by the side menu and back: each scene builds again as on its first visit.
+			Do("click Menu", "click Home");
+			Hold(KeyCode.D, 60);
+			Assert.Equal(19.5f, Made("Castle").Single().transform.position.x);
+			Assert.Equal(2, PSSceneUnitCatalog.getInstance().SceneUnitList.Count);
+			Click("ExperimentBoard");
+			Do("click Emotional Contagion");
+			Assert.Equal(4.156f, Made("Counter").Single().transform.position.x);
+			Assert.Single(Made("Background"));
 		}
 
 		[Fact]
@@ -225,30 +235,26 @@ namespace Tests
 			GameObject scientist = Go("Scientist");
 			ScriptorSceneControl control = Go("SceneControl").GetComponent<ScriptorSceneControl>();
 
-			// A line on the dialog canvas holds the player until it is clicked.
-			scientist.GetComponent<CharacterSpeakScript>().speakDialog(" Welcome to the lab ");
-			Host.Frames(1);
-			Assert.Contains("[Welcome to the lab]", Host.Screen());
+			// A click on the scientist: his line holds the player until it is clicked.
+			Do("click Scientist");
+			Assert.Contains(Host.Screen(), l => l.StartsWith("[Welcome to the lab.") && l.Length > 90);
 			ClickAt(new Vector3(3f, 0f, 0f), 1);
 			Host.Frames(20);
 			Assert.Equal(0f, Player.position.x);
-			Assert.True(Host.Click("Welcome to the lab"));
-			Host.Frames(1);
-			Assert.True(control.onDetection);
-			Assert.DoesNotContain("[Welcome to the lab]", Host.Screen());
+			Do("click Dialogbox");
+			Assert.DoesNotContain(Host.Screen(), l => l.StartsWith("[Welcome"));
 			ClickAt(new Vector3(3f, 0f, 0f), 1);
 			Host.Frames(20);
 			Assert.True(Player.position.x > 0.5f);
 
-			// Choices show one page at a time; a pager turns to its page, a click on the choice picks it.
-			scientist.GetComponent<CharacterSpeakScript>().speakChoice(new List<string> { "Red", "Yellow", "Blue" });
-			Host.Frames(1);
-			Assert.Contains("[Red]", Host.Screen());
+			// Clicked again he offers choices, a page each; a pager turns to its page, a click on the choice picks it.
+			Do("click Scientist");
+			Assert.Contains("[Stay calm]", Host.Screen());
 			Assert.True(Camera.main.GetComponent<ExperimentCameraMovement>().isInExperiment);
-			Assert.True(Host.Click("Pager2"));
-			Assert.Contains("[Blue]", Host.Screen());
-			Assert.True(Host.Click("Blue"));
-			Host.Frames(1);
+			Do("click Pager2");
+			Assert.Contains("[Walk away]", Host.Screen());
+			Do("click Walk away");
+			Assert.DoesNotContain("[Walk away]", Host.Screen());
 			Assert.Equal(2, control.nextChoice);
 			Assert.True(control.switchToNext);
 

@@ -294,12 +294,11 @@ namespace Tests
 			Assert.Empty(Engine.exceptions);
 		}
 
-		// The older machine is in the scene switched off; nothing in the game opens its flip menu.
+		// The older machine, a scene of its own: a block fills the machine, its item is dragged onto the grid and flipped from its menu.
 		[Fact]
 		public void J25_OlderCreatorMachine()
 		{
-			Resources.FindObjectsOfTypeAll<SceneCreate>()[0].transform.root.gameObject.SetActive(true);
-			Host.Frames(2);
+			Do("load CreatorMachine");
 			FurnitureCreator fc = GameObject.Find("FurnitureCreator").GetComponent<FurnitureCreator>();
 			Vector2 holder = fc.transform.position + new Vector3(0.2f, 0.2f, 0f);
 			MouseAt(new Vector2(4.5f, 0f));
@@ -318,9 +317,10 @@ namespace Tests
 			Drag(holder, new Vector2(0.1f, 0.1f));
 			Assert.Single(fc.furnList);
 			Assert.Equal("FurnitureHolder", second.transform.parent.name);
+			MouseAt(chair.transform.position);
+			Click(1, true);
+			Click(1, false);
 			CreatorContextMenu menu = chair.GetComponent<CreatorContextMenu>();
-			menu.getGUIBoxRect();
-			menu.showGUI = true;
 			Input.mousePosition = new Vector3(menu.guiBoxRect.x + 10f, UnityEngine.Screen.height - menu.guiBoxRect.y - 10f, 0f);
 			Click(0, true);
 			Click(0, false);

@@ -2,7 +2,8 @@
  * Makes a scene object selectable by mouse. A left click inside its collider, or inside its sprite
  * bounds when it has no collider, reports it to the book as the grabbed object; when two objects
  * overlap, the one with the smaller z wins. A right click inside it while nothing is grabbed hands
- * it to the settings panel and shows that panel. SetSize rescales it uniformly to fit given cell
+ * it to the settings panel and shows that panel; on an item of the creator machine it opens its
+ * context menu. SetSize rescales it uniformly to fit given cell
  * bounds, and the furniture creator writes the grid index fields when the object is dragged and
  * dropped.
  */
@@ -57,6 +58,7 @@ public class AdjustableObject : MonoBehaviour
 		}
 		isDragging = false;
 		beginAdjust = false;
+		ccm = GetComponent<CreatorContextMenu>();
 		if(placed)
 		{
 			placedAlready();
@@ -168,10 +170,11 @@ public class AdjustableObject : MonoBehaviour
 			}
 		}
 
-		// The right click is checked even for tube items, but only while nothing is grabbed. An
-		// object with neither a collider nor a sprite keeps empty default bounds at the origin.
+		// The right click is checked even for tube items, but only while nothing is grabbed or on a
+		// creator machine item. An object with neither a collider nor a sprite keeps empty default
+		// bounds at the origin.
 		if (Input.GetMouseButtonUp(1)) {
-			if (!book.grabbed) {
+			if (ccm != null || !book.grabbed) {
 				Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				Collider2D col = gameObject.transform.GetComponent<Collider2D>();
 				Bounds colB = new Bounds();
@@ -187,6 +190,12 @@ public class AdjustableObject : MonoBehaviour
 
 				if(colB.Contains(new Vector3(point.x, point.y, gameObject.transform.position.z))){
 					//Open the context menu!
+					if (ccm != null) {
+						ccm.getGUIBoxRect();
+						ccm.showGUI = true;
+						GameObject.Find("StageControl").GetComponent<SceneCreate>().whichContextMenuOpen = gameObject;
+						return;
+					}
 					va.owner = this.gameObject;
 					va.gameObject.SetActive(true);
 					return;

@@ -10,6 +10,7 @@ public class ExperimentCircleReader {
 	}
 	
 	public static void readExperiment() {
+		if (ExperimentSceneUnitCatalog.getInstance ().SceneUnitList.Count > 0) return;
 		//ExperimentScene
 		PrefabObject blueBgPo = new PrefabObject("blueBg", "Assets/Prefabs/GameWorld/ScenePool/BlueBackground.prefab", new Vector3(0f, 1.25f, 10f));
 		PrefabObject bg2Po = new PrefabObject ("EmotionalContagionBg", "Assets/Prefabs/Scenario/Background/Background.prefab", new Vector3 (0f, 1.25f, 10f));

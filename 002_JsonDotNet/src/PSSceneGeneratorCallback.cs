@@ -20,6 +20,7 @@ public class PSSceneGeneratorCallback : MonoBehaviour {
 	private void initiatePSCircle(){
 		PSSceneReader.readPs();  //读取静态数据,读取静态数据，建立一个公共场景单位目录
 		psScenePool=PSScenePool.getInstance(); //本身只实例化出一个列表，未装载场景单位
+		psScenePool.PSSceneUnitList.Clear();
 	}
 
 	public void generateNewTransition(Vector3 poz, bool generateRight){

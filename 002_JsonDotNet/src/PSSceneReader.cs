@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class PSSceneReader {
 	public static void readPs() {
+		if(PSSceneUnitCatalog.getInstance().SceneUnitList.Count>0) return;
 		//PS1
 		PrefabObject psBgPo = new PrefabObject("PSBackGround", "Assets/Prefabs/GameWorld/PersonalSpace/PSBackGround.prefab",  new Vector3(0f, 1.25f, 10f));
 		PrefabObject housePo = new PrefabObject("House", "Assets/Prefabs/GameWorld/PersonalSpace/House.prefab", new Vector3(3.5f, 2.5f, 5.0f));

@@ -23,6 +23,7 @@ public class SceneGeneratorCallBack : MonoBehaviour {
 	private void initiateExperimentCircle() {
 		ExperimentCircleReader.readExperiment ();
 		scenePool = ScenePool.getInstance();
+		scenePool.SceneUnitList.Clear ();
 	}
 
 	
