@@ -96,7 +96,12 @@ public static partial class Host
 				lines.Add(go.name + ": {" + (d.value < d.options.Count ? d.options[d.value].text : "") + "} of " + d.options.Count);
 			}
 			else if (t != null && t.enabled && !parts.Contains(t) && t.text != "") lines.Add(t.text);
+			TextMesh m = go.GetComponent<TextMesh>();
+			if (m != null && m.text != "") lines.Add(m.text);
 		}
+		foreach (GUI.Drawn d in GUI.drawn)
+			if (d.button) lines.Add("[" + Label(d) + "]");
+			else if (d.text != "") lines.Add(d.text);
 		return lines;
 	}
 
@@ -105,6 +110,12 @@ public static partial class Host
 	{
 		Image i = b.targetGraphic as Image;
 		return i != null && i.sprite != null ? i.sprite.name : b.name;
+	}
+
+	// A button drawn in OnGUI shows its text, or where it is in screen pixels.
+	static string Label(GUI.Drawn d)
+	{
+		return d.text != "" ? d.text : "button at " + (int)d.rect.center.x + "," + (int)(UnityEngine.Screen.height - d.rect.center.y);
 	}
 
 	// NAME is an object name, a button label or picture; SCOPE/NAME takes the one nearest to a text reading SCOPE.
@@ -127,8 +138,21 @@ public static partial class Host
 	public static bool Click(string name)
 	{
 		Button b = Find<Button>(name);
-		if (b == null || !b.interactable) return false;
+		if (b == null) return ClickGui(name);
+		if (!b.interactable) return false;
 		b.onClick.Invoke();
+		return true;
+	}
+
+	// A button drawn in OnGUI: the mouse goes to it, and the left button goes down and up there.
+	static bool ClickGui(string name)
+	{
+		if (!GUI.drawn.Any(d => d.button && Label(d) == name)) return false;
+		GUI.Drawn hit = GUI.drawn.First(d => d.button && Label(d) == name);
+		Input.mousePosition = new Vector3(hit.rect.center.x, UnityEngine.Screen.height - hit.rect.center.y, 0f);
+		Input.SetMouseButton(0, true);
+		Engine.Step();
+		Input.SetMouseButton(0, false);
 		return true;
 	}
 

@@ -214,6 +214,12 @@ namespace Tests
 			System.Reflection.FieldInfo shown = typeof(NPCBossScript).GetField("displayDialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			Click("Boss");
 			Assert.True((bool)shown.GetValue(boss));
+			// Its page buttons and choices are drawn inside the bubble, where a click reaches them.
+			Assert.Contains("1: You can add any GUI element here, ...", Host.Screen());
+			Do("click " + Host.Screen().First(l => l.StartsWith("[button at")).Trim('[', ']'));
+			Assert.Contains("[Yellow]", Host.Screen());
+			Do("click Red");
+			Assert.Contains("3: This is a sentence. This is a sentence. This is a sentence. This is a sentence. This is a sentence. This is a sentence.", Host.Screen());
 			ClickAt(new Vector3(0f, 3f, 0f));
 			Assert.False((bool)shown.GetValue(boss));
 

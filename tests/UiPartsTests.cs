@@ -240,18 +240,18 @@ namespace Tests
 		public void J56_ColourPickerByHueBarBoxAndSliders()
 		{
 			OpenCharCreator();
-			Assert.Equal("#FF0000", GUI.labels.Single());
+			Assert.Contains("#FF0000", Host.Screen());
 			Vector3[] hue = new Vector3[4], box = new Vector3[4];
 			((RectTransform)GameObject.Find("HueBar").transform).GetWorldCorners(hue);
 			((RectTransform)GameObject.Find("ColourBox").transform).GetWorldCorners(box);
 			MouseAt(new Vector3(hue[0].x + (hue[2].x - hue[0].x) / 3f, hue[0].y + 5f, 0f));
 			Press(0, true);
 			Press(0, false);
-			Assert.Equal("#00FF00", GUI.labels.Single());
+			Assert.Contains("#00FF00", Host.Screen());
 			MouseAt(new Vector3((box[0].x + box[2].x) / 2f, box[2].y, 0f));
 			Press(0, true);
 			Press(0, false);
-			Assert.Equal("#7FFF7F", GUI.labels.Single());
+			Assert.Contains("#7FFF7F", Host.Screen());
 
 			Image sample = GameObject.Find("ColourSample").GetComponent<Image>();
 			Text text = sample.transform.Find("Text").GetComponent<Text>();

@@ -253,7 +253,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvokes();
 			Broadcast("LateUpdate");
-			GUI.labels.Clear();
+			GUI.drawn.Clear();
 			Broadcast("OnGUI");
 			RunCoroutines(true);
 			EndFrame();
@@ -290,6 +290,7 @@ namespace UnityEngine
 		// ---- scenes ----
 		internal static void LoadScene(string name)
 		{
+			name = name.Substring(name.LastIndexOf('/') + 1);
 			string known = s_Scenes.Keys.FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
 			if (known == null) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			s_PendingScene = known;

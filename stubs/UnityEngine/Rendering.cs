@@ -273,20 +273,29 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static GUISkin skin = new GUISkin();
-		// A button reports the mouse released over it this frame; GUI space has y growing downward.
-		public static bool Button(Rect position, string text) { return Input.GetMouseButtonUp(0) && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
-		public static bool Button(Rect position, Texture image) { return Button(position, ""); }
-		// The texts of the labels drawn in this frame's OnGUI.
-		public static List<string> labels = new List<string>();
-		public static void Label(Rect position, string text) { labels.Add(text); }
-		public static void Label(Rect position, string text, GUIStyle style) { labels.Add(text); }
+		// What this frame's OnGUI drew, in screen space (y growing downward): its rectangle, text, and whether it is a button.
+		public struct Drawn { public Rect rect; public string text; public bool button; }
+		public static List<Drawn> drawn = new List<Drawn>();
+		static Stack<Vector2> s_Groups = new Stack<Vector2>();
+		static Rect Draw(Rect position, string text, bool button)
+		{
+			Vector2 o = s_Groups.Count > 0 ? s_Groups.Peek() : new Vector2(0f, 0f);
+			Rect r = new Rect(position.x + o.x, position.y + o.y, position.width, position.height);
+			drawn.Add(new Drawn { rect = r, text = text, button = button });
+			return r;
+		}
+		// A button reports the mouse released over it this frame; an unlabelled one is known by its style's picture.
+		public static bool Button(Rect position, string text) { return Draw(position, text, true).Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && Input.GetMouseButtonUp(0); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text == "" && style.normal.background != null ? style.normal.background.name : text); }
+		public static bool Button(Rect position, Texture image) { return Button(position, image != null ? image.name : ""); }
+		public static void Label(Rect position, string text) { Draw(position, text, false); }
+		public static void Label(Rect position, string text, GUIStyle style) { Draw(position, text, false); }
 		public static void Label(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { }
-		public static void Box(Rect position, string text, GUIStyle style) { }
+		public static void Box(Rect position, string text) { Draw(position, text, false); }
+		public static void Box(Rect position, string text, GUIStyle style) { Draw(position, text, false); }
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void BeginGroup(Rect position) { }
-		public static void EndGroup() { }
+		public static void BeginGroup(Rect position) { Vector2 o = s_Groups.Count > 0 ? s_Groups.Peek() : new Vector2(0f, 0f); s_Groups.Push(new Vector2(o.x + position.x, o.y + position.y)); }
+		public static void EndGroup() { s_Groups.Pop(); }
 	}
 
 	public static class GL
