@@ -13,9 +13,10 @@ public static partial class Host
 {
 	static Dictionary<FieldInfo, object> statics;
 
-	public static void Start(string streamingAssets)
+	public static void Start(string streamingAssets, string runnerScript = "")
 	{
 		Reset();
+		Scenes.runnerScript = runnerScript;
 		Application.streamingAssetsPath = Path.GetFullPath(streamingAssets);
 		Directory.CreateDirectory(Application.streamingAssetsPath);
 		AssetServer("file://" + Path.Combine(Application.streamingAssetsPath, "AssetServer") + "/");

@@ -7,7 +7,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Host.Start(args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets"));
+		Host.Start(args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets"), args.Length > 1 ? args[1] : "");
 		Print();
 		string line;
 		while (!Application.quit && (line = Console.ReadLine()) != null)

@@ -4,6 +4,9 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	// The script the runner scene's SceneControl names in its inspector (JsonFileName); the start's second argument sets it.
+	public static string runnerScript = "";
+
 	static void ScenarioRunner()
 	{
 		MainCamera();
@@ -42,6 +45,7 @@ public static partial class Scenes
 		ssc.furnitureHolder = furniture;
 		ssc.variableManager = vm;
 		ssc.dizzyHead = Ui.Sprite("dizzy");
+		ssc.JsonFileName = runnerScript;
 
 		// The dialogue canvas "DC": the dialog box with its speaker, text, choices and Next, and the end panel.
 		GameObject dc = Ui.Canvas("DC");

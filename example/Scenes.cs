@@ -14,6 +14,7 @@ public static partial class Scenes
 		Engine.RegisterScene("descriptor", () => { Services(); Descriptor(); });
 		Engine.RegisterScene("charCreator", () => { Services(); CharCreator(); });
 		Engine.RegisterScene("CreatorMachine", () => { Services(); CreatorMachine(); });
+		Engine.RegisterScene("presentationTitle", () => { Services(); PresentationTitle(); });
 		RegisterTitlePrefabs();
 		RegisterHub();
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -37,6 +38,48 @@ public static partial class Scenes
 		psc.scrollRect = Ui.Node("Scroll View", canvas.transform).AddComponent<ScrollRect>();
 		psc.buttonHolder = (RectTransform)Ui.Node("Content", psc.scrollRect.transform).transform;
 		psc.scrollRect.content = psc.buttonHolder;
+	}
+
+	// The presentation title: a curtain rises off it; Start plays the runner on the runner scene's own script, Credits
+	// fills in the credits panel and a click on the panel empties it; resting the mouse on Start or Credits shows its hover picture.
+	static void PresentationTitle()
+	{
+		MainCamera();
+		Ui.EventSystem();
+		GameObject canvas = Ui.Canvas("Canvas");
+		RePresentTitleScene title = canvas.AddComponent<RePresentTitleScene>();
+		title.startSprite = Ui.Sprite("Start");
+		title.startSpriteHover = Ui.Sprite("StartHover");
+		title.startImage = HoverButton("Start", canvas.transform, -80f, title.OnStartPlayingRePresent, title.OnStartHover, title.OnStartHoverEnd, title.startSprite);
+		title.creditsSprite = Ui.Sprite("Credits");
+		title.creditsSpriteHover = Ui.Sprite("CreditsHover");
+		title.creditsImage = HoverButton("Credits", canvas.transform, -160f, title.OnCreditsOpen, title.OnCreditsHover, title.OnCreditsHoverEnd, title.creditsSprite);
+		Button panel = Ui.Button("CreditsPanel", canvas.transform, null, title.OnCreditsClose);
+		title.creditsPanelImage = panel.GetComponent<Image>();
+		title.creditsPanelImage.sprite = Ui.Sprite("CreditsPanel");
+		title.creditsPanelImage.type = Image.Type.Filled;
+		title.creditsPanelImage.fillAmount = 0f;
+		title.creditsPanelImage.raycastTarget = false;
+		panel.targetGraphic = title.creditsPanelImage;
+		((RectTransform)panel.transform).sizeDelta = new Vector2(600f, 400f);
+		title.curtain = Ui.Image("Curtain", canvas.transform);
+		title.curtain.color = Color.black;
+		title.curtain.raycastTarget = false;
+		title.curtain.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
+	}
+
+	static Image HoverButton(string name, Transform parent, float y, UnityEngine.Events.UnityAction click, UnityEngine.Events.UnityAction enter, UnityEngine.Events.UnityAction exit, Sprite sprite)
+	{
+		Button b = Ui.Button(name, parent, null, click);
+		Image image = b.GetComponent<Image>();
+		image.sprite = sprite;
+		b.targetGraphic = image;
+		b.transform.localPosition = new Vector3(0f, y, 0f);
+		((RectTransform)b.transform).sizeDelta = new Vector2(200f, 60f);
+		EventTrigger trigger = b.gameObject.AddComponent<EventTrigger>();
+		Trigger(trigger, EventTriggerType.PointerEnter, enter);
+		Trigger(trigger, EventTriggerType.PointerExit, exit);
+		return image;
 	}
 
 	static void RegisterTitlePrefabs()

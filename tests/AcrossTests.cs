@@ -226,6 +226,20 @@ namespace Tests
 			Assert.Empty(Engine.exceptions);
 		}
 
+		// The presentation title, its runner naming Intro: the hover picture shows on Start, and Start plays Intro.
+		[Fact]
+		public void PresentationTitleStartPlaysTheRunnersOwnScript()
+		{
+			Write("Scriptor/Intro.json", Script("Intro", null, Say(1, "Hello from Intro")));
+			Host.Start(assets, "Intro");
+			Do("load presentationTitle", "mouse 512 304");
+			Assert.Contains("[StartHover]", Host.Screen());
+			Do("click Start", "frames 40");
+			Assert.Equal("ScenarioRunner", Active);
+			Assert.Contains("Hello from Intro", Host.Screen());
+			Assert.Empty(Engine.exceptions);
+		}
+
 		[Fact]
 		public void ChoiceAnalyticsReachTheConsoleAndTheLogger()
 		{

@@ -320,12 +320,10 @@ namespace Tests
 			MouseAt(chair.transform.position);
 			Click(1, true);
 			Click(1, false);
-			CreatorContextMenu menu = chair.GetComponent<CreatorContextMenu>();
-			Input.mousePosition = new Vector3(menu.guiBoxRect.x + 10f, UnityEngine.Screen.height - menu.guiBoxRect.y - 10f, 0f);
-			Click(0, true);
-			Click(0, false);
+			Assert.Contains("[Flip]", Screen());
+			Do("click Flip");
 			Assert.True(chair.transform.localScale.x < 0f);
-			Assert.False(menu.showGUI);
+			Assert.DoesNotContain("[Flip]", Screen());
 			Assert.Empty(Engine.exceptions);
 		}
 	}

@@ -436,7 +436,7 @@ public class SaveToPrefs : ScriptableObject
     {
         ProjectInfo thePJ = grabProjectByName(projName);
 
-        for (int i = 0; i < thePJ.sceneList.Count; i++)
+        for (int i = 0; thePJ.sceneList != null && i < thePJ.sceneList.Count; i++)
         {
             if (thePJ.sceneList[i].title == sceneName)
             {
