@@ -464,7 +464,7 @@ public static partial class Scenes
 		ManipulationInput mi = row.AddComponent<ManipulationInput>();
 		List<string> characters = GameControl.instance.resources.GetStringList("Characters");
 		mi.initialDropdown = Ui.Dropdown("InitialCharacter", row.transform);
-		mi.initialDropdown.AddOptions(characters.ConvertAll(c => c + "(0)"));
+		mi.initialDropdown.AddOptions(PlacedCharacters(characters));
 		mi.newDropdown = Ui.Dropdown("NewCharacter", row.transform);
 		mi.newDropdown.AddOptions(characters);
 		mi.initialCharacterImage = Ui.Image("InitialImage", row.transform);
@@ -474,6 +474,18 @@ public static partial class Scenes
 		cm.manipulationTemplate = row;
 		Ui.Button("AddManipulation", panel.transform, "Add Manipulation", cm.CreateNewManipulation);
 		Ui.Button("SaveManipulations", panel.transform, "Save Manipulations", panel.GetComponent<ManipulatorManager>().SaveManipualtions);
+	}
+
+	// The characters placed in the scene being scripted, by the names its file holds ("Ann(1)"), as the runner matches them.
+	static List<string> PlacedCharacters(List<string> characters)
+	{
+		List<string> placed = new List<string>();
+		if (SaveToPrefs.grabProjectIntByName(GameControl.instance.projectName) < 0) return placed;
+		string json = SaveToPrefs.grabSceneByName(GameControl.instance.projectName, SceneSaveLoad.scriptorSaveName).jsonText;
+		if (json == null) return placed;
+		foreach (Furniture f in Newtonsoft.Json.JsonConvert.DeserializeObject<SceneSavedStates>(json).scene.furniture)
+			if (characters.Contains(f.name.Substring(0, f.name.LastIndexOf('(')))) placed.Add(f.name);
+		return placed;
 	}
 
 	// Props and characters the scriptor's tests place in their scenes.

@@ -44,18 +44,24 @@ namespace Tests
 			Do("click Scene 1", "type SceneTitleInput Intro");
 			Assert.Contains("[Intro]", Host.Screen());
 			Assert.Contains("00_New Project/01_Intro.json", Disk());
+			// the initial scene keeps its place under its new name
+			Do("pick InitialScene 1", "click Scene 2", "type SceneTitleInput Kitchen", "click Back", "click New Project/Play");
+			Assert.Contains("New Project > Kitchen", Host.Screen());
 		}
 
 		[Fact]
 		public void DuplicateAndDeleteScenes()
 		{
-			Do("click Scene 1/Duplicate");
+			Do("pick InitialScene 1", "click Scene 1/Duplicate");
 			Assert.Equal("00_New Project/02_Scene 1 copy 1.json", Disk()[2]);
 			Do("click Scene 2/Delete", "click No");
 			Assert.Equal(4, Disk().Length);
 			Do("click Scene 2/Delete", "click Yes");
 			Assert.DoesNotContain("[Scene 2]", Host.Screen());
 			Assert.Equal(3, Disk().Length);
+			// without its initial scene the project plays as a new one: on the project screen
+			Do("click Back", "click New Project/Play");
+			Assert.Equal("projectScreen", SceneManager.GetActiveScene().name);
 		}
 
 		[Fact]

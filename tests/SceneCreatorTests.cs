@@ -87,8 +87,10 @@ namespace Tests
 			Assert.Contains("[Rug]", Screen());
 			Assert.DoesNotContain("[Armchair]", Screen());
 			Assert.Contains("2", Screen());
-			Do("click <", "type Search Ru");
+			Do("type Search Ru");
 			Assert.Equal(new[] { "[Rug]" }, Screen().Where(l => l == "[Lamp]" || l == "[Rug]" || l == "[Armchair]").ToArray());
+			Assert.Contains("1", Screen());
+			Assert.DoesNotContain("2", Screen());
 			Do("type Search ", "click Backgrounds");
 			Assert.Contains("[Park]", Screen());
 			Assert.DoesNotContain("[Lamp]", Screen());
@@ -135,6 +137,11 @@ namespace Tests
 		{
 			GameObject lamp = Place("Lamp", new Vector2(2f, 1f));
 			GameObject couch = Place("Couch", new Vector2(-2f, -1f));
+			Assert.Equal(new[] { "[Couch(1)]", "[Lamp(1)]" }, Rows());
+			// the object just placed is the one the buttons move
+			Do("click To Back");
+			Assert.Equal(new[] { "[Lamp(1)]", "[Couch(1)]" }, Rows());
+			Do("click Forward");
 			Assert.Equal(new[] { "[Couch(1)]", "[Lamp(1)]" }, Rows());
 			Drag(new Vector2(2f, 1f), new Vector2(3f, 2f));
 			Near(new Vector2(3f, 2f), (Vector2)lamp.transform.position);

@@ -14,7 +14,7 @@ namespace Tests
 	public class ScriptorTests : GameTest
 	{
 		const string Layout = "{\"dictNodes\":{},\"scene\":{\"name\":\"Scene 1\",\"pos\":{\"x\":0.0,\"y\":0.0,\"z\":0.0},\"uid\":0,\"background\":\"Background9\",\"furniture\":["
-			+ "{\"uid\":0,\"name\":\"ScriptorAnn(0)\",\"pos\":{\"x\":0.0,\"y\":0.0,\"z\":0.0},\"size\":{\"x\":1.0,\"y\":1.0,\"z\":1.0},\"refrenceName\":\"Ann\",\"variables\":null},"
+			+ "{\"uid\":0,\"name\":\"ScriptorAnn(1)\",\"pos\":{\"x\":0.0,\"y\":0.0,\"z\":0.0},\"size\":{\"x\":1.0,\"y\":1.0,\"z\":1.0},\"refrenceName\":\"Ann\",\"variables\":null},"
 			+ "{\"uid\":1,\"name\":\"ScriptorSign(0)\",\"pos\":{\"x\":2.0,\"y\":0.0,\"z\":0.0},\"size\":{\"x\":1.0,\"y\":1.0,\"z\":1.0},\"refrenceName\":\"Sign\",\"variables\":{\"score\":\"7\"}}"
 			+ "]},\"customVariables\":{\"variables\":[]},\"started\":false,\"startedVari\":false}";
 
@@ -196,6 +196,10 @@ namespace Tests
 			Assert.Equal(new[] { "transparent", "Arrow", "Star", "ScriptorSmile", "ScriptorFrown" }, Options(images));
 			Pick(images, "ScriptorFrown");
 			Assert.Equal("Show Image ScriptorFrown", node.actionName + " " + node.pList[0]);
+			// the action every placed object has comes back with the script
+			Pick(Part<Dropdown>(a, "Action"), "Toggle Visiblility");
+			Reopen();
+			Assert.Equal("Toggle Visiblility", Part<Dropdown>(SM.stickers.Last(), "Action").captionText.text);
 		}
 
 		[Fact]
@@ -222,6 +226,7 @@ namespace Tests
 			EndStateNode node = State<EndStateNode>(e);
 			Assert.Equal("Scene 2|Later that day|Sign:score=Custom:lives", node.nextScript + "|" + node.transitionText + "|" + string.Join(",", node.variablePairs.Select(p => p.Key + "=" + p.Value)));
 			Assert.Contains("Go to script:", Host.Screen());
+			Vector3 at = e.transform.position;
 			// the pair, keyed by this script's variable that the end node reads, comes back into its row
 			Reopen();
 			e = SM.stickers.Last();
@@ -229,6 +234,7 @@ namespace Tests
 			Assert.Equal("Sign:score", Part<Dropdown>(e, "LeftSideVariableDropdown").captionText.text);
 			Assert.Equal("Custom:lives", Part<Dropdown>(e, "RightSideVariableDropdown").captionText.text);
 			Assert.Equal("Custom:lives", State<EndStateNode>(e).variablePairs["Sign:score"]);
+			Assert.Equal(at.y, e.transform.position.y, 3);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -249,15 +255,15 @@ namespace Tests
 			Assert.Equal(-1, State<StateNode>(d).next);
 			Assert.Equal(-1, State<IfStateNode>(i).nextF);
 			Mouse(100, 100); Down(); Up();
-			// a line let go on the board opens the popup; the sticker picked there is linked at once
+			// a line let go on the board opens the popup; the sticker picked there is linked at once, as the node it came from
 			Host.Frames(20);
-			Drag(Part(d, "OutputNode"), 650, 520);
+			Drag(Part(i, "OutputNodeElse"), 650, 520);
 			Host.Frames(60);
 			Mouse(650 + 76, 520 + 25); Down(); Up();
 			GameObject c = SM.stickers.Last();
 			Assert.Equal("choice", State<StateNode>(c).type);
-			Assert.Equal(Index(c), State<StateNode>(d).next);
-			string[] kept = { "0>" + Index(d), Index(d) + ">" + Index(c), Index(i) + ">" + Index(e) };
+			Assert.Equal(Index(c) + " " + Index(e), State<IfStateNode>(i).nextF + " " + State<IfStateNode>(i).next);
+			string[] kept = { "0>" + Index(d), Index(i) + ">" + Index(e), Index(i) + ">" + Index(c) };
 			Reopen();
 			Assert.Equal(kept, Lines().Select(l => Index(l.source) + ">" + Index(l.target)).OrderBy(s => s).ToArray());
 			Assert.Empty(Engine.exceptions);
@@ -357,8 +363,8 @@ namespace Tests
 		public void CharacterManipulationIsSaved()
 		{
 			Do("click Add Manipulation", "pick NewCharacter 1", "click Save Manipulations");
-			Assert.Equal(new[] { "ScriptorAnn(0)", "ScriptorBob(0)", "Bob(0)", "Player(0)" }, Options(Object.FindObjectOfType<ManipulationInput>().initialDropdown));
-			Assert.Equal("ScriptorAnn(0):ScriptorBob", string.Join(";", Saved().manipulator.characterManipulations.Select(p => p.Key + ":" + string.Join(",", p.Value))));
+			Assert.Equal(new[] { "ScriptorAnn(1)" }, Options(Object.FindObjectOfType<ManipulationInput>().initialDropdown));
+			Assert.Equal("ScriptorAnn(1):ScriptorBob", string.Join(";", Saved().manipulator.characterManipulations.Select(p => p.Key + ":" + string.Join(",", p.Value))));
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -249,6 +249,7 @@ public class BookNavigation : MonoBehaviour
     {
 		searchedObjects = ObjectsStartingWithString (s);
 		TurnAllOff ();
+        currentPageNum = 0;
         ReassignPages(searchedObjects);
         if (pagesOn == BookIn.Object)
         {
@@ -384,6 +385,7 @@ public class BookNavigation : MonoBehaviour
                 }
             }
             grabbedGO = created2;
+            adjustingObject = created2;
 
         }
         else

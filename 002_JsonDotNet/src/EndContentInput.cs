@@ -202,6 +202,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 
 	public void NewVariablePass() {
 		AddVariablePass();
+		this.transform.localPosition +=new Vector3(0,-.2f,0);
 	}
 
 	/// <summary>
@@ -221,7 +222,6 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 			Transform t = this.transform.GetChild(c);
 				t.localPosition += new Vector3(0,10,0);
 		}
-		this.transform.localPosition +=new Vector3(0,-.2f,0);
 
 		GameObject toUse = passVariables;
 		// The first row shows the hidden template; later rows are clones placed 20 units lower per

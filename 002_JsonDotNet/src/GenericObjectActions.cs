@@ -28,7 +28,7 @@ public class GenericObjectActions : DetectableAndPlayable {
 	public String refrenceName;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 
 		actions = new List<MadAction> ();
 		if (actions != null) {

@@ -429,6 +429,7 @@ public class SaveToPrefs : ScriptableObject
     {
         ProjectInfo thePJ = grabProjectByName(projName);
         thePJ.sceneList.Remove(newSI);
+        if (thePJ.initialSceneName == newSI.title) thePJ.initialSceneName = string.Empty;
         projectList[grabProjectIntByName(projName)] = thePJ;
     }
 
@@ -501,6 +502,7 @@ public class SaveToPrefs : ScriptableObject
                 thePJ.sceneList[i] = newSI;
             }
         }
+        if (thePJ.initialSceneName == origTitle) changeProjectInitialScene(projName, newTitle);
         return true;
     }
 

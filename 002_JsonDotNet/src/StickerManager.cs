@@ -90,7 +90,7 @@ public class StickerManager : MonoBehaviour
 
 	public void ConnectToMouseSource (GameObject target)
 	{
-		connect (mouseSourceSticker, target);
+		connect (mouseSourceSticker.GetComponentInParent<DraggableSticker> ().gameObject, target, !mouseSourceSticker.GetComponent<StringNode> ().els);
 		mouseSourceSticker = null;
 	}
 
