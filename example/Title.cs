@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -68,7 +69,7 @@ public static partial class Scenes
 		title.curtain.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
 	}
 
-	static Image HoverButton(string name, Transform parent, float y, UnityEngine.Events.UnityAction click, UnityEngine.Events.UnityAction enter, UnityEngine.Events.UnityAction exit, Sprite sprite)
+	static Image HoverButton(string name, Transform parent, float y, UnityAction click, UnityAction enter, UnityAction exit, Sprite sprite)
 	{
 		Button b = Ui.Button(name, parent, null, click);
 		Image image = b.GetComponent<Image>();
