@@ -27,6 +27,7 @@ public static partial class Scenes
 		SolraVik.Analytics a = analytics.AddComponent<SolraVik.Analytics>();
 		a.logger = analytics.AddComponent<LoggerStartup>();
 		a.useConsoleOutput = true;
+		control.GetComponent<ScriptorSceneControl>().dialogueCanvas.GetComponentInChildren<DialogBox>().analytics = a;
 	}
 
 	// The save/load panel: the files of the StreamingAssets folders as buttons, the picked name, Load and Close.

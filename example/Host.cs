@@ -157,7 +157,7 @@ public static partial class Host
 		Input.SetKey(key, false);
 	}
 
-	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, mouse X Y (screen pixels), press [BUTTON], release [BUTTON], frames N, load SCENE.
+	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, mouse X Y (screen pixels), press [BUTTON], release [BUTTON], frames N, load SCENE, request PARAMETERS (the web page's request parameters, e.g. ?script=Park).
 	public static string Do(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
@@ -183,6 +183,7 @@ public static partial class Host
 			case "release": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), false); break;
 			case "frames": Frames(int.Parse(rest)); return null;
 			case "load": SceneManager.LoadScene(rest); break;
+			case "request": GameObject.Find("GameControl").SendMessage("SetRequestParameters", rest); break;
 			case "": return null;
 			default: return "unknown command: " + line;
 		}

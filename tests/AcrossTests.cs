@@ -51,13 +51,6 @@ namespace Tests
 			return JsonConvert.SerializeObject(s, Formatting.Indented);
 		}
 
-		// Runs frames until the game is done waiting on the loopback server.
-		static void Until(System.Func<bool> done)
-		{
-			for (int i = 0; i < 400 && !done(); i++) { Engine.Step(); System.Threading.Thread.Sleep(5); }
-			Assert.True(done());
-		}
-
 		static MadScene Place(string scene, string background, params string[] furniture)
 		{
 			return new MadScene(scene) { background = background, furniture = furniture.Select(f => new Furniture { name = f, refrenceName = f, size = Vector3.one }).ToList() };
@@ -227,39 +220,32 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ChoiceAnalyticsReachTheConsoleAndTheLogger()
+		public void ChoicesShownTurnedAndTakenReachTheAnalytics()
 		{
-			ChoiceStateNode ask = new ChoiceStateNode { index = 1, choices = new List<IndexAndContent> { new IndexAndContent { index = 2, content = "Left" } } };
-			SaveToPrefs.changeSceneJSON("New Project", "Scene 1", Script("Scene 1", null, ask, Say(2, "Gone left")));
+			ChoiceStateNode ask = new ChoiceStateNode { index = 1, choices = new List<IndexAndContent> { new IndexAndContent { index = 2, content = "Left" }, new IndexAndContent { index = 3, content = "Right" } } };
+			SaveToPrefs.changeSceneJSON("New Project", "Scene 1", Script("Scene 1", null, ask, Say(2, "Gone Left"), Say(3, "Gone Right")));
 			Play();
-			SolraVik.Analytics analytics = Object.FindObjectOfType<SolraVik.Analytics>();
-			analytics.Initialize();
-			analytics.BeginSession();
-			analytics.BeginRun();
-			string text = Object.FindObjectOfType<DialogBox>().choiceText.text;
-			analytics.ChoiceHoverStart(0, 2, 1, text);
-			analytics.ChoiceHoverEnd(0, 2, 1, text);
-			analytics.ChoiceSelect(0, 2, 1, text);
-			Do("click Next");
-			analytics.ChoiceConfirm(0, 2, 1, text);
-			Assert.Contains("Gone left", Host.Screen());
+			string first = Object.FindObjectOfType<DialogBox>().choiceText.text, second = first == "Left" ? "Right" : "Left";
+			Do("click >", "click Next");
+			Assert.Contains("Gone " + second, Host.Screen());
 			string[] log = Debug.log.SkipWhile(l => !l.StartsWith("[Analytics]")).ToArray();
-			Assert.Equal(new[] { "[Analytics] Platform activated: AnalyticsScooperLogger", "[Analytics] Platform activated: AnalyticsConsole" }, log.Take(2));
-			foreach (string kind in new[] { "Choice Hover Start", "Choice Hover End", "Choice Hover Select", "Choice Confirm" })
-				Assert.Contains("[Analytics] " + kind + " - Scene: Scene 1 At Node: 1 Choice Node: 2 Choice Position: 0 Text: Left", log);
+			Assert.Equal(new[] { "Platform activated: AnalyticsScooperLogger", "Platform activated: AnalyticsConsole", "Begin Session", "Begin Run" }, log.Where(l => l.StartsWith("[Analytics]")).Take(4).Select(l => l.Substring(12)));
+			System.Func<string, int, string, string> line = (kind, at, text) => "[Analytics] " + kind + " - Scene: Scene 1 At Node: 1 Choice Node: " + (text == "Left" ? 2 : 3) + " Choice Position: " + at + " Text: " + text;
+			Assert.Equal(new[] { line("Choice Hover Start", 0, first), line("Choice Hover End", 0, first), line("Choice Hover Start", 1, second), line("Choice Hover Select", 1, second), line("Choice Confirm", 1, second) },
+				log.Where(l => l.Contains(" - Scene: ")));
 			string[] records = log.Where(l => l.StartsWith("[Logger]")).ToArray();
-			Assert.Equal(new[] { "BEGIN_SESSION", "BEGIN_RUN", "HOVER_OVER_DIALOG_CHOICE", "STOP_HOVERING_DIALOG_CHOICE", "SELECT_DIALOG_CHOICE", "FINALIZE_DIALOG_CHOICE" },
+			Assert.Equal(new[] { "BEGIN_SESSION", "BEGIN_RUN", "HOVER_OVER_DIALOG_CHOICE", "STOP_HOVERING_DIALOG_CHOICE", "HOVER_OVER_DIALOG_CHOICE", "SELECT_DIALOG_CHOICE", "FINALIZE_DIALOG_CHOICE" },
 				records.Select(r => (string)SimpleJSON.JSON.Parse(r.Substring(9))["Event"]));
-			Assert.Contains("\"SceneName\":\"Scene 1\"", records[5]);
+			Assert.Contains("\"ChoiceString\":\"" + second + "\",\"ChoiceNode\":\"" + (second == "Left" ? 2 : 3) + "\",\"AtNode\":\"1\",\"ChoicePosition\":\"1\",\"SceneName\":\"Scene 1\"", records[6]);
 			Assert.Empty(Engine.exceptions);
 		}
 
 		[Fact]
-		public void AssetServerGivesScriptsListingsAndTheArtTheyUse()
+		public void RequestParametersPlayAScriptWithItsArtFromTheAssetServer()
 		{
 			string root = assets + "-server";
-			Write(root + "/scriptor/Intro.json", Script(Place("Intro", "Meadow", "Bench(1)"), null, Say(1, "At the park", 2), new EndStateNode { index = 2, nextScript = "Outro" }));
-			Write(root + "/scriptor/Outro.json", Script(Place("Outro", "Meadow", "Old Chair(1)", "Bench(2)"), null, Say(1, "Night falls")));
+			Write(root + "/scriptor/Park.json", Script(Place("Park", "Meadow", "Bench(1)"), null, Say(1, "At the park", 2), new EndStateNode { index = 2, nextScript = "Night" }));
+			Write(root + "/scriptor/Night.json", Script(Place("Night", "Meadow", "Old Chair(1)", "Bench(2)"), null, Say(1, "Night falls")));
 			Write(root + "/scriptor/Old/Extra.json", "{}");
 			foreach (string png in new[] { "Backgrounds/Meadow", "Embrace/Actors/Bench", "Embrace/Actors/Old Chair", "Embrace/Actors/Unused" })
 			{
@@ -269,70 +255,50 @@ namespace Tests
 			using (Server server = new Server(root))
 			{
 				Host.AssetServer(server.url);
-				SaveToPrefs.changeSceneJSON("New Project", "Scene 1", Script("Scene 1", null, Say(1, "Off to the park", 2), new EndStateNode { index = 2, nextScript = "Intro" }));
-				Play();
-				Do("click Next");
-				Until(() => Host.Screen().Contains("At the park"));
-
+				Do("request ?script=Park&player=Ann%20B", "load ScenarioRunner", "frames 24");
+				Assert.Contains("At the park", Host.Screen());
+				Assert.Equal(new[] { 8, 8 }, new[] { "Background", "Bench(1)" }.Select(n => GameObject.Find(n).GetComponent<SpriteRenderer>().sprite.texture.width));
+				Assert.Equal("Ann B", RequestParameters.GetValue("player"));
+				Do("click Next", "frames 50");
+				Assert.Contains("Night falls", Host.Screen());
+				Assert.Equal(8, GameObject.Find("Old Chair(1)").GetComponent<SpriteRenderer>().sprite.texture.width);
 				ResourceLibrary lib = GameControl.instance.resources;
-				GameControl.instance.StartCoroutine(lib.myLoadImageControl.loadImageListIntoResourceLibrary());
-				Until(() => !lib.myLoadImageControl.loadingIt);
-				foreach (string name in new[] { "Meadow", "Bench", "Old Chair" })
-					Assert.Equal(new object[] { true, 8 }, new object[] { lib.GetImage(name).imageLoaded, lib.GetImage(name).sprite.texture.width });
 				Assert.Equal("Embrace/Actors/Old%20Chair.png", lib.GetImage("Old Chair").path);
 				Assert.False(lib.Has("Unused"));
 
 				lib.myLoadJSONControl.loadJSONList();
-				Until(() => Debug.log.Any(l => l.StartsWith("Scripts found online")));
-				Assert.Equal(new[] { "scriptor/Intro.json", "scriptor/Old/Extra.json", "scriptor/Outro.json" }, lib.myLoadJSONControl.jsonPaths.OrderBy(p => p));
+				Do("frames 5");
+				Assert.Equal(new[] { "scriptor/Night.json", "scriptor/Old/Extra.json", "scriptor/Park.json" }, lib.myLoadJSONControl.jsonPaths.OrderBy(p => p));
 			}
-			GameControl.instance.SendMessage("SetRequestParameters", "?script=Intro&player=Ann%20B&debug");
-			Assert.Equal(new[] { "Intro", "Ann B", "" }, new[] { "script", "player", "debug" }.Select(RequestParameters.GetValue));
-			Assert.True(GameControl.instance.resources.myLoadImageControl.setFromRequestParameters);
+			Assert.DoesNotContain(Debug.log, l => l.Contains("Resource Library missing"));
 			Assert.Empty(Engine.exceptions);
 		}
 
-		// A web server on the loopback address over a folder, listing folders as a web server's index page does.
+		// python3's web server on the loopback address over a folder, with its directory listings.
 		sealed class Server : System.IDisposable
 		{
-			readonly System.Net.HttpListener listener = new System.Net.HttpListener();
+			readonly System.Diagnostics.Process process;
 			public readonly string url;
 
 			public Server(string root)
 			{
 				System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 				probe.Start();
-				url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+				int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
 				probe.Stop();
-				listener.Prefixes.Add(url);
-				listener.Start();
-				System.Threading.Tasks.Task.Run(() => Serve(root));
-			}
-
-			void Serve(string root)
-			{
-				while (true)
+				url = "http://127.0.0.1:" + port + "/";
+				process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1") { WorkingDirectory = root });
+				for (int i = 0; i < 200; i++)
 				{
-					System.Net.HttpListenerContext c;
-					try { c = listener.GetContext(); } catch { return; }
-					string path = Path.Combine(root, System.Uri.UnescapeDataString(c.Request.Url.AbsolutePath).TrimStart('/'));
-					byte[] body = new byte[0];
-					if (Directory.Exists(path))
-					{
-						IEnumerable<string> entries = Directory.GetDirectories(path).Select(d => Path.GetFileName(d) + "/").Concat(Directory.GetFiles(path).Select(Path.GetFileName));
-						string links = string.Concat(entries.Select(e => "<a href=\"" + System.Uri.EscapeDataString(e.TrimEnd('/')) + (e.EndsWith("/") ? "/" : "") + "\">" + e + "</a>\n"));
-						body = System.Text.Encoding.UTF8.GetBytes("<html><body><a href=\"?C=N;O=D\">Name</a>\n<a href=\"/\">Parent Directory</a>\n" + links + "</body></html>");
-					}
-					else if (File.Exists(path)) body = File.ReadAllBytes(path);
-					else c.Response.StatusCode = 404;
-					c.Response.OutputStream.Write(body, 0, body.Length);
-					c.Response.Close();
+					try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Dispose(); return; }
+					catch (System.Net.Sockets.SocketException) { System.Threading.Thread.Sleep(25); }
 				}
 			}
 
 			public void Dispose()
 			{
-				listener.Close();
+				process.Kill();
+				process.WaitForExit();
 			}
 		}
 	}

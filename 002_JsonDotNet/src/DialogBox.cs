@@ -34,6 +34,7 @@ public class DialogBox : MonoBehaviour {
     public GameObject dialogChoiceTextButtonPrefab;
     public GameObject dialogChoicesPanel;
     private List<DialogChoiceTextButton> choiceButtons = new List<DialogChoiceTextButton>();
+	public SolraVik.Analytics analytics;
 
     // Use this for initialization
     void Start () {
@@ -51,6 +52,7 @@ public class DialogBox : MonoBehaviour {
 
 	public void NextChoice() {
         if (currentChoices != null && currentChoices.Count > 0) {
+			Track (analytics.ChoiceHoverEnd);
 			choiceOn = (choiceOn + 1) % currentChoices.Count;
 			ShowChoice ();
 		} 
@@ -59,6 +61,7 @@ public class DialogBox : MonoBehaviour {
 	public void PreviousChoice() {
         if (currentChoices != null && currentChoices.Count > 0)
         {
+            Track (analytics.ChoiceHoverEnd);
             choiceOn = (choiceOn - 1 + currentChoices.Count) % currentChoices.Count;
             ShowChoice ();
 		} 
@@ -119,6 +122,7 @@ public class DialogBox : MonoBehaviour {
             string newChoice = IteratorUtilities.replaceVariables(choice);
 			choiceText.text = newChoice;
 			choicesShown = true;
+			Track (analytics.ChoiceHoverStart);
 		}
 	}
 
@@ -130,6 +134,11 @@ public class DialogBox : MonoBehaviour {
         }
     }
 
+	void Track(System.Action<int, int, int, string> track) {
+		ChoiceStateNode node = IteratorUtilities.iterator.sceneStates.currentState as ChoiceStateNode;
+		track (choiceOn, node.choices.Find (c => c.content == currentChoices [choiceOn]).index, node.index, choiceText.text);
+	}
+
 	// Leave experiment mode on the main camera.
 	public void terminate() {
 		Camera.main.GetComponent<ExperimentCameraMovement> ().isInExperiment = false;
@@ -137,7 +146,9 @@ public class DialogBox : MonoBehaviour {
 
 	// Exit dialog upon user selection.
 	public void Next () {
-		if (IteratorUtilities.iterator.choiceChosenText != string.Empty) {
+		if (choicesShown) {
+			Track (analytics.ChoiceSelect);
+			Track (analytics.ChoiceConfirm);
 		}
 		IteratorUtilities.iterator.choiceChosenText = string.Empty;
 		gotoNext = IteratorUtilities.iterator.sceneStates.currentState.getType () == "dialogue";

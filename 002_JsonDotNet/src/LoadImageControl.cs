@@ -101,10 +101,10 @@ public class LoadImageControl : MonoBehaviour
         if (data != null)
         {
             string htmlCode = data.text;
-            // Each piece after the first begins with an href value, and the loop starts at 2,
-            // which skips the text before the first link and the first link itself.
+            // Each piece after the first begins with an href value, and the loop starts at 1,
+            // which skips the text before the first link.
             string[] split1 = Regex.Split(htmlCode, "<a href=\"");
-            for (int i = 2; i < split1.Length; i++)
+            for (int i = 1; i < split1.Length; i++)
             {
                 string[] split2 = Regex.Split(split1[i], "\"");
                 string thisFileName = split2[0];

@@ -52,9 +52,9 @@ public class LoadJSONControl: MonoBehaviour {
         {
             string htmlCode = data.text;
             string[] split1 = Regex.Split(htmlCode, "<a href=\"");
-            // The link parsing matches LoadImageControl.loadFolder: pieces from index 2 on are
+            // The link parsing matches LoadImageControl.loadFolder: pieces from index 1 on are
             // examined, and links that are empty or start with '?' or '/' are skipped.
-            for (int i = 2; i < split1.Length; i++)
+            for (int i = 1; i < split1.Length; i++)
             {
                 string[] split2 = Regex.Split(split1[i], "\"");
                 string thisFileName = split2[0];

@@ -29,8 +29,15 @@ public class RequestParameters : MonoBehaviour
         parameters[key] = goingTo;
     }
 
+    void Start()
+    {
+        setIt();
+    }
+
     public void setIt()
     {
+        if (testInEditor)
+            SetRequestParameters(testParameters);
     }
 
     public void SetRequestParameters_sollevik(string parametersString)

@@ -71,12 +71,17 @@ public class ScriptorSceneControl : MonoBehaviour {
 
 		IteratorUtilities.iterator = this;
 		clearBlocker ();
+		if (!SceneSaveLoad.setScriptorName && GameControl.instance.resources.myLoadImageControl.setFromRequestParameters) {
+			this.JsonFileName = RequestParameters.GetValue ("script");
+			addBlocker ();
+			GameControl.instance.StartCoroutine (GameControl.instance.resources.myLoadImageControl.loadImageListIntoResourceLibrary ());
+		}
 
 		authoringToolsUI.SetActive (true);
 	}
 
 	bool resourceListLoaded() {
-		return true; 
+		return !GameControl.instance.resources.myLoadImageControl.loadingIt;
 	}
 
 	void addBlocker() {

@@ -211,7 +211,8 @@ namespace UnityEngine
 			m_Task = null;
 		}
 
-		public bool isDone { get { return m_Task == null || m_Task.IsCompleted; } }
+		// Frames here take no time, so a download is waited for when the game first asks after it.
+		public bool isDone { get { Finish(); return true; } }
 		public string error { get { Finish(); return m_Error; } }
 		public byte[] bytes { get { Finish(); return m_Bytes ?? new byte[0]; } }
 		public string text { get { Finish(); return m_Bytes == null ? "" : System.Text.Encoding.UTF8.GetString(m_Bytes); } }

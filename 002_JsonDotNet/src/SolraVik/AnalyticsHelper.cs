@@ -14,6 +14,13 @@ namespace SolraVik
 
 		private List<AnalyticsBase> platforms = new List<AnalyticsBase>();
 
+		void Start()
+		{
+			Initialize();
+			BeginSession();
+			BeginRun();
+		}
+
 		public void Initialize()
 		{
 			if (useScooperLogger)
