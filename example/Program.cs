@@ -2,12 +2,13 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// Starts the game as the Unity player would, prints the screen as text after each input line and reads the next.
+// Starts the game as the Unity player would (the second argument names the runner's own script, the third the asset server), prints the screen as text after each input line and reads the next.
 public static class Program
 {
 	public static int Main(string[] args)
 	{
 		Host.Start(args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets"), args.Length > 1 ? args[1] : "");
+		if (args.Length > 2) Host.AssetServer(args[2]);
 		Print();
 		string line;
 		while (!Application.quit && (line = Console.ReadLine()) != null)
