@@ -52,9 +52,11 @@ namespace Tests
 		[Fact]
 		public void DialogueReplacesVariablesShowsTheSpeakerAndGoesOnWithNext()
 		{
-			Save("Scene 1", new List<Furniture> { Prop("Bob(1)"), Prop("RoundCounter(1)", "Round=3") }, "score=7",
-				Say(1, 2, "Bob(1)", "Round [RoundCounter(1):Round], score [Custom:score]"),
-				Say(2, -1, "None", "Who said that?"));
+			Furniture counter = Prop("RoundCounter(1)", "Round=3");
+			counter.refrenceName = "Counter";
+			Save("Scene 1", new List<Furniture> { Prop("Bob(1)"), counter }, "score=7",
+				Say(1, 2, "Bob(1)", "Round [Counter:Round], score [Custom:score]"),
+				new DialogStateNode { index = 2, next = -1, content = "Who said that?" });
 			Play();
 			Assert.Contains("Round 3, score 7", Host.Screen());
 			Assert.Equal("BobHead", Box.speaker.head.sprite.name);
@@ -70,7 +72,7 @@ namespace Tests
 			ChoiceStateNode c = new ChoiceStateNode { index = index, choices = new List<IndexAndContent>() };
 			foreach (string ch in choices)
 			{
-				string[] p = ch.Split(':');
+				string[] p = ch.Split('|');
 				c.choices.Add(new IndexAndContent { index = int.Parse(p[0]), content = p[1], once = p.Length > 2 });
 			}
 			return c;
@@ -87,20 +89,20 @@ namespace Tests
 		[Fact]
 		public void ChoicesAreShuffledTakeTheirBranchAndOnceOnlyChoicesGo()
 		{
-			Save("Scene 1", new List<Furniture>(), "",
-				Ask(1, "2:Left:once", "3:Stay", "4:Right"),
+			Save("Scene 1", new List<Furniture>(), "day=2",
+				Ask(1, "2|Left|once", "3|Stay [Custom:day]", "4|Right"),
 				Say(2, 1, "None", "You went left"), Say(3, 1, "None", "You stayed"), Say(4, 5, "None", "You went right"),
-				new ChoiceStateNode { index = 5, next = 6, openResponseHuh = true }, Say(6, -1, "None", "Thanks"));
+				new ChoiceStateNode { index = 5, next = 6, openResponseHuh = true }, Say(6, 7, "None", "Thanks"), Say(7, -1, "None", "Bye"));
 			Play();
 			List<string> shown = new List<string>();
 			for (int i = 0; i < 3; i++) { shown.Add(Box.choiceText.text); Do("click >"); }
-			Assert.Equal(new[] { "Left", "Right", "Stay" }, shown.OrderBy(c => c).ToArray());
-			Pick("Stay");
+			Assert.Equal(new[] { "Left", "Right", "Stay 2" }, shown.OrderBy(c => c).ToArray());
+			Pick("Stay 2");
 			Assert.Contains("You stayed", Host.Screen());
 			Do("click Next");
 			Pick("Left");
 			Do("click Next");
-			Assert.Equal(new[] { "Right", "Stay" }, Box.currentChoices.OrderBy(c => c).ToArray());
+			Assert.Equal(new[] { "Right", "Stay [Custom:day]" }, Box.currentChoices.OrderBy(c => c).ToArray());
 			Pick("Right");
 			Do("click Next");
 			Assert.Contains("OpenResponse: <>", Host.Screen());
@@ -141,6 +143,18 @@ namespace Tests
 			Assert.Contains("Round 12, score 2", Host.Screen());
 			Assert.Equal("2", VariableManager.instance.variables["Custom"]["score"].value);
 			Assert.Equal("12", Object.FindObjectOfType<RoundCounter>().currentRoundText.text);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void IfReadsAPropValueAnActionSet()
+		{
+			Save("Scene 1", new List<Furniture> { Prop("GenericMeter(1)", "name=Tank", "value=10", "min=0", "max=100") }, "",
+				Act(1, "GenericMeter(1)", "Set Value", "35"), If(2, "GenericMeter(1):value", ">", "30", 3, 4),
+				Say(3, -1, "None", "Tank [GenericMeter(1):value]"), Say(4, -1, "None", "Low"));
+			Play();
+			Do("frames 30");
+			Assert.Contains("Tank 35", Host.Screen());
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -248,6 +262,9 @@ namespace Tests
 			Assert.DoesNotContain("The End", Host.Screen());
 			Do("click Next");
 			Assert.Contains("The End", Host.Screen());
+			Do("click Play Again", "frames 12");
+			Assert.Contains("Day one", Host.Screen());
+			Assert.DoesNotContain("The next day", Host.Screen());
 			Assert.Empty(Engine.exceptions);
 		}
 

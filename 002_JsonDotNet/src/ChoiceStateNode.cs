@@ -133,11 +133,11 @@ public class ChoiceStateNode : StateNode {
 					newIAC.index = newI;
 				}
 
-				newIAC.content = sItems [1];
+				newIAC.content = String.Join (":", sItems, 1, System.Math.Max (1, sItems.Length - 2));
 
 				if (sItems.Length > 2)
 				{
-					bool newOnce = bool.Parse (sItems [2]);
+					bool newOnce = bool.Parse (sItems [sItems.Length - 1]);
 					newIAC.once = newOnce;
 				}
 

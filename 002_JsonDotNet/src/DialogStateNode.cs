@@ -18,6 +18,7 @@ public class DialogStateNode : StateNode
 		displayed = false;
 		setChoices = false;
 		speaking = true;
+		owner = "None";
 		name = "Dialogue State";
 	}
 

@@ -54,7 +54,8 @@ public class GameControl : MonoBehaviour {
 	public void RestartGame () {
 		session = new Session();
 		floats.Clear();
-		SceneSaveLoad.instance.passSaveBetweenScenarios();
+		transitionText = null;
+		SceneSaveLoad.instance.passSaveBetweenScenarios(sceneName);
 	}
 
 	public void SetHead (string refName) {

@@ -70,6 +70,7 @@ public class GenericMeter : MonoBehaviour {
 			meter.value = (float.Parse(vari));
 		}
 
+		meterValue = (int)meter.value;
 		variable = vari;
 	}
 

@@ -169,7 +169,7 @@ public class GenericMeterPD : DetectableAndPlayable {
 		}
 		
 		// This runs after every action, including unknown indexes. It stores meterValue, which the
-		// increase, decrease and amount setters update immediately, so 20 increased by 5 stores
+		// meter's setters update immediately, so 20 increased by 5 stores
 		// "25".
 		variables["value"].value = genericMeter.meterValue.ToString();
 		

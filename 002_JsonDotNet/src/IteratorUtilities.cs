@@ -54,11 +54,11 @@ public static class IteratorUtilities {
 					foreach(string valName in d.variables.Keys) {
 						string valN = valName;
 						
-						// Unqualified names get the owner's object name as a prefix, so two
+						// Unqualified names get the owner's reference name as a prefix, so two
 						// stickers that each have "value" give "Meter:value" and "Box:value"; if a
 						// key repeats, the first object found keeps it.
 						if(!valName.Contains(":")) {
-							valN = d.gameObject.name + ":" + valName; 
+							valN = d.GetComponent<GenericObjectActions>().refrenceName + ":" + valName; 
 						}
 						
 						if(!allVars.ContainsKey(valN)) {

@@ -611,6 +611,7 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 		} else {
 			SceneSaveLoad.scriptorSaveName = name;
 		}
+		GameControl.instance.sceneName = SceneSaveLoad.scriptorSaveName;
 		if (SceneSaveLoad.scriptorSaveName != String.Empty) {
 			if (sm != null) {
 				sm.setName (currentScriptorSaveName);

@@ -167,7 +167,7 @@ public class ScriptorSceneControl : MonoBehaviour {
 								this.dialogueCanvas.GetComponentInChildren<DialogBox> ().TurnOffOpenResponse ();
 							}
 
-							if (sceneStates.currentState.getType () == "if") {
+							else if (sceneStates.currentState.getType () == "if") {
 								bool b = sceneStates.currentState.tru;
 								sceneStates.currentState.run (null);
 								if (!sceneStates.currentState.tru) {

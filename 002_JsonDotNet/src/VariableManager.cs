@@ -265,6 +265,8 @@ public class VariableManager : MonoBehaviour {
                         AddVariableData(objectName, varName, dap.variables[varName]);
                     }
                     dap.updateVisual();
+                    if (!inScriptor)
+                        dap.UpdateVariablesFromManager();
                     dap.runSetupAction();
                 }
             }
