@@ -17,7 +17,7 @@ public static partial class Host
 	{
 		Reset();
 		Application.streamingAssetsPath = Path.GetFullPath(streamingAssets);
-		Directory.CreateDirectory(Application.streamingAssetsPath);
+		Directory.CreateDirectory(Path.Combine(Application.streamingAssetsPath, "Scriptor"));
 		AssetServer("file://" + Path.Combine(Application.streamingAssetsPath, "AssetServer") + "/");
 		Resources.Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		Scenes.Register();
@@ -107,28 +107,53 @@ public static partial class Host
 		return i != null && i.sprite != null ? i.sprite.name : b.name;
 	}
 
-	// NAME is an object name, a button label or picture; SCOPE/NAME takes the one nearest to a text reading SCOPE.
+	// NAME is an object name, a button or toggle label or a button's picture; SCOPE/NAME takes the one beside a text
+	// reading SCOPE (a label, or what a field or list shows): the nearest one in the smallest part around that text.
 	static T Find<T>(string name) where T : Component
 	{
-		System.Func<T, bool> match = c => c.name == name || (c is Button && (c.GetComponentsInChildren<Text>().Any(l => l.text == name) || Picture(c as Button) == name));
+		System.Func<T, bool> match = c => c.name == name || ((c is Button || c is Toggle) && c.GetComponentsInChildren<Text>().Any(l => l.text == name)) || (c is Button && Picture(c as Button) == name);
 		int slash = name.LastIndexOf('/');
 		if (slash <= 0) return Shown().SelectMany(g => g.GetComponents<T>()).FirstOrDefault(c => match(c));
 		string scope = name.Substring(0, slash);
 		name = name.Substring(slash + 1);
-		foreach (Text anchor in Shown().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.text == scope && t.GetComponentInParent<Dropdown>() == null && t.GetComponentInParent<InputField>() == null))
-			for (Transform p = anchor.transform; p != null; p = p.parent)
+		T best = null;
+		int up = int.MaxValue;
+		foreach (Text anchor in Shown().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.text == scope))
+		{
+			int n = 0;
+			for (Transform p = anchor.transform; p != null && n < up; p = p.parent, n++)
 			{
-				T hit = p.GetComponentsInChildren<T>().FirstOrDefault(c => match(c));
-				if (hit != null) return hit;
+				T hit = p.GetComponentsInChildren<T>().Where(c => match(c) && !anchor.transform.IsChildOf(c.transform)).OrderBy(c => (c.transform.position - anchor.transform.position).sqrMagnitude).FirstOrDefault();
+				if (hit == null) continue;
+				best = hit;
+				up = n;
 			}
-		return null;
+		}
+		return best;
 	}
 
+	// Where a control is on the screen: the middle of its rectangle; one in the world, outside a canvas, through the main camera.
+	static Vector3 At(Component c)
+	{
+		RectTransform rt = c.transform as RectTransform;
+		Vector3 p = rt != null ? rt.TransformPoint(rt.rect.center) : c.transform.position;
+		if (c.GetComponentInParent<Canvas>() == null && Camera.main != null) p = Camera.main.WorldToScreenPoint(p);
+		return new Vector3(p.x, p.y, 0f);
+	}
+
+	// A click on a button or toggle: the left button goes down there for a frame, and up for a frame, when the button's
+	// click comes or the toggle switches.
 	public static bool Click(string name)
 	{
-		Button b = Find<Button>(name);
-		if (b == null || !b.interactable) return false;
-		b.onClick.Invoke();
+		Selectable s = (Selectable)Find<Button>(name) ?? Find<Toggle>(name);
+		if (s == null || !s.interactable) return false;
+		Input.mousePosition = At(s);
+		Input.SetMouseButton(0, true);
+		Engine.Step();
+		Input.SetMouseButton(0, false);
+		if (s is Button) ((Button)s).onClick.Invoke();
+		else ((Toggle)s).isOn = !((Toggle)s).isOn;
+		Engine.Step();
 		return true;
 	}
 
@@ -157,7 +182,24 @@ public static partial class Host
 		Input.SetKey(key, false);
 	}
 
-	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, mouse X Y (screen pixels), press [BUTTON], release [BUTTON], frames N, load SCENE.
+	// The mouse wheel turned by D for a frame.
+	public static void Scroll(float d)
+	{
+		Input.SetAxis("Mouse ScrollWheel", d);
+		Engine.Step();
+		Input.SetAxis("Mouse ScrollWheel", 0f);
+	}
+
+	// A mouse button (a number, none the left) or a key goes down or up.
+	static void Hold(string what, bool down)
+	{
+		int button = 0;
+		if (what == "" || int.TryParse(what, out button)) Input.SetMouseButton(button, down);
+		else Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), what, true), down);
+	}
+
+	// One line of the start's input: click NAME, type NAME TEXT, pick NAME N, key KEY, mouse X Y (screen pixels), scroll D,
+	// press [BUTTON|KEY], release [BUTTON|KEY], frames N, load SCENE.
 	public static string Do(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
@@ -167,20 +209,23 @@ public static partial class Host
 		{
 			case "click": ok = Click(rest); break;
 			case "type":
-				string[] nt = rest.Split(new[] { ' ' }, 2);
-				ok = Type(nt[0], nt.Length > 1 ? nt[1] : "");
+				int cut = rest.IndexOf(' ');
+				for (int i = cut; i > 0; i = rest.IndexOf(' ', i + 1))
+					if (Find<InputField>(rest.Substring(0, i)) != null) { cut = i; break; }
+				ok = cut < 0 ? Type(rest, "") : Type(rest.Substring(0, cut), rest.Substring(cut + 1));
 				break;
 			case "pick":
-				string[] nv = rest.Split(' ');
-				ok = Pick(nv[0], int.Parse(nv[1]));
+				int last = rest.LastIndexOf(' ');
+				ok = Pick(rest.Substring(0, last), int.Parse(rest.Substring(last + 1)));
 				break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
 			case "mouse":
 				string[] xy = rest.Split(' ');
 				Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
 				break;
-			case "press": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), true); break;
-			case "release": Input.SetMouseButton(rest == "" ? 0 : int.Parse(rest), false); break;
+			case "scroll": Scroll(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "press": Hold(rest, true); break;
+			case "release": Hold(rest, false); break;
 			case "frames": Frames(int.Parse(rest)); return null;
 			case "load": SceneManager.LoadScene(rest); break;
 			case "": return null;

@@ -244,6 +244,7 @@ namespace UnityEngine
 			frameCount++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
+			Input.BeginFrame(deltaTime);
 			StartNew();
 			Broadcast("FixedUpdate");
 			MouseEvents();

@@ -14,13 +14,13 @@ namespace UnityEngine
 		public static float deltaTime;
 	}
 
-	public enum KeyCode { None, Space, Escape, Delete, LeftShift, Return, A, D, E, V }
+	public enum KeyCode { None, Space, Escape, Delete, LeftShift, Return, A, D, E, S, V, W, UpArrow, DownArrow, RightArrow, LeftArrow }
 
 	public static class Input
 	{
 		static HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
 		static bool[] s_Mouse = new bool[3], s_MouseDown = new bool[3], s_MouseUp = new bool[3];
-		static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+		static Dictionary<string, float> s_Axes = new Dictionary<string, float>(), s_Keyed = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 
 		// Host side: a key or button goes down or up; the change shows for the next frame.
@@ -37,8 +37,26 @@ namespace UnityEngine
 		public static void SetAxis(string axis, float value) { s_Axes[axis] = value; }
 		internal static void Reset()
 		{
-			s_Held.Clear(); EndFrame(); s_Axes.Clear(); mousePosition = Vector3.zero;
+			s_Held.Clear(); EndFrame(); s_Axes.Clear(); s_Keyed.Clear(); mousePosition = Vector3.zero;
 			for (int i = 0; i < 3; i++) s_Mouse[i] = false;
+		}
+		// Unity's default input settings: Horizontal from a/d and left/right, Vertical from s/w and down/up; the axis
+		// moves toward the keys' value at 3 a second (gravity and sensitivity 3) and snaps to 0 when they turn.
+		static float Keys(string axis)
+		{
+			if (axis == "Horizontal") return (GetKey(KeyCode.D) || GetKey(KeyCode.RightArrow) ? 1f : 0f) - (GetKey(KeyCode.A) || GetKey(KeyCode.LeftArrow) ? 1f : 0f);
+			if (axis == "Vertical") return (GetKey(KeyCode.W) || GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.S) || GetKey(KeyCode.DownArrow) ? 1f : 0f);
+			return 0f;
+		}
+		internal static void BeginFrame(float deltaTime)
+		{
+			foreach (string axis in new[] { "Horizontal", "Vertical" })
+			{
+				float target = Keys(axis), v;
+				s_Keyed.TryGetValue(axis, out v);
+				if (v * target < 0f) v = 0f;
+				s_Keyed[axis] = Mathf.Clamp(target, v - 3f * deltaTime, v + 3f * deltaTime);
+			}
 		}
 		internal static void EndFrame()
 		{
@@ -60,8 +78,8 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return s_Mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return s_MouseUp[button]; }
-		public static float GetAxis(string axis) { float v; return s_Axes.TryGetValue(axis, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axis) { return GetAxis(axis); }
+		public static float GetAxis(string axis) { float v; return s_Keyed.TryGetValue(axis, out v) && v != 0f ? v : s_Axes.TryGetValue(axis, out v) ? v : 0f; }
+		public static float GetAxisRaw(string axis) { float v; return Keys(axis) != 0f ? Keys(axis) : s_Axes.TryGetValue(axis, out v) ? v : 0f; }
 	}
 
 	public static class Screen
@@ -275,10 +293,11 @@ namespace UnityEngine
 				return new Bounds(c, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0f));
 			}
 		}
+		// A box or polygon of no area (scaled to 0) contains no point.
 		public virtual bool OverlapPoint(Vector2 point)
 		{
 			Bounds b = bounds;
-			return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
+			return b.size.x > 0f && b.size.y > 0f && point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
 		}
 	}
 

@@ -152,7 +152,7 @@ namespace UnityEngine.EventSystems
 			if (enter != null) enter.OnPointerEnter(data);
 		}
 
-		// The pointer input module: pointer down, up and drags for the handler interfaces, from Input's mouse.
+		// The pointer input module: pointer down (which selects the control pressed, or none), up and drags for the handler interfaces, from Input's mouse.
 		internal static void Process()
 		{
 			EventSystem es = current;
@@ -163,6 +163,8 @@ namespace UnityEngine.EventSystems
 			{
 				Graphic hit = Hits(pos).FirstOrDefault();
 				s_Pointer = new PointerEventData(es) { position = pos, pressPosition = pos, pointerEnter = hit != null ? hit.gameObject : null };
+				Selectable pressed = Handler<Selectable>(s_Pointer.pointerEnter);
+				es.SetSelectedGameObject(pressed != null ? pressed.gameObject : null);
 				IPointerDownHandler down = Handler<IPointerDownHandler>(s_Pointer.pointerEnter);
 				s_Pointer.pointerPress = down != null ? ((Component)down).gameObject : null;
 				IDragHandler drag = Handler<IDragHandler>(s_Pointer.pointerEnter);
@@ -281,6 +283,7 @@ namespace UnityEngine.UI
 			set
 			{
 				if (m_IsOn == value) return;
+				if (!value && m_Group != null && !m_Group.allowSwitchOff && isActiveAndEnabled && !m_Group.m_Toggles.Any(t => t != this && t.m_IsOn)) return;
 				m_IsOn = value;
 				if (value && m_Group != null) m_Group.NotifyToggleOn(this);
 				if (graphic != null) graphic.enabled = value;
@@ -392,18 +395,19 @@ namespace UnityEngine.UI
 		public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
 	}
 
-	// Lays its active children out from its top edge down, as the layout pass at the end of a frame does.
+	// Lays its active children out from its top left corner down, as the layout pass at the end of a frame does.
 	public class VerticalLayoutGroup : UIBehaviour
 	{
 		public float spacing;
 		void LateUpdate()
 		{
-			float y = ((RectTransform)transform).rect.yMax;
+			Rect area = ((RectTransform)transform).rect;
+			float y = area.yMax;
 			foreach (Transform child in transform)
 			{
 				RectTransform rt = child as RectTransform;
 				if (rt == null || !rt.gameObject.activeSelf) continue;
-				rt.localPosition = new Vector3(rt.localPosition.x, y - rt.rect.yMax, rt.localPosition.z);
+				rt.localPosition = new Vector3(area.xMin - rt.rect.xMin, y - rt.rect.yMax, rt.localPosition.z);
 				y -= rt.rect.height + spacing;
 			}
 		}
