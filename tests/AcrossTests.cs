@@ -208,9 +208,11 @@ namespace Tests
 		public void SaveLoadPanelListsTheFilesAndLoadsTheOnePicked()
 		{
 			SaveToPrefs.changeSceneJSON("New Project", "Scene 1", Script("Scene 1", null, Say(1, "Scene one")));
+			Play();
+			// the folder the game ships, empty at first
+			Do("click Open", "click Close");
 			Write("Scriptor/Intro.json", Script("Intro", null, Say(1, "Hello from Intro")));
 			Write("Scriptor/Outro.json", Script("Outro", null, Say(1, "Bye from Outro")));
-			Play();
 			Do("click Open");
 			Assert.Contains("[Intro]", Host.Screen());
 			Assert.Contains("[Outro]", Host.Screen());

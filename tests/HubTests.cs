@@ -20,18 +20,11 @@ namespace Tests
 		static GameObject Go(string name) { return GameObject.Find(name); }
 		static Transform Player { get { return Go("Player").transform; } }
 
-		// A key down or up, with the Horizontal axis it drives.
-		static void Press(KeyCode key, bool down)
-		{
-			Input.SetKey(key, down);
-			Input.SetAxis("Horizontal", !down ? 0f : key == KeyCode.D ? 1f : key == KeyCode.A ? -1f : 0f);
-		}
-
 		static void Hold(KeyCode key, int frames)
 		{
-			Press(key, true);
+			Input.SetKey(key, true);
 			Host.Frames(frames);
-			Press(key, false);
+			Input.SetKey(key, false);
 			Host.Frames(1);
 		}
 
@@ -184,10 +177,10 @@ namespace Tests
 			Assert.Equal("EmotionalContagion", Scene);
 			Assert.Equal(0f, Made("Background").Single().transform.position.x);
 			Assert.Equal(4.156f, Made("Counter").Single().transform.position.x);
-			Press(KeyCode.D, true);
+			Input.SetKey(KeyCode.D, true);
 			ClickAt(new Vector3(10f, 0f, 0f), 1);
 			Host.Frames(30);
-			Press(KeyCode.D, false);
+			Input.SetKey(KeyCode.D, false);
 			Assert.Equal(16f, Made("BlueBackground").Single().transform.position.x);
 			Assert.Equal(2, ScenePool.getInstance().SceneUnitList.Count);
 		}

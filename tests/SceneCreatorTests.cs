@@ -18,9 +18,9 @@ namespace Tests
 			GameObject hourglass = new GameObject("Hourglass", typeof(SpriteRenderer));
 			hourglass.GetComponent<SpriteRenderer>().sprite = Ui.Sprite("Hourglass");
 			TimerPD timer = hourglass.AddComponent<TimerPD>();
-			timer.variableNames = new List<string> { "seconds" };
-			timer.variableValues = new List<string> { "3" };
-			timer.variableTypes = new List<VariableType> { VariableType.Number };
+			timer.variableNames = new List<string> { "seconds", "minutes" };
+			timer.variableValues = new List<string> { "3", "0" };
+			timer.variableTypes = new List<VariableType> { VariableType.Number, VariableType.Number };
 			GameControl.instance.resources.Add("Hourglass", Engine.MakeAsset(hourglass), new[] { "Embrace", "Prefabs" }, "");
 			Do("click Create Project", "click New Project/Edit", "click Create Scene", "click Scene 1/Layout");
 			book = BookNavigation.instance;
@@ -60,12 +60,6 @@ namespace Tests
 		static string[] Rows()
 		{
 			return Screen().Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^\[\w+\(\d+\)\]$")).ToArray();
-		}
-
-		static void Toggle(string name, bool on)
-		{
-			Host.Shown().Select(g => g.GetComponent<Toggle>()).First(t => t != null && t.name == name).isOn = on;
-			Host.Frames(1);
 		}
 
 		static int Handles(GameObject go)
@@ -146,10 +140,10 @@ namespace Tests
 			Assert.True(lamp.transform.position.z < couch.transform.position.z);
 			Do("click To Back");
 			Assert.True(lamp.transform.position.z > couch.transform.position.z);
-			Toggle("LockX", true);
+			Do("click Lock X");
 			Drag(new Vector2(3f, 2f), new Vector2(5f, 0f));
 			Near(new Vector2(3f, 0f), (Vector2)lamp.transform.position);
-			Toggle("LockX", false);
+			Do("click Lock X");
 			Assert.Equal(4, Handles(lamp));
 			Assert.Equal(0, Handles(couch));
 			Do("click Adjust");
@@ -201,10 +195,11 @@ namespace Tests
 			Assert.Contains("ReferenceName: <Hourglass(1)>", Screen());
 			Assert.Contains("seconds", Screen());
 			Assert.Contains("ReferenceName(Clone): <3>", Screen());
-			Do("type ReferenceName Timer", "type ReferenceName(Clone) 10", "click Save");
+			// each value field is a clone of the same name, found beside its variable's name
+			Do("type ReferenceName Timer", "type minutes/ReferenceName(Clone) 1", "type seconds/ReferenceName(Clone) 10", "click Save");
 			Assert.DoesNotContain("seconds", Screen());
 			Assert.Equal("Timer", hourglass.GetComponent<GenericObjectActions>().refrenceName);
-			Assert.Equal("10", hourglass.GetComponent<TimerPD>().variables["seconds"].value);
+			Assert.Equal("10 1", hourglass.GetComponent<TimerPD>().variables["seconds"].value + " " + hourglass.GetComponent<TimerPD>().variables["minutes"].value);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -215,25 +210,18 @@ namespace Tests
 			GameObject couch = Place("Couch", new Vector2(-2f, -1f));
 			GameObject fern = Place("Fern", new Vector2(0f, -3f));
 			Assert.Equal(new[] { "[Fern(1)]", "[Couch(1)]", "[Lamp(1)]" }, Rows());
-			MouseAt(new Vector2(-5f, -4f));
-			Do("click Lamp(1)");
+			// A click selects the object; it does not follow the mouse after.
+			Do("click Lamp(1)", "mouse 100 100");
 			Assert.Same(lamp, book.grabbedGO);
-			// The selected object follows the mouse until the button is let go.
-			Click(0, true);
-			Click(0, false);
-			SceneCreatorItemListEntry[] rows = book.sceneItemListParent.GetComponentsInChildren<SceneCreatorItemListEntry>();
-			rows[1].visibilityToggle.isOn = false;
+			Near(new Vector2(2f, 1f), (Vector2)lamp.transform.position);
+			Do("click Couch(1)/Visible");
 			Assert.False(couch.activeSelf);
-			rows[1].visibilityToggle.isOn = true;
+			Do("click Couch(1)/Visible", "click Lamp(1)/Locked");
 			Assert.True(couch.activeSelf);
-			rows[2].movementToggle.isOn = true;
 			Drag(new Vector2(2f, 1f), new Vector2(3f, 3f));
 			Near(new Vector2(2f, 1f), (Vector2)lamp.transform.position);
-			Input.mousePosition = rows[2].transform.Find("Handle").position;
-			Click(0, true);
-			Input.mousePosition = rows[0].transform.position + new Vector3(0f, 30f, 0f);
-			Host.Frames(2);
-			Click(0, false);
+			// The rows stand in the panel from its top (y 634) down, each 30 high, their handles at x 827.
+			Do("mouse 827 559", "press", "mouse 827 650", "release");
 			Assert.Equal(new[] { "[Lamp(1)]", "[Fern(1)]", "[Couch(1)]" }, Rows());
 			Assert.True(lamp.transform.position.z < fern.transform.position.z && fern.transform.position.z < couch.transform.position.z);
 			Assert.Empty(Engine.exceptions);
@@ -242,12 +230,12 @@ namespace Tests
 		[Fact]
 		public void J23_ZoomAndGridSnapping()
 		{
-			Toggle("Snap", true);
+			Do("click Snap to grid");
 			MouseAt(new Vector2(1.13f, 0.77f));
 			Near(new Vector3(1f, 1f, -0.21f), GameObject.Find("mouse").transform.position);
 			GameObject lamp = Place("Lamp", new Vector2(2.2f, 1.1f));
 			Near(new Vector2(2f, 1f), (Vector2)lamp.transform.position);
-			Toggle("Snap", false);
+			Do("click Snap to grid");
 			Input.SetAxis("Mouse ScrollWheel", -0.1f);
 			Host.Frames(6);
 			Assert.InRange(Camera.main.orthographicSize, 5.99f, 6.01f);

@@ -386,6 +386,27 @@ namespace Tests
 			Assert.Equal(SM.headSticker.transform.position.y, cam.transform.position.y);
 		}
 
+		[Fact]
+		public void InputLinesReachThePopupTogglesFieldsWheelAndKeys()
+		{
+			// a double click held as a person does opens the popup; its choice zone makes a choice sticker
+			Do("mouse 600 400", "press", "release", "press", "release", "frames 60", "mouse 676 425", "press", "release");
+			ChoiceStateNode node = State<ChoiceStateNode>(SM.stickers.Last());
+			// the second row's field beside the first's text, its once toggle beside its own text
+			Do("type ChoiceText Yes", "click +", "type Yes/ChoiceText No", "click No/Once", "click OpenResponse", "click OpenResponse");
+			Assert.Equal(new[] { "Yes:False", "No:True" }, node.choices.Select(x => x.content + ":" + x.once).ToArray());
+			Assert.True(node.openResponseHuh);
+			// a custom variable's value field, beside its name
+			Do("type VariableName lives", "type VariableValue 3", "click Create Variable", "type VariableName coins", "type VariableValue 5", "click Create Variable");
+			Do("pick Owners 1", "type coins/Value 7");
+			Assert.Equal("7 3", VM.GetVariableValue("Custom:coins") + " " + VM.GetVariableValue("Custom:lives"));
+			// a wheel step zooms in; d held, once a click on the board has left the field, pans right
+			Do("mouse 600 150", "press", "release", "scroll 1", "press d", "frames 20", "release d");
+			Assert.True(Camera.main.orthographicSize < 5f);
+			Assert.True(Camera.main.transform.position.x > 1f);
+			Assert.Empty(Engine.exceptions);
+		}
+
 		static string Snapshot()
 		{
 			IEnumerable<string> stickers = SM.stickers.Select(g => string.Join(",", SceneStates.DictFromNode(g.GetComponent<DraggableSticker>().state).OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value))

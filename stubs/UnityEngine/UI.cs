@@ -283,6 +283,7 @@ namespace UnityEngine.UI
 			set
 			{
 				if (m_IsOn == value) return;
+				// A group that may not be switched off keeps its one toggle on.
 				if (!value && m_Group != null && !m_Group.allowSwitchOff && isActiveAndEnabled && !m_Group.m_Toggles.Any(t => t != this && t.m_IsOn)) return;
 				m_IsOn = value;
 				if (value && m_Group != null) m_Group.NotifyToggleOn(this);
