@@ -120,7 +120,7 @@ public static partial class Host
 	}
 
 	// NAME is an object name, a button or toggle label or a button's picture; SCOPE/NAME takes the one beside a text
-	// reading SCOPE (a label, or what a field or list shows): the nearest one in the smallest part around that text.
+	// reading SCOPE (a label, else what a field or list shows): the nearest one in the smallest part around that text.
 	static T Find<T>(string name) where T : Component
 	{
 		System.Func<T, bool> match = c => c.name == name || ((c is Button || c is Toggle) && c.GetComponentsInChildren<Text>().Any(l => l.text == name)) || (c is Button && Picture(c as Button) == name);
@@ -130,8 +130,10 @@ public static partial class Host
 		name = name.Substring(slash + 1);
 		T best = null;
 		int up = int.MaxValue;
-		foreach (Text anchor in Shown().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.text == scope))
+		System.Func<Text, bool> shows = t => t.GetComponentInParent<InputField>() != null || t.GetComponentInParent<Dropdown>() != null;
+		foreach (Text anchor in Shown().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.text == scope).OrderBy(shows))
 		{
+			if (best != null && shows(anchor)) break;
 			int n = 0;
 			for (Transform p = anchor.transform; p != null && n < up; p = p.parent, n++)
 			{
