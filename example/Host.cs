@@ -162,10 +162,7 @@ public static partial class Host
 		Selectable s = (Selectable)Find<Button>(name) ?? Find<Toggle>(name);
 		if (s == null) return ClickGui(name);
 		if (!s.interactable) return false;
-		Input.mousePosition = At(s);
-		Input.SetMouseButton(0, true);
-		Engine.Step();
-		Input.SetMouseButton(0, false);
+		PressAt(At(s));
 		if (s is Button) ((Button)s).onClick.Invoke();
 		else ((Toggle)s).isOn = !((Toggle)s).isOn;
 		Engine.Step();
@@ -175,13 +172,19 @@ public static partial class Host
 	// A button drawn in OnGUI: the mouse goes to it, and the left button goes down and up there.
 	static bool ClickGui(string name)
 	{
-		if (!GUI.drawn.Any(d => d.button && Label(d) == name)) return false;
-		GUI.Drawn hit = GUI.drawn.First(d => d.button && Label(d) == name);
-		Input.mousePosition = new Vector3(hit.rect.center.x, UnityEngine.Screen.height - hit.rect.center.y, 0f);
+		int i = GUI.drawn.FindIndex(d => d.button && Label(d) == name);
+		if (i < 0) return false;
+		PressAt(new Vector3(GUI.drawn[i].rect.center.x, UnityEngine.Screen.height - GUI.drawn[i].rect.center.y, 0f));
+		return true;
+	}
+
+	// The mouse to a screen point and the left button down there for a frame; it comes up for the next.
+	static void PressAt(Vector3 point)
+	{
+		Input.mousePosition = point;
 		Input.SetMouseButton(0, true);
 		Engine.Step();
 		Input.SetMouseButton(0, false);
-		return true;
 	}
 
 	public static bool Type(string name, string text)

@@ -480,7 +480,6 @@ public static partial class Scenes
 	static List<string> PlacedCharacters(List<string> characters)
 	{
 		List<string> placed = new List<string>();
-		if (SaveToPrefs.grabProjectIntByName(GameControl.instance.projectName) < 0) return placed;
 		string json = SaveToPrefs.grabSceneByName(GameControl.instance.projectName, SceneSaveLoad.scriptorSaveName).jsonText;
 		if (json == null) return placed;
 		foreach (Furniture f in Newtonsoft.Json.JsonConvert.DeserializeObject<SceneSavedStates>(json).scene.furniture)

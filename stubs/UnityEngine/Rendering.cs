@@ -277,9 +277,10 @@ namespace UnityEngine
 		public struct Drawn { public Rect rect; public string text; public bool button; }
 		public static List<Drawn> drawn = new List<Drawn>();
 		static Stack<Vector2> s_Groups = new Stack<Vector2>();
+		static Vector2 Offset { get { return s_Groups.Count > 0 ? s_Groups.Peek() : new Vector2(0f, 0f); } }
 		static Rect Draw(Rect position, string text, bool button)
 		{
-			Vector2 o = s_Groups.Count > 0 ? s_Groups.Peek() : new Vector2(0f, 0f);
+			Vector2 o = Offset;
 			Rect r = new Rect(position.x + o.x, position.y + o.y, position.width, position.height);
 			drawn.Add(new Drawn { rect = r, text = text, button = button });
 			return r;
@@ -294,7 +295,7 @@ namespace UnityEngine
 		public static void Box(Rect position, string text) { Draw(position, text, false); }
 		public static void Box(Rect position, string text, GUIStyle style) { Draw(position, text, false); }
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void BeginGroup(Rect position) { Vector2 o = s_Groups.Count > 0 ? s_Groups.Peek() : new Vector2(0f, 0f); s_Groups.Push(new Vector2(o.x + position.x, o.y + position.y)); }
+		public static void BeginGroup(Rect position) { s_Groups.Push(new Vector2(Offset.x + position.x, Offset.y + position.y)); }
 		public static void EndGroup() { s_Groups.Pop(); }
 	}
 
