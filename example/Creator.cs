@@ -41,16 +41,18 @@ public static partial class Scenes
 		GameObject canvas = Ui.Canvas("Screen Canvas");
 		BookNavigation book = ObjectBook(canvas.transform, scene, furniture.transform, background);
 
-		// The tube: a picked object waits here with its reference name until it is dragged out.
+		// The tube: a picked object waits here until it is dragged out, its reference name and Close beside it.
 		GameObject tube = new GameObject("Tube");
 		tube.transform.position = new Vector3(-5f, 3f, 0f);
 		book.creatorPos = new GameObject("CreatorPos");
 		book.creatorPos.transform.SetParent(tube.transform, false);
 		InputField tubeName = Ui.Input("TubeName", tube.transform);
 		tubeName.transform.localScale = new Vector3(0.01f, 0.01f, 1f);
+		tubeName.transform.localPosition = new Vector3(1.5f, 0f, 0f);
 		tubeName.onEndEdit.AddListener(book.SetRefrenceNameInTube);
 		Button closeTube = Ui.Button("CloseTube", tube.transform, "Close", () => { book.ClosedPanel(); tube.SetActive(false); });
 		closeTube.transform.localScale = new Vector3(0.01f, 0.01f, 1f);
+		closeTube.transform.localPosition = new Vector3(2.5f, 0f, 0f);
 		tube.SetActive(false);
 
 		// Editing tools for the grabbed object.

@@ -265,6 +265,15 @@ namespace Tests
 			Do("click Play Again", "frames 12");
 			Assert.Contains("Day one", Host.Screen());
 			Assert.DoesNotContain("The next day", Host.Screen());
+			// a play started from the project or title screen shows no transition an earlier play left
+			Do("click Next", "frames 40", "click Project", "click Scene 2/Play", "frames 40");
+			Assert.Contains("Round 1", Host.Screen());
+			Assert.DoesNotContain("The next day", Host.Screen());
+			Do("click Project", "click Scene 1/Play", "click Next", "frames 40");
+			Assert.Contains("The next day", Host.Screen());
+			Do("click Project", "pick InitialScene 1", "click Back", "click New Project/Play", "frames 40");
+			Assert.Contains("Round 1", Host.Screen());
+			Assert.DoesNotContain("The next day", Host.Screen());
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -105,6 +105,9 @@ namespace Tests
 		[Fact]
 		public void J17_PlaceAnObject()
 		{
+			Do("click Couch", "click Close");
+			Assert.Null(GameObject.Find("Couch(1)"));
+			Assert.False(book.creatorPos.transform.parent.gameObject.activeSelf);
 			Do("click Lamp", "type TubeName Reading lamp");
 			GameObject held = book.created;
 			Assert.Equal("Lamp(1)", held.name);

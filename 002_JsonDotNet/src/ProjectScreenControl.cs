@@ -248,6 +248,7 @@ public class ProjectScreenControl : MonoBehaviour {
     public void hitThisScene_play( string sceneName){
          Debug.Log ( "play this Scene " + sceneName);
         GameControl.instance.sceneName = sceneName;
+        GameControl.transitionText = null;
         SceneSaveLoad.scriptorSaveName = sceneName;
         SceneSaveLoad.setScriptorName = true;
         SceneSaveLoad.loadSceneOnStart = true;

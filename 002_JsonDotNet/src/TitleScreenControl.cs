@@ -179,6 +179,7 @@ public class TitleScreenControl : MonoBehaviour {
 
 			string sceneName = pi.initialSceneName;
 			GameControl.instance.sceneName = sceneName;
+			GameControl.transitionText = null;
 			// These statics keep their values across SceneManager.LoadScene, which is how the
 			// chosen scene and load flags reach ScenarioRunner.
 			SceneSaveLoad.scriptorSaveName = sceneName;
