@@ -36,8 +36,8 @@ namespace Tests
 			states.dictNodes.Add(0, new ActionStateNode { index = 0, next = nodes[0].index, actionTarget = "Timer_0", pList = new List<string> { "0" } });
 			foreach (StateNode n in nodes) states.dictNodes.Add(n.index, n);
 			List<Variable> vars = new List<Variable>();
-			foreach (string v in custom.Split(' ').Where(v => v != "")) vars.Add(new Variable(v.Split('=')[0], VariableType.Number, v.Split('=')[1]));
-			states.customVariables = new CustomVariables(vars);
+			foreach (string v in (custom ?? "").Split(' ').Where(v => v != "")) vars.Add(new Variable(v.Split('=')[0], VariableType.Number, v.Split('=')[1]));
+			states.customVariables = custom == null ? null : new CustomVariables(vars);
 			states.makeJson(scene);
 		}
 
@@ -151,10 +151,12 @@ namespace Tests
 		{
 			Save("Scene 1", new List<Furniture> { Prop("GenericMeter(1)", "name=Tank", "value=10", "min=0", "max=100") }, "",
 				Act(1, "GenericMeter(1)", "Set Value", "35"), If(2, "GenericMeter(1):value", ">", "30", 3, 4),
-				Say(3, -1, "None", "Tank [GenericMeter(1):value]"), Say(4, -1, "None", "Low"));
+				Say(3, 5, "None", "Tank [GenericMeter(1):value]"), Say(4, -1, "None", "Low"), Act(5, "GenericMeter(1)", "Increase", "5"), Say(6, -1, "None", "Up"));
 			Play();
 			Do("frames 30");
 			Assert.Contains("Tank 35", Host.Screen());
+			Do("click Next", "frames 30");
+			Assert.Equal(40f, Placed<GenericMeter>("GenericMeter(1)").meter.value);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -192,7 +194,22 @@ namespace Tests
 			Assert.Equal(new object[] { "Health", 25f, 50f }, new object[] { meter.title.text, meter.meter.value, meter.meter.maxValue });
 			Assert.Equal("$12K", Placed<BudgetManager>("BudgetManager(1)").budgetText.text);
 			Assert.Equal("Round two", Placed<SlideText>("SlideText(1)").text.text);
+			Assert.Equal(0, Placed<Podium>("Podium(1)").score);
+			Do("frames 42");
 			Assert.Equal(1, Placed<Podium>("Podium(1)").score);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void RandomizeWithoutParametersRollsInTheStoredRange()
+		{
+			Save("Scene 1", new List<Furniture> { Prop("RNG(1)", "rand=0", "min=0", "max=100") }, "",
+				Act(1, "RNG(1)", "RandomizeNumber", "3", "5", "0.1"), Act(2, "RNG(1)", "RandomizeNumber"), Say(3, -1, "None", "Rolled"));
+			Random.InitState(0);
+			Play();
+			Do("frames 150");
+			Assert.Contains("Rolled", Host.Screen());
+			Assert.InRange(int.Parse(Placed<RNG>("RNG(1)").rightText.text), 3, 4);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -233,6 +250,7 @@ namespace Tests
 			Do("click Next", "frames 10");
 			Assert.False(Host.Click("Next"));
 			Assert.InRange(float.Parse(Placed<WaitTimerPD>("WaitTimer(1)").variables["TimeLeft"].value), 0f, 0.9f);
+			Assert.Equal(Placed<WaitTimerPD>("WaitTimer(1)").variables["TimeLeft"].value, VariableManager.instance.GetVariableValue("WaitTimer(1):TimeLeft"));
 			Do("frames 60");
 			Assert.Contains("Waited", Host.Screen());
 			Assert.True(Host.Click("Next"));
@@ -251,7 +269,7 @@ namespace Tests
 			EndStateNode end = End(2, "Scene 2", "The next day");
 			end.AddVariablePair("RoundCounter(1):Round", "Custom:score");
 			Save("Scene 1", new List<Furniture>(), "score=4", Say(1, 2, "None", "Day one"), end);
-			Save("Scene 2", new List<Furniture> { Prop("RoundCounter(1)", "Round=1") }, "", Say(1, 2, "None", "Round [RoundCounter(1):Round]"), End(2));
+			Save("Scene 2", new List<Furniture> { Prop("RoundCounter(1)", "Round=1") }, null, Say(1, 2, "None", "Round [RoundCounter(1):Round]"), End(2));
 			Play();
 			Do("click Next", "frames 40");
 			Assert.Contains("The next day", Host.Screen());

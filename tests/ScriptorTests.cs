@@ -457,5 +457,15 @@ namespace Tests
 			Assert.Contains("Hello there", Host.Screen());
 			Assert.Empty(Engine.exceptions);
 		}
+
+		[Fact]
+		public void TextVariableFieldStaysTextAfterAnEdit()
+		{
+			Do("type VariableName hero", "pick VariableType 1", "type VariableValue Ann", "click Create Variable", "pick Owners 1", "type hero/Value Bob");
+			InputField value = VM.visualVariables.Select(g => g.GetComponentInChildren<InputField>()).Single(f => f != null);
+			Assert.Equal("Bob", VM.GetVariableValue("Custom:hero"));
+			Assert.Equal(InputField.ContentType.Standard, value.contentType);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }

@@ -18,8 +18,8 @@ public class CustomVariables {
 				ValueAndType value = customDict [name];
 				variables.Add (new Variable (name, value.type, value.value));
 			}
-			this.variables = variables;
 		}
+		this.variables = variables;
 	}
 
 	public Variable GetVariable (string nam) {

@@ -47,7 +47,6 @@ public abstract class DetectableAndPlayable : UnityEngine.MonoBehaviour{
 	}
 
 	public Dictionary<string, ValueAndType> getVariables(){
-		variables = new Dictionary<string, ValueAndType>();
 		if (variables == null) {
 			initVariables ();
 		}
@@ -101,7 +100,8 @@ public abstract class DetectableAndPlayable : UnityEngine.MonoBehaviour{
 			for (int i = 0; i < variableNames.Count && i < variableValues.Count; i++) {
 				if (!variables.ContainsKey(variableNames[i])) {
 					ValueAndType tempV = new ValueAndType();
-					tempV.type = variableTypes[i];
+					if (variableTypes != null && i < variableTypes.Count)
+						tempV.type = variableTypes[i];
 					tempV.value = variableValues[i];
 					variables [variableNames [i]] = tempV;
 				}

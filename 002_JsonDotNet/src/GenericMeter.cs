@@ -60,8 +60,8 @@ public class GenericMeter : MonoBehaviour {
 			float valueOfVar = 0;
 			
 			// A variable whose value is not numeric leaves the meter unchanged. A name that is not
-			// in the table is parsed as a number instead, so "35" sets 35 and FixedUpdate keeps
-			// reapplying it.
+			// in the table is parsed as a number instead, so "35" sets 35 once, and only a variable
+			// name is kept for FixedUpdate to follow.
 			if(float.TryParse(stringVal, out valueOfVar )) {
 				meter.value = (valueOfVar);
 			}
@@ -71,7 +71,7 @@ public class GenericMeter : MonoBehaviour {
 		}
 
 		meterValue = (int)meter.value;
-		variable = vari;
+		variable = alls.ContainsKey(vari) ? vari : "none";
 	}
 
 	public void SetAmount(int amount) {

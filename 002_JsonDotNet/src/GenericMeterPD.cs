@@ -123,7 +123,7 @@ public class GenericMeterPD : DetectableAndPlayable {
 						}
 
 						if(name.Contains("amount")) {
-							d.variables[name].value = decAmot.ToString();
+							d.variables[varName].value = decAmot.ToString();
 						}
 					}
 					

@@ -2,13 +2,15 @@
  * Evaluates an arithmetic string by reducing it one step per recursive call. Each call strips a
  * $-delimited comment and returns the text if it already parses as a float. Otherwise it
  * substitutes one variable, collapses parenthesised groups, or splits on -, +, / and then *,
- * recursing on each piece. Minus is split first, so it binds loosest and * binds tightest: "2*3-1"
- * gives 6-1 = 5. parseEquationStringWithVariables supplies every known variable and drops square
- * brackets first.
+ * recursing on each piece. Minus is split only when no plus is left and divide only when no times
+ * is left, so each runs left to right: "8-2+1" gives 6+1 = 7 and "2*3-1" gives 6-1 = 5.
+ * parseEquationStringWithVariables supplies every known variable and drops square brackets first.
  */
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 /*Math works by being able to parse a string of an equation into floats.
 *  [age] [operation=+,-,*,/] [number]
@@ -21,7 +23,8 @@ public class Math : MonoBehaviour
     public List<string> variables;
     /// <summary>
     /// Shared by all calls, this counts recursion steps since the last successful number parse and
-    /// is reset only there. Past 1000 steps the parser returns 0, which stops runaway substitution.
+    /// is reset there. Past 1000 steps the parser returns 0 and resets it, which stops runaway
+    /// substitution without failing later evaluations.
     /// </summary>
     static int errorBreak = 0;
 
@@ -44,8 +47,10 @@ public class Math : MonoBehaviour
 
     public static float parseEquationString(string eqn, Dictionary<string, string> variables) {
         errorBreak++;
-        if (errorBreak > 1000)
+        if (errorBreak > 1000) {
+            errorBreak = 0;
             return 0f;
+        }
         // Text from the first $ through the last $ inclusive is cut out; when the first $ sits at
         // position 0, nothing is removed.
         int commentIndex = eqn.IndexOf("$");
@@ -58,8 +63,9 @@ public class Math : MonoBehaviour
             return num;
         }
         // Only the first key found is replaced before recursing, so several names resolve one per
-        // step; a key that is part of a longer name also matches inside it.
-        foreach (string key in variables.Keys) {
+        // step; longer keys are tried first, so a key that is part of a longer name does not match
+        // inside it.
+        foreach (string key in variables.Keys.OrderByDescending(k => k.Length)) {
             string res = eqn.Replace(key, variables[key]);
             if (res != eqn) {
                 return parseEquationString(res, variables);
@@ -83,11 +89,11 @@ public class Math : MonoBehaviour
         if (parenthesisPresent) {
             return parseEquationString(eqn, variables);
         }
-        // A leading minus leaves an empty first piece that evaluates to 0, so "-5" becomes 0 - 5 =
-        // -5.
-        splitArray = eqn.Split('-');
+        // A minus at the start or after another operator is a sign and stays with its number, so
+        // "5--2" gives 5 - (-2) = 7.
+        splitArray = Regex.Split(eqn, @"(?<=[^-+*/\s]\s*)-");
         float ret = 0f;
-        if (splitArray.Length > 1) {
+        if (splitArray.Length > 1 && !eqn.Contains("+")) {
 
             int index = 0;
             foreach (string s in splitArray) {
@@ -114,7 +120,7 @@ public class Math : MonoBehaviour
             return ret;
         }
         splitArray = eqn.Split('/');
-        if (splitArray.Length > 1) {
+        if (splitArray.Length > 1 && !eqn.Contains("*")) {
             ret = parseEquationString(splitArray[0], variables);
             for (int i = 1;  i< splitArray.Length; i++) {
                 string s = splitArray[i];

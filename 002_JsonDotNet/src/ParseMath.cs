@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 public static class ParseMath
 {
@@ -14,7 +15,7 @@ public static class ParseMath
             return ResolveMath(left) + ResolveMath(right);
         }
 
-        index = eq.IndexOf("-");
+        index = Regex.Match(eq, @"(?<=[^-+*/\s]\s*)-", RegexOptions.RightToLeft).Index;
         if (index > 0)
         {
             string left = eq.Substring(0, index);
@@ -22,8 +23,8 @@ public static class ParseMath
             return ResolveMath(left) - ResolveMath(right);
         }
 
-        index = eq.IndexOf("/");
-        if (index > 0)
+        index = eq.LastIndexOf("/");
+        if (index > 0 && !eq.Contains("*"))
         {
             string left = eq.Substring(0, index);
             string right = eq.Substring(index + 1);

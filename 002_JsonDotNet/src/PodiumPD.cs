@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Threading;
 
 public class PodiumPD : DetectableAndPlayable {
 
@@ -18,8 +17,7 @@ public class PodiumPD : DetectableAndPlayable {
     {
 		switch (actionIndex) {
 		case 1:
-			Thread.Sleep(700);
-            ps.addScore();
+			ps.Invoke("addScore", 0.7f);
 			ssc.onDetection = true;
 			break;
 		default:

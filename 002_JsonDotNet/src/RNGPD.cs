@@ -86,13 +86,13 @@ public class RNGPD : DetectableAndPlayable {
                         string name = key;
                         if (!name.Contains("."))
                             name = dap.gameObject.name + "." + key;
-                        // This branch matches the capitalised "Min" and "Max"; a value that fails
-                        // to parse sets its bound to 0.
-                        if (name.Contains("Min"))
+                        // This branch reads the "min" and "max" the other branch stores; a value
+                        // that fails to parse sets its bound to 0.
+                        if (name.Contains("min"))
                         {
                             int.TryParse(dap.variables[key].value, out min);
                         }
-                        if (name.Contains("Max"))
+                        if (name.Contains("max"))
                         {
                             int.TryParse(dap.variables[key].value, out max);
                         }

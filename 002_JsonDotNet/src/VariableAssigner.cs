@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -97,7 +98,7 @@ public class VariableAssigner : MonoBehaviour
         {
             if (da != null)
             {
-                da.variables[t.text].value = currentVaris[t].text;
+                da.variables[variables.Keys.ElementAt(i)].value = currentVaris[t].text;
                 da.variableValues[i] = currentVaris[t].text;
                 i++;
             }

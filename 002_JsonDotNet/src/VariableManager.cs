@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -102,7 +103,7 @@ public class VariableManager : MonoBehaviour {
             Dictionary<string, ValueAndType> actionVars = variables[owner];
             if (actionVars.ContainsKey(ualname)) {
                 Dictionary<string, string> allVars = AllVariables();
-                foreach (string var in allVars.Keys) {
+                foreach (string var in allVars.Keys.OrderByDescending(k => k.Length)) {
                     if (newValue.Contains(var)) {
                         newValue = newValue.Replace(var, allVars[var]);
                     }
@@ -272,7 +273,7 @@ public class VariableManager : MonoBehaviour {
             }
         }
 
-        CustomVariables customVars = IteratorUtilities.states.customVariables;
+        CustomVariables customVars = IteratorUtilities.states != null ? IteratorUtilities.states.customVariables : null;
         Dictionary<string, ValueAndType> vars = new Dictionary<string, ValueAndType>();
         if (customVars != null) {
             foreach (Variable v in customVars.variables) {
@@ -291,9 +292,11 @@ public class VariableManager : MonoBehaviour {
                 vars.Add(owner + ":" + name, actionVars[name].value);
             }
         }
-        foreach (Variable var in IteratorUtilities.states.customVariables.variables) {
-            if (!vars.ContainsKey("Custom:" + var.name))
-                vars.Add("Custom:" + var.name, var.value);
+        if (IteratorUtilities.states != null && IteratorUtilities.states.customVariables != null) {
+            foreach (Variable var in IteratorUtilities.states.customVariables.variables) {
+                if (!vars.ContainsKey("Custom:" + var.name))
+                    vars.Add("Custom:" + var.name, var.value);
+            }
         }
 
         return vars;

@@ -78,9 +78,10 @@ public class VisualVariable : MonoBehaviour {
 
     public void ValueChanged(string newVal) {
         value = newVal;
+        InputField.ContentType contentType = valueInput.contentType;
         valueInput.contentType = InputField.ContentType.Standard;
         valueInput.text = newVal;
-        valueInput.contentType = InputField.ContentType.DecimalNumber;
+        valueInput.contentType = contentType;
 
         if (transform.GetComponent<DraggableSticker>() != null) {
             transform.GetComponent<DraggableSticker>().SetStateContent();
