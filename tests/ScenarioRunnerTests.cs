@@ -268,13 +268,15 @@ namespace Tests
 			Do("click Create Scene");
 			EndStateNode end = End(2, "Scene 2", "The next day");
 			end.AddVariablePair("RoundCounter(1):Round", "Custom:score");
-			Save("Scene 1", new List<Furniture>(), "score=4", Say(1, 2, "None", "Day one"), end);
-			Save("Scene 2", new List<Furniture> { Prop("RoundCounter(1)", "Round=1") }, null, Say(1, 2, "None", "Round [RoundCounter(1):Round]"), End(2));
+			end.AddVariablePair("GenericMeter(1):name", "Custom:hero");
+			Save("Scene 1", new List<Furniture>(), "score=4 hero=Ann", Say(1, 2, "None", "Day one"), end);
+			Save("Scene 2", new List<Furniture> { Prop("RoundCounter(1)", "Round=1"), Prop("GenericMeter(1)", "name=Tank", "value=20", "min=0", "max=100") }, null,
+				Say(1, 2, "None", "Round [RoundCounter(1):Round] for [GenericMeter(1):name]"), End(2));
 			Play();
 			Do("click Next", "frames 40");
 			Assert.Contains("The next day", Host.Screen());
 			Do("frames 100");
-			Assert.Contains("Round 4", Host.Screen());
+			Assert.Contains("Round 4 for Ann", Host.Screen());
 			Assert.Equal("4", Object.FindObjectOfType<RoundCounter>().currentRoundText.text);
 			Assert.True(GameControl.instance.FloatHasKey("RoundCounter(1):Round"));
 			Assert.DoesNotContain("The End", Host.Screen());
@@ -285,12 +287,12 @@ namespace Tests
 			Assert.DoesNotContain("The next day", Host.Screen());
 			// a play started from the project or title screen shows no transition an earlier play left
 			Do("click Next", "frames 40", "click Project", "click Scene 2/Play", "frames 40");
-			Assert.Contains("Round 1", Host.Screen());
+			Assert.Contains("Round 1 for Tank", Host.Screen());
 			Assert.DoesNotContain("The next day", Host.Screen());
 			Do("click Project", "click Scene 1/Play", "click Next", "frames 40");
 			Assert.Contains("The next day", Host.Screen());
 			Do("click Project", "pick InitialScene 1", "click Back", "click New Project/Play", "frames 40");
-			Assert.Contains("Round 1", Host.Screen());
+			Assert.Contains("Round 1 for Tank", Host.Screen());
 			Assert.DoesNotContain("The next day", Host.Screen());
 			Assert.Empty(Engine.exceptions);
 		}

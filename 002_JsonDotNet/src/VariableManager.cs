@@ -110,9 +110,8 @@ public class VariableManager : MonoBehaviour {
                 }
 
                 var ep = new TELVOZO.ExpressionParser.ExpressionParser();
-                var result = ep.EvaluateExpression(newValue);
                 ValueAndType vt = actionVars[ualname];
-                vt.value = result.Value + "";
+                vt.value = vt.type == VariableType.Number ? ep.EvaluateExpression(newValue).Value + "" : newValue;
                 actionVars[ualname] = vt;
                 variables[owner] = actionVars;
             }
