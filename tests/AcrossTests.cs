@@ -174,6 +174,9 @@ namespace Tests
 			TakeScreenShot shot = Object.FindObjectOfType<TakeScreenShot>();
 			Assert.Same(shot.mat, shot.testObject.GetComponent<Image>().material);
 			Assert.Equal(1024, shot.mat.mainTexture.width);
+			Texture shown = shot.mat.mainTexture;
+			Do("frames 2");
+			Assert.Same(shown, shot.mat.mainTexture);
 
 			Do("click Descriptor", "frames 3");
 			Assert.Equal("descriptor", Active);
@@ -263,6 +266,7 @@ namespace Tests
 			Write(root + "/scriptor/Park.json", Script(Place("Park", "Meadow", "Bench(1)"), null, Say(1, "At the park", 2), new EndStateNode { index = 2, nextScript = "Night" }));
 			Write(root + "/scriptor/Night.json", Script(Place("Night", "Meadow", "Old Chair(1)", "Bench(2)"), null, Say(1, "Night falls")));
 			Write(root + "/scriptor/Old/Extra.json", "{}");
+			Write(root + "/art/Backgrounds/ab", "");
 			foreach (string png in new[] { "Backgrounds/Meadow", "Embrace/Actors/Bench", "Embrace/Actors/Old Chair", "Embrace/Actors/Unused" })
 			{
 				Write(root + "/art/" + png + ".png", "");

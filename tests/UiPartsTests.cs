@@ -283,5 +283,31 @@ namespace Tests
 			Assert.NotEqual(first, pie.data);
 			Assert.Empty(Engine.exceptions);
 		}
+
+		[Fact]
+		public void LibraryListsAndFolderPanelFillAsTheyAreSet()
+		{
+			ResourceLibrary lib = GameControl.instance.resources;
+			lib.Add("Kid", Ui.Sprite("Kid"), new[] { "Characters", "Embrace", "Prefabs" }, "", "");
+			Assert.DoesNotContain("Kid", lib.GetStringList("Embrace/Prefabs", "Characters"));
+
+			Dropdown list = Ui.Dropdown("List", null);
+			list.gameObject.AddComponent<LoadFromResourceLibrary>().lib = lib;
+			list.GetComponent<LoadFromResourceLibrary>().loadBackgrounds = true;
+			Host.Frames(1);
+			Assert.Contains("Background9", list.options.Select(o => o.text));
+
+			string folder = assets.Replace("game-test-", "game-list-");
+			System.IO.Directory.CreateDirectory(folder);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "Intro.json"), "{}");
+			GameObject holder = new GameObject("Files");
+			holder.SetActive(false);
+			ScrollPanel panel = holder.AddComponent<ScrollPanel>();
+			panel.folders = new[] { folder };
+			panel.buttonPrefab = Ui.Button("File", null, "").gameObject;
+			holder.SetActive(true);
+			Assert.Equal("Intro", panel.buttons.Single().name);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }

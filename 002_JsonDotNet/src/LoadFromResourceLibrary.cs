@@ -23,7 +23,7 @@ public class LoadFromResourceLibrary : MonoBehaviour
     private Dropdown dropDown;
 
     //A list containing all the sprites to display on the Dropdown.
-    private List<Sprite> sprites;
+    private List<Sprite> sprites = new List<Sprite>();
 
     //The Image that shows the sprite of the chosen option.
     public Image displaySprite;
@@ -39,9 +39,17 @@ public class LoadFromResourceLibrary : MonoBehaviour
 
         if (this.loadCharacters)
         {
-            // Only the "Characters" list is read here; the furniture and background flags are not
-            // consulted in Start.
             this.sprites = this.lib.GetSpriteList("Characters");
+        }
+
+        if (this.loadFurniture)
+        {
+            this.sprites.AddRange(this.lib.GetSpriteList("Actors"));
+        }
+
+        if (this.loadBackgrounds)
+        {
+            this.sprites.AddRange(this.lib.GetSpriteList("Backgrounds"));
         }
 
         //Build a list of options to pass into the Dropdown

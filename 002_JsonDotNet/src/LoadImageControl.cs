@@ -117,7 +117,7 @@ public class LoadImageControl : MonoBehaviour
                 else
                 {
                     // Only names ending in ".png", in any case, are registered.
-                    if (thisFileName.Substring(thisFileName.Length - 4, 4).ToLower() == ".png")
+                    if (thisFileName.ToLower().EndsWith(".png"))
                         this.addImage(myHierarchy, thisFileName);
                 }
             }

@@ -64,7 +64,7 @@ public class LoadJSONControl: MonoBehaviour {
                     GameControl.instance.StartCoroutine(loadFolder(myHierarchy + thisFileName));
                 else
                 {
-                    if (thisFileName.Substring(thisFileName.Length - 5, 5).ToLower() == ".json")
+                    if (thisFileName.ToLower().EndsWith(".json"))
                         this.addJson(myHierarchy, thisFileName);
                 }
             }

@@ -42,7 +42,7 @@ public class RequestParameters : MonoBehaviour
 
     public void SetRequestParameters_sollevik(string parametersString)
     {
-        parameters.Add("script", parametersString);
+        SetKey("script", parametersString);
         loadImageControl.setFromRequestParameters = true;
     }
     /// <summary>

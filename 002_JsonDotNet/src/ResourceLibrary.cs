@@ -137,7 +137,7 @@
                     {
                         if (tag == iTag)
                         {
-                            count=0;
+                            count--;
                         }
                     }
                 }

@@ -25,8 +25,8 @@ public class ScrollPanel : MonoBehaviour {
             if (loadFromAssetPath)
             {
                 path = Application.streamingAssetsPath + "/" + f;
-                bNames = SceneSaveLoad.LoadAllNamesInFolder(path);
             }
+            bNames = SceneSaveLoad.LoadAllNamesInFolder(path);
             
             if (buttons == null)
             {
@@ -54,7 +54,7 @@ public class ScrollPanel : MonoBehaviour {
                     if(existingButton.transform.GetChild(0).GetComponent<Text>().text == simplified)
                     {
                         existFlag = true;
-                        if (name2.Contains("/Scriptor/"))
+                        if (name.Contains("/Scriptor/"))
                         {
                             existingButton.tag = "Scriptor";
                         }

@@ -61,6 +61,7 @@ public class SoundBox : MonoBehaviour {
 				currentPlaying = AllSceneProps.CustomSounds[nam];
 
 				if(wait) {
+					StopAllRoutines();
 					StartCoroutine("DelayedCallback", currentPlaying.length);
 				}
 			

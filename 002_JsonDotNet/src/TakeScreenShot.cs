@@ -59,6 +59,7 @@ public class TakeScreenShot : MonoBehaviour {
 				tex.LoadImage (DescriptorSaveLoad.description.screenshot);
 
 				ApplyScreenshot ();
+				loadingDescriptorFile = false;
 			}
 		}
 	}
