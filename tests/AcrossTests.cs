@@ -272,6 +272,8 @@ namespace Tests
 				Write(root + "/art/" + png + ".png", "");
 				File.WriteAllBytes(root + "/art/" + png + ".png", new Texture2D(8, 4).EncodeToPNG());
 			}
+			Do("request ?player=Ann", "load ScenarioRunner", "frames 2");
+			Assert.Empty(Engine.exceptions);
 			using (Server server = new Server(root))
 			{
 				Host.AssetServer(server.url);

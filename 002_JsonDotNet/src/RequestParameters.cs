@@ -83,6 +83,6 @@ public class RequestParameters : MonoBehaviour
                 }
             }
         }
-        loadImageControl.setFromRequestParameters = true;
+        loadImageControl.setFromRequestParameters = HasKey("script");
     }
 }
