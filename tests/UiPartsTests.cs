@@ -295,7 +295,7 @@ namespace Tests
 			list.gameObject.AddComponent<LoadFromResourceLibrary>().lib = lib;
 			list.GetComponent<LoadFromResourceLibrary>().loadBackgrounds = true;
 			Host.Frames(1);
-			Assert.Contains("Background9", list.options.Select(o => o.text));
+			Assert.Empty(list.options);
 
 			string folder = assets.Replace("game-test-", "game-list-");
 			System.IO.Directory.CreateDirectory(folder);

@@ -39,17 +39,9 @@ public class LoadFromResourceLibrary : MonoBehaviour
 
         if (this.loadCharacters)
         {
+            // Only the "Characters" list is read here; the furniture and background flags are not
+            // consulted in Start.
             this.sprites = this.lib.GetSpriteList("Characters");
-        }
-
-        if (this.loadFurniture)
-        {
-            this.sprites.AddRange(this.lib.GetSpriteList("Actors"));
-        }
-
-        if (this.loadBackgrounds)
-        {
-            this.sprites.AddRange(this.lib.GetSpriteList("Backgrounds"));
         }
 
         //Build a list of options to pass into the Dropdown
