@@ -272,5 +272,47 @@ namespace Tests
 			Assert.Equal(1, control.nextChoice);
 			Assert.DoesNotContain("[No]", Host.Screen());
 		}
+
+		[Fact]
+		public void ExperimentUnitsBuildWhateverStartsFirstAndSkipUnknownOrEmptyUnits()
+		{
+			SceneManager.LoadScene("EmotionalContagion");
+			Host.Frames(2);
+			// A generator whose callback starts after it still builds its first unit.
+			GameObject gen = new GameObject("SecondGenerator");
+			gen.AddComponent<SceneGenerator>();
+			SceneGeneratorCallBack back = gen.AddComponent<SceneGeneratorCallBack>();
+			Host.Frames(1);
+			Assert.Empty(Engine.exceptions);
+			Assert.Equal(2, Made("Counter").Count);
+			back.generateNewExperiment(new Vector3(32f, 1.25f, 10f), "Nowhere", true);
+			Assert.Single(ScenePool.getInstance().SceneUnitList);
+			SceneUnitCatalog catalog = new SceneUnitCatalog();
+			catalog.AddSceneUnit(new TransitionSceneUnit());
+			Assert.Single(catalog.getSceneByType(SceneUnit.EnvironmentType.water));
+		}
+
+		[Fact]
+		public void ItemsDropOnADroppableBehindAnotherScriptAndMovesEndInTheTurnAsked()
+		{
+			SceneManager.LoadScene("PSIndoor");
+			Host.Frames(2);
+			Go("Boss").AddComponent<DeskScript>();
+			Vector3 boss = Camera.main.WorldToScreenPoint(Go("Boss").transform.position);
+			Mouse(new Vector3(814f, 738f, 0f), 0, true);
+			Mouse(boss, 0, true);
+			Mouse(boss, 0, false);
+			Assert.Contains("drop Apple 0 successfully on desk", Debug.log);
+
+			CharacterMoveScript walker = Player.GetComponent<CharacterMoveScript>();
+			walker.MoveForward(1f);
+			walker.TurnAroundWhenDoneMoving();
+			walker.RaiseHandWhenDoneMoving();
+			Host.Frames(2);
+			Assert.True(Player.localScale.x > 0f);
+			Until(() => !walker.isMoving(), 100);
+			Host.Frames(1);
+			Assert.True(Player.localScale.x < 0f && walker.isHandRaised);
+		}
 	}
 }

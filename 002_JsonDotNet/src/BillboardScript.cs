@@ -23,6 +23,9 @@ public class BillboardScript : MonoBehaviour {
 	void Update () {
 		if (isResponse==true){
 			if (Input.GetKey ("e")){
+				if(billboardPanel.activeSelf==false){
+					isPanelOpen=false;
+				}
 				if(isPanelOpen==false){
 					if (UtilityFunction.overlapPlayer(player.GetComponent<Collider2D>().bounds.min.x,player.GetComponent<Collider2D>().bounds.max.x,
 					                                  this.GetComponent<Collider2D>().bounds.min.x,this.GetComponent<Collider2D>().bounds.max.x)){

@@ -55,6 +55,12 @@ public class CharacterMoveScript : MonoBehaviour {
                 }
             }
         }
+        if (!moving && hasPendingTurnAround) {
+            TurnAround();
+        }
+        if (!moving && hasPendingHandRaise) {
+            RaiseHand();
+        }
         if (isOnTargetMoving) {
             if (detectReachTarget()) {
                 isOnTargetMoving = false;

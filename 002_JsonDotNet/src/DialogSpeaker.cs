@@ -35,7 +35,7 @@ public class DialogSpeaker : UnityEngine.MonoBehaviour {
 				foreach(ResourceLibrary.Image image in GameControl.instance.resources.heads) {
 					// Compares with the name cut at its last "(", so "Bob(Clone)" looks up "Bob";
 					// if several entries match, the last one wins.
-					if(image.name == character.name.Remove(character.name.LastIndexOf("("))) {
+					if(image.name == (character.name.Contains("(") ? character.name.Remove(character.name.LastIndexOf("(")) : character.name)) {
 						head.sprite = image.sprite;
 					}
 				}

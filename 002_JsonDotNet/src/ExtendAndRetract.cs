@@ -28,7 +28,7 @@ public class ExtendAndRetract : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (Time.time < startTime + time && Time.time > time && started)
+        if (Time.time < startTime + time && Time.time > startTime && started)
         {
             // Linear interpolation: going from 100 to 300 with a time of 0.5 s, the width is 200
             // at 0.25 s.

@@ -55,7 +55,7 @@ public class InventoryScript : MonoBehaviour {
 				// drop on the first droppable hit
 				foreach(Collider2D col in hitList) {
 					GameObject hitCol = col.transform.gameObject;
-					MonoBehaviour hitDA = hitCol.GetComponent<MonoBehaviour>();
+					MonoBehaviour hitDA = hitCol.GetComponent<Droppable>() as MonoBehaviour;
 					if (hitDA is Droppable) {
 						Droppable hitDroppable = (Droppable)hitDA;
 						int dropCode = hitDroppable.drop(itemList[dragIndex]);

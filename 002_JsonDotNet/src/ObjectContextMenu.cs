@@ -21,11 +21,11 @@ public class ObjectContextMenu : MonoBehaviour
 		getGUIBoxRect();
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		if(showGUI && Input.GetMouseButtonDown(0))
 		{
-			if(!guiBoxRect.Contains(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, Input.mousePosition.z)))
+			if(!guiBoxRect.Contains(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, Input.mousePosition.z)) && !GetComponent<Collider2D>().OverlapPoint(UnityEngine.Camera.main.ScreenToWorldPoint(Input.mousePosition)))
 			{
 				showGUI = false;
 			}

@@ -14,7 +14,7 @@ public class PageOrganization : MonoBehaviour {
     // Use this for initialization
     void Start () {
         objects = transform.GetComponent<PopulateFromFolder>().children;
-        MakePageButtons((objects.Length + objectsPerPage - 1) / objectsPerPage);
+        MakePageButtons(Mathf.Max(1, (objects.Length + objectsPerPage - 1) / objectsPerPage));
     }
 
     // Update is called once per frame

@@ -11,7 +11,7 @@ public class SceneGeneratorCallBack : MonoBehaviour {
 	public ScenePool scenePool;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		initiateExperimentCircle ();
 	}
 	
@@ -57,7 +57,8 @@ public class SceneGeneratorCallBack : MonoBehaviour {
 			SceneUnit su = (SceneUnit)list[r];
 			Debug.Log(su.ObjectList.Count);
 			if(su != null) {
-				Debug.Log(su.ObjectList[0]);
+				if(su.ObjectList.Count > 0)
+					Debug.Log(su.ObjectList[0]);
 				foreach(PrefabObject po in su.ObjectList) {
 					po.instantiatePrefab(new Vector3(poz.x, 0f, 0f));
 				}
@@ -79,13 +80,13 @@ public class SceneGeneratorCallBack : MonoBehaviour {
 				foreach(PrefabObject po in su.ObjectList) {
 					po.instantiatePrefab(new Vector3(poz.x, 0f, 0f));
 				}
-			}
-			su.Poz = poz;
-			if(generateRight) {
-				scenePool.AddToRight(su);
-			}
-			else {
-				scenePool.AddToLeft(su);
+				su.Poz = poz;
+				if(generateRight) {
+					scenePool.AddToRight(su);
+				}
+				else {
+					scenePool.AddToLeft(su);
+				}
 			}
 		}
 	}

@@ -35,7 +35,8 @@ public class SceneUnitCatalog {
 		ArrayList list = new ArrayList ();
 		foreach (SceneUnit su in sceneUnitList) {
 			if(su.SceneUnitEnvironmentType == type) {
-				Debug.Log(su.ObjectList[0]);
+				if(su.ObjectList.Count > 0)
+					Debug.Log(su.ObjectList[0]);
 				list.Add(su);
 			}
 		}
