@@ -56,7 +56,7 @@ namespace Tests
 			counter.refrenceName = "Counter";
 			Save("Scene 1", new List<Furniture> { Prop("Bob(1)"), counter }, "score=7",
 				Say(1, 2, "Bob(1)", "Round [Counter:Round], score [Custom:score]"),
-				new DialogStateNode { index = 2, next = -1, content = "Who said that?" });
+				new DialogStateNode { index = 2, next = -1, owner = null, content = "Who said that?" });
 			Play();
 			Assert.Contains("Round 3, score 7", Host.Screen());
 			Assert.Equal("BobHead", Box.speaker.head.sprite.name);
@@ -225,7 +225,7 @@ namespace Tests
 		{
 			Save("Scene 1", new List<Furniture> { Prop("Timer(1)"), Prop("WaitTimer(1)", "TimeLeft=0") }, "",
 				Act(1, "Timer(1)", "Start Timer", "2"), Say(2, 3, "None", "Time is up"),
-				Act(3, "WaitTimer(1)", "Wait", "1"), Say(4, -1, "None", "Waited"));
+				Act(3, "WaitTimer(1)", "Wait", "1"), Say(4, 5, "None", "Waited"), Act(5, "Timer(1)", "Start Timer"), Say(6, -1, "None", "Three seconds"));
 			Play();
 			Assert.False(Host.Click("Next"));
 			Do("frames 70");
@@ -236,6 +236,9 @@ namespace Tests
 			Do("frames 60");
 			Assert.Contains("Waited", Host.Screen());
 			Assert.True(Host.Click("Next"));
+			// a timer given no time runs its own three seconds
+			Do("frames 150");
+			Assert.Contains("Three seconds", Host.Screen());
 			Assert.Empty(Engine.exceptions);
 		}
 

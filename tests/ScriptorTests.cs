@@ -128,8 +128,8 @@ namespace Tests
 			Assert.Equal(new[] { "dialogue", "choice", "action", "if", "end" }, made.Select(g => g.GetComponent<DraggableSticker>().state.type).ToArray());
 			Assert.Equal(6, SM.stickers.Select(g => g.GetComponent<DraggableSticker>().state.index).Distinct().Count());
 			Assert.All(made, g => Assert.Equal(ScriptorControl.instance.stickerParent.transform, g.transform.parent));
-			// a double click on the board opens the popup; its dialogue zone makes a dialog sticker there
-			Mouse(760, 380); Down(); Up(); Down(); Up();
+			// a double click on the board, the mouse slipping a pixel before it goes up, opens the popup; its dialogue zone makes a dialog sticker there
+			Mouse(760, 380); Down(); Up(); Down(); Mouse(761, 380); Up();
 			Image popup = PopupStickerManager.instance.GetComponent<Image>();
 			Assert.True(popup.enabled);
 			Host.Frames(60);
@@ -168,10 +168,18 @@ namespace Tests
 			Press(c, "RemoveChoice");
 			Assert.Equal(2, cs.choices.Count);
 			Assert.Equal(new[] { "Yes:False", "No:True" }, node.choices.Select(x => x.content + ":" + x.once).ToArray());
+			// a row added after one was removed is the node's next choice; a comma in its text comes back
+			Press(c, "AddChoice");
+			Type(cs.choices[2].GetComponentInChildren<InputField>(), "Maybe, later");
+			Assert.Equal("Maybe, later", node.choices[2].content);
 			cs.openResponseToggle.isOn = true;
 			Assert.True(node.openResponseHuh);
 			cs.closedResponseToggle.isOn = true;
 			Assert.False(node.openResponseHuh);
+			// an open response not yet linked reopens
+			cs.openResponseToggle.isOn = true;
+			Reopen();
+			Assert.Equal(new[] { "Yes", "No", "Maybe, later" }, State<ChoiceStateNode>(SM.stickers.Last()).choices.Select(x => x.content).ToArray());
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -198,8 +206,10 @@ namespace Tests
 			Assert.Equal("Show Image ScriptorFrown", node.actionName + " " + node.pList[0]);
 			// the action every placed object has comes back with the script
 			Pick(Part<Dropdown>(a, "Action"), "Toggle Visiblility");
+			Type(Part<InputField>(a, "Param2"), "3, 4");
 			Reopen();
 			Assert.Equal("Toggle Visiblility", Part<Dropdown>(SM.stickers.Last(), "Action").captionText.text);
+			Assert.Equal("ScriptorFrown|3, 4|", string.Join("|", State<ActionStateNode>(SM.stickers.Last()).pList));
 		}
 
 		[Fact]
@@ -207,6 +217,10 @@ namespace Tests
 		{
 			IfStateNode node = State<IfStateNode>(If(400, 350));
 			Assert.Equal("Sign:score > 3", node.left + " " + node.sym + " " + node.right);
+			// a symbol kept as its short code is compared too
+			IfStateNode coded = new IfStateNode { left = "5", right = "3" };
+			coded.setSym("<");
+			Assert.False(coded.isTrue(new Dictionary<string, string>()));
 		}
 
 		[Fact]

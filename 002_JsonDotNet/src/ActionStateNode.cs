@@ -90,7 +90,7 @@ public class ActionStateNode : StateNode
 		dict.Add ("actionTarget", actionTarget);
 		dict.Add ("actionName", actionName);
 
-		string paramList = String.Join (",", pList.ToArray ());
+		string paramList = String.Join (",", pList.ConvertAll (p => p.Replace ("%", "%25").Replace (",", "%2C")).ToArray ());
 		dict.Add ("pList", paramList);
 		return base.toDict (dict);
 	}
@@ -107,12 +107,12 @@ public class ActionStateNode : StateNode
 			string[] sItems = paramString.Split (',');
 			foreach (string s in sItems)
 			{
-				pList.Add (s);
+				pList.Add (s.Replace ("%2C", ",").Replace ("%25", "%"));
 			}
 		}
-		else
+		else if (paramString != "")
 		{
-			pList.Add (paramString);
+			pList.Add (paramString.Replace ("%2C", ",").Replace ("%25", "%"));
 		}
 		base.fromDict (dict);
 	}

@@ -95,7 +95,7 @@ public class ChoiceStateNode : StateNode {
 
 		string choiceString = "";
 		foreach (IndexAndContent item in choices) {
-			choiceString += (item.index + ":" + item.content + ":" + item.once + ",");
+			choiceString += (item.index + ":" + item.content.Replace ("%", "%25").Replace (",", "%2C") + ":" + item.once + ",");
 		}
 		choiceString.TrimEnd (',');
 
@@ -133,7 +133,7 @@ public class ChoiceStateNode : StateNode {
 					newIAC.index = newI;
 				}
 
-				newIAC.content = String.Join (":", sItems, 1, System.Math.Max (1, sItems.Length - 2));
+				newIAC.content = String.Join (":", sItems, 1, System.Math.Max (1, sItems.Length - 2)).Replace ("%2C", ",").Replace ("%25", "%");
 
 				if (sItems.Length > 2)
 				{

@@ -135,6 +135,7 @@ using System.Linq;
 
 			Destroy (c.gameObject);
 			choices.RemoveAt (choices.Count - 1);
+			choicesOutputNodes.RemoveAt (choicesOutputNodes.Count - 1);
             this.addChoiceButton.position = choices [choices.Count - 1].position + offsetOfButton.XYZ();
 
 			// fix length if necessary

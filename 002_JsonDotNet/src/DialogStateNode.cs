@@ -82,7 +82,7 @@ public class DialogStateNode : StateNode
 		if (!displayed) {
 			GameObject dialogueOwner = null;
 
-			if (GameObject.Find ("Furniture") != null && GameObject.Find ("Furniture").transform.Find (owner) != null) {
+			if (owner != null && GameObject.Find ("Furniture") != null && GameObject.Find ("Furniture").transform.Find (owner) != null) {
 				dialogueOwner = GameObject.Find ("Furniture").transform.Find (owner).gameObject;
 			}
 

@@ -118,8 +118,8 @@ public class DraggableSticker : MonoBehaviour
 
             VisualVariable vv = transform.GetComponent<VisualVariable>();
             node.newValue = vv.value;
+            state = node;
         }
-        state = state as VariableStateNode;
     }
 
 

@@ -43,7 +43,7 @@ public class EndSticker : UnityEngine.MonoBehaviour {
 					// A pair string splits on ',' into key and value; the pair is skipped when
 					// that value already appears in the node.
 					if(dump.Length == 2 && !esn.variablePairs.ContainsValue(dump[1])) {
-						esn.variablePairs.Add(dump[0],dump[1]);
+						esn.variablePairs[dump[0]] = dump[1];
 					}
 				}
 			}

@@ -49,21 +49,27 @@ public class IfStateNode : StateNode {
 
 		switch (sym) {
 		case ">":
+		case "gr":
 			tru = (tmpLeft > tmpRight);
 			break;
 		case ">=":
+		case "gre":
 			tru = (tmpLeft >= tmpRight);
 			break;
 		case "<":
+		case "ls":
 			tru = (tmpLeft < tmpRight);
 			break;
 		case "<=":
+		case "lse":
 			tru = (tmpLeft <= tmpRight);
 			break;
 		case "=":
+		case "eq":
 			tru = (tmpLeft == tmpRight);
 			break;
 		case "!=":
+		case "neq":
 			tru = (tmpLeft != tmpRight);
 			break;
 		}

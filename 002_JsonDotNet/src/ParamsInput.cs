@@ -22,6 +22,7 @@ public class ParamsInput : MonoBehaviour {
 			}
             ActionStateNode param = (ActionStateNode) ScriptorControl.instance.stickerManager.onFocusStickers[0].GetComponent<DraggableSticker>().state;
             param.pList = tempList;
+			this.prevStr = content;
 		}
 	}
 }

@@ -55,7 +55,7 @@ public class PopupStickerManager : MonoBehaviour {
         {
             renderer.enabled = false;
         }
-        leftClicked = Input.GetMouseButton(0); 
+        leftClicked = Input.GetMouseButtonDown(0); 
         rightClicked = Input.GetMouseButtonUp(1);
 
         if (renderer.enabled) {

@@ -51,7 +51,9 @@ public class ScriptorPanel : MonoBehaviour {
 
 			dropdownItems.Add (d);
 		}
-		lb.AddOptions (dropdownItems);
+		if (lb != null) {
+			lb.AddOptions (dropdownItems);
+		}
 
 	}
 

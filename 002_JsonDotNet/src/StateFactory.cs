@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 public static class StateFactory {
 
@@ -102,7 +103,7 @@ public static class StateFactory {
     {
         ActionStateNode state = new ActionStateNode(stickerState.actionTarget, stickerState.actionName) { 
             index = stickerState.index,
-            pList = stickerState.pList, 
+            pList = new List<string> (stickerState.pList), 
             posX = pos.x, 
             posY = pos.y
         };

@@ -857,7 +857,8 @@ public class StickerManager : MonoBehaviour
 				if (choiceNode.openResponseHuh) {
 					gameObj.GetComponent<ChoiceSticker> ().SwitchToOpenResponse ();
 					GameObject sticker = GetStickerFromIndex (choiceNode.next);
-					connect (gameObj, sticker);
+					if (sticker != null)
+						connect (gameObj, sticker);
 				} else {
 					foreach (IndexAndContent choiceIndex in choiceNode.choices) {
 						GameObject sticker = GetStickerFromIndex (choiceIndex.index);
@@ -876,7 +877,7 @@ public class StickerManager : MonoBehaviour
 				actions.Add (gameObj.GetComponent<DraggableSticker> ());
 			}
 			int nextIndex2 = gameObj.GetComponent<DraggableSticker> ().state.next;
-			if (nextIndex2 >= 0 && getStickerState (gameObj).type != "choice") {
+			if (nextIndex2 >= 0 && getStickerState (gameObj).type != "choice" && GetStickerFromIndex (nextIndex2) != null) {
 				connect (gameObj, GetStickerFromIndex (nextIndex2));
 			}
 
