@@ -11,13 +11,14 @@ namespace Tests
 	public class SceneCreatorTests : GameTest
 	{
 		BookNavigation book;
+		TimerPD timer;
 
 		// A project with "Scene 1" open in the scene creator; the library also holds a prop with a variable.
 		public SceneCreatorTests()
 		{
 			GameObject hourglass = new GameObject("Hourglass", typeof(SpriteRenderer));
 			hourglass.GetComponent<SpriteRenderer>().sprite = Ui.Sprite("Hourglass");
-			TimerPD timer = hourglass.AddComponent<TimerPD>();
+			timer = hourglass.AddComponent<TimerPD>();
 			timer.variableNames = new List<string> { "seconds", "minutes" };
 			timer.variableValues = new List<string> { "3", "0" };
 			timer.variableTypes = new List<VariableType> { VariableType.Number, VariableType.Number };
@@ -126,6 +127,11 @@ namespace Tests
 			Assert.Equal("Lamp(2)", Place("Lamp", new Vector2(-2f, 1f)).name);
 			Assert.Contains("[Lamp(2)]", Screen());
 			Assert.Contains("[Lamp(1)]", Screen());
+			// a placed object dragged while another waits in the tube leaves that one waiting
+			Do("click Couch");
+			Drag(new Vector2(-2f, 1f), new Vector2(-3f, 1f));
+			Assert.True(book.created.GetComponent<AdjustableObject>().inTube);
+			Assert.DoesNotContain("[Couch(1)]", Screen());
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -289,6 +295,11 @@ namespace Tests
 			Assert.Equal("Park", GameObject.Find("SceneBackground").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Equal(new[] { "[Hourglass(1)]", "[Lamp(1)]" }, Rows());
 			Assert.Equal("score", IteratorUtilities.states.customVariables.variables[0].name);
+			// a prop whose prefab holds no values still takes the saved ones
+			Do("click Project");
+			timer.variableValues = null;
+			Do("click Scene 1/Layout");
+			Assert.Equal("10", GameObject.Find("Hourglass(1)").GetComponent<TimerPD>().variables["seconds"].value);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -314,6 +325,11 @@ namespace Tests
 			GameObject second = GameObject.FindGameObjectWithTag("CreatorItem");
 			Drag(holder, new Vector2(0.1f, 0.1f));
 			Assert.Single(fc.furnList);
+			// a block with no prefab leaves the machine's item in place
+			fc.Door = null;
+			MouseAt(new Vector2(4.5f, 1.5f));
+			Click(0, true);
+			Click(0, false);
 			Assert.Equal("FurnitureHolder", second.transform.parent.name);
 			MouseAt(chair.transform.position);
 			Click(1, true);
@@ -322,6 +338,11 @@ namespace Tests
 			Do("click Flip");
 			Assert.True(chair.transform.localScale.x < 0f);
 			Assert.DoesNotContain("[Flip]", Screen());
+			Animator list = GameObject.Find("FurnitureBook").GetComponent<Animator>();
+			list.AddTransition("IdleOut", "MoveIn", "isMoving");
+			list.Play("IdleOut");
+			Do("click Furniture", "frames 2");
+			Assert.True(list.GetCurrentAnimatorStateInfo(0).IsName("MoveIn"));
 			Assert.Empty(Engine.exceptions);
 		}
 	}

@@ -39,7 +39,10 @@ namespace Tests
 		[Fact]
 		public void NewProjectIsCreatedAndWritten()
 		{
+			Directory.CreateDirectory(Path.Combine(Projects, "BigShots"));
+			File.WriteAllText(Path.Combine(Projects, "BigShots", "shot.png"), "x");
 			Do("click Create Project", "click Create Project");
+			Assert.True(File.Exists(Path.Combine(Projects, "BigShots", "shot.png")));
 			Assert.Equal(new[] { "00_New Project/00_New Project.json", "01_New Project 1/00_New Project 1.json" }, Disk());
 			Assert.Contains("\"title\":\"New Project 1\"", File.ReadAllText(Path.Combine(Projects, "01_New Project 1/00_New Project 1.json")));
 		}

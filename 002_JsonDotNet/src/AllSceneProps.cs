@@ -219,8 +219,8 @@ public static class AllSceneProps
 
 	public static GameObject getCharactereByIndex(int id)
 	{
-		if(AllFurnitureList.Count > id)
-			return AllFurnitureList[id];
+		if(AllCharacterList.Count > id)
+			return AllCharacterList[id];
 		else
 			return null;
 	}

@@ -44,12 +44,13 @@ public class BookListMove : MonoBehaviour {
 		
 		if (stateInfo.IsName("IdleOut")) {
 			animator.SetBool("isDisplayed", true);
+			animator.SetBool("isMoving", true);
 		} 
 		else if (stateInfo.IsName("MoveOut")) {
-			// During a move out, the request is queued and isDisplayed is cleared; Update raises
+			// During a move out, the request is queued and isDisplayed is set; Update raises
 			// isMoving once an idle state is reached.
 			continueMove = true;
-			animator.SetBool("isDisplayed", false);
+			animator.SetBool("isDisplayed", true);
 		}
 		
 	}

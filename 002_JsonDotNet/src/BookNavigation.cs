@@ -349,7 +349,7 @@ public class BookNavigation : MonoBehaviour
 
     public void placedGameObject()
     {
-        if (created != null)
+        if (created != null && !created.GetComponent<AdjustableObject>().inTube)
         {
             
             created2 = Instantiate(created);

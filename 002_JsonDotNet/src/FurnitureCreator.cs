@@ -143,7 +143,7 @@ public class FurnitureCreator : MonoBehaviour
 		// if the block is empty (such as clicking edges)
 		if (furn == null) 
 		{
-			nextFurn = string.Empty;
+			nextFurn = currentFurn;
 			return;
 		}
 

@@ -79,7 +79,10 @@ public class SaveToPrefs : ScriptableObject
         // then create folders and files!
         if (Directory.Exists(mainDirectory))
         {
-            Directory.Delete(mainDirectory, true);
+            foreach (string dir in findListOfSubDirectories(mainDirectory))
+            {
+                Directory.Delete(mainDirectory + dir, true);
+            }
         }
 
         Directory.CreateDirectory(mainDirectory);

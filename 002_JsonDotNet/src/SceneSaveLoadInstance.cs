@@ -130,10 +130,10 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 				if (furn.variables != null) {
 					foreach (string key in furn.variables.Keys) {
 
-						d.variableValues[count] = furn.variables[key];
-
-						if (variableManager != null) {
-							variableManager.AddVariableData(furn.refrenceName, key, d.variables[key].value, d.variables[key].type);
+						if (count < d.variableValues.Count) {
+							d.variableValues[count] = furn.variables[key];
+						} else {
+							d.variableValues.Add (furn.variables[key]);
 						}
 
 						count ++;
@@ -142,6 +142,12 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 				}
 
 				d.initVariables ();
+
+				if (variableManager != null && furn.variables != null) {
+					foreach (string key in d.variables.Keys) {
+						variableManager.AddVariableData(furn.refrenceName, key, d.variables[key].value, d.variables[key].type);
+					}
+				}
 
 				d.runSetupAction ();
 
@@ -782,6 +788,10 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 
 
 		yield return data;
+		if (data.error != null) {
+			Debug.Log ("Error fetching streaming asset: " + data.error + " - " + path);
+			yield break;
+		}
 
 		IteratorUtilities.scene = JsonConvert.DeserializeObject <MadScene> (data.text);
 		IteratorUtilities.states = new SceneStates (IteratorUtilities.scene);

@@ -42,7 +42,7 @@ public class SceneStates {
     }
 
     [Newtonsoft.Json.JsonConstructor()]
-    public SceneStates(Dictionary<int, StateNode> dictNodes, StateNode currentState, bool started, MadScene scene, CustomVariables customVariables, Descriptor descriptor)
+    public SceneStates(Dictionary<int, StateNode> dictNodes, StateNode currentState, bool started, MadScene scene, CustomVariables customVariables, string descriptorName)
     {
         this.dictNodes = dictNodes;
         this.currentState = currentState;
