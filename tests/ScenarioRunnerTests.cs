@@ -134,7 +134,8 @@ namespace Tests
 		[Fact]
 		public void VariableNodeEvaluatesTheNewValueAndStoresIt()
 		{
-			Save("Scene 1", new List<Furniture> { Prop("RoundCounter(1)", "Round=3") }, "score=4",
+			Save("Scene 1", new List<Furniture> { Prop("RoundCounter(1)", "Round=3"), Prop("GenericMeter(1)", "name=Tank", "value=20", "min=0", "max=100") }, "s=1 score=4",
+				new VariableStateNode { index = 7, next = 1, owner = "GenericMeter(1)", displayName = "name", newValue = "Ann", get = false },
 				new VariableStateNode { index = 1, next = 2, owner = "Custom", displayName = "score", newValue = "(Custom:score$5$*2+1)", fromVariable = true, get = false },
 				new VariableStateNode { index = 2, next = 3, owner = "RoundCounter(1)", displayName = "Round", newValue = "(RoundCounter(1):Round$6$+Custom:score$5$)", fromVariable = true, get = false },
 				new VariableStateNode { index = 3, next = 4, owner = "Custom", displayName = "score", newValue = "2", get = false },
@@ -143,6 +144,7 @@ namespace Tests
 			Assert.Contains("Round 12, score 2", Host.Screen());
 			Assert.Equal("2", VariableManager.instance.variables["Custom"]["score"].value);
 			Assert.Equal("12", Object.FindObjectOfType<RoundCounter>().currentRoundText.text);
+			Assert.Equal("Ann", VariableManager.instance.GetVariableValue("GenericMeter(1):name"));
 			Assert.Empty(Engine.exceptions);
 		}
 

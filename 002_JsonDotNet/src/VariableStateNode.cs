@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 [System.Serializable]
 public class VariableStateNode : StateNode {
@@ -36,7 +37,7 @@ public class VariableStateNode : StateNode {
                 Dictionary<string, ValueAndType> variables = vm.variables[owner];
                 if (variables.ContainsKey(displayName)) {
                     Dictionary<string, string> allVars = vm.variables.Condense();
-                    foreach (string var in allVars.Keys) {
+                    foreach (string var in allVars.Keys.OrderByDescending(k => k.Length)) {
                         Debug.Log(var + " " + toConvert);
                         if (newValue.Contains(var)) {
                             toConvert = toConvert.Replace(var, allVars[var]);
@@ -44,10 +45,10 @@ public class VariableStateNode : StateNode {
                     }
 
                     var ep = new TELVOZO.ExpressionParser.ExpressionParser();
-                    var result = ep.EvaluateExpression(toConvert);
                     ValueAndType vt = variables[displayName];
-                    Debug.Log("replacing " + vt.value + " with " + result.Value);
-                    vt.value = result.Value + "";
+                    string result = vt.type == VariableType.Number ? ep.EvaluateExpression(toConvert).Value + "" : toConvert;
+                    Debug.Log("replacing " + vt.value + " with " + result);
+                    vt.value = result;
                     variables[displayName] = vt;
                     vm.variables[owner] = variables;
                 }
