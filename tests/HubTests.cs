@@ -79,6 +79,17 @@ namespace Tests
 			Host.Frames(120);
 			Assert.InRange(Player.position.x, 1.9f, 2.1f);
 
+			// A turn and a hand raise asked for while walking happen once the walk ends.
+			CharacterMoveScript walker = Player.GetComponent<CharacterMoveScript>();
+			walker.MoveForward(1f);
+			walker.TurnAroundWhenDoneMoving();
+			walker.RaiseHandWhenDoneMoving();
+			Host.Frames(2);
+			Assert.True(Player.localScale.x > 0f);
+			Until(() => !walker.isMoving(), 100);
+			Host.Frames(1);
+			Assert.True(Player.localScale.x < 0f && walker.isHandRaised);
+
 			// A click on the barber shop walks the player there; on arrival its callback loads the shop.
 			Click("Babershop");
 			Host.Frames(120);
@@ -203,14 +214,16 @@ namespace Tests
 			Until(() => Scene == "PSIndoor");
 
 			// The inventory's first slot (top right) dragged onto the desk gives it the item; a drop on the floor keeps it.
+			// A droppable behind another script (the boss given a desk's script) takes the item too.
+			Go("Boss").AddComponent<DeskScript>();
 			Vector3 slot = new Vector3(814f, 738f, 0f), desk = Camera.main.WorldToScreenPoint(Go("Desk").transform.position);
-			foreach (Vector3 to in new[] { desk, Camera.main.WorldToScreenPoint(new Vector3(0f, 3f, 0f)), desk })
+			foreach (Vector3 to in new[] { desk, Camera.main.WorldToScreenPoint(new Vector3(0f, 3f, 0f)), desk, Camera.main.WorldToScreenPoint(Go("Boss").transform.position) })
 			{
 				Mouse(slot, 0, true);
 				Mouse(to, 0, true);
 				Mouse(to, 0, false);
 			}
-			Assert.Equal(new[] { "drop Apple 0 successfully on desk", "drop Apple 1 successfully on desk" }, Debug.log.Where(l => l.StartsWith("drop")));
+			Assert.Equal(new[] { "drop Apple 0 successfully on desk", "drop Apple 1 successfully on desk", "drop Apple 2 successfully on desk" }, Debug.log.Where(l => l.StartsWith("drop")));
 
 			// The boss's bubble opens on a click on him and closes on a click elsewhere.
 			NPCBossScript boss = Go("Boss").GetComponent<NPCBossScript>();
@@ -290,29 +303,6 @@ namespace Tests
 			SceneUnitCatalog catalog = new SceneUnitCatalog();
 			catalog.AddSceneUnit(new TransitionSceneUnit());
 			Assert.Single(catalog.getSceneByType(SceneUnit.EnvironmentType.water));
-		}
-
-		[Fact]
-		public void ItemsDropOnADroppableBehindAnotherScriptAndMovesEndInTheTurnAsked()
-		{
-			SceneManager.LoadScene("PSIndoor");
-			Host.Frames(2);
-			Go("Boss").AddComponent<DeskScript>();
-			Vector3 boss = Camera.main.WorldToScreenPoint(Go("Boss").transform.position);
-			Mouse(new Vector3(814f, 738f, 0f), 0, true);
-			Mouse(boss, 0, true);
-			Mouse(boss, 0, false);
-			Assert.Contains("drop Apple 0 successfully on desk", Debug.log);
-
-			CharacterMoveScript walker = Player.GetComponent<CharacterMoveScript>();
-			walker.MoveForward(1f);
-			walker.TurnAroundWhenDoneMoving();
-			walker.RaiseHandWhenDoneMoving();
-			Host.Frames(2);
-			Assert.True(Player.localScale.x > 0f);
-			Until(() => !walker.isMoving(), 100);
-			Host.Frames(1);
-			Assert.True(Player.localScale.x < 0f && walker.isHandRaised);
 		}
 	}
 }

@@ -64,6 +64,11 @@ namespace Tests
 			Assert.Contains("Who said that?", Host.Screen());
 			Assert.Equal("click", GameControl.instance.GetComponent<AudioSource>().played.Last().name);
 			Assert.Equal("dizzy", Box.speaker.head.sprite.name);
+			// a character whose name has no number finds its head by the whole name
+			DialogSpeaker speaker = new GameObject("Speaker").AddComponent<DialogSpeaker>();
+			speaker.head = new GameObject("Head").AddComponent<Image>();
+			speaker.SetHead(new GameObject("Sam").AddComponent<NPCPD>());
+			Assert.Equal("Sam", speaker.head.sprite.name);
 			Assert.Empty(Engine.exceptions);
 		}
 

@@ -9,15 +9,6 @@ namespace Tests
 	// The small UI parts, each where its scene's builder puts it; the parts of scenes still to come are built on the title screen.
 	public class UiPartsTests : GameTest
 	{
-		[Fact]
-		public void J39_SpeakerHeadOfACharacterWhoseNameHasNoNumber()
-		{
-			DialogSpeaker speaker = new GameObject("Speaker").AddComponent<DialogSpeaker>();
-			speaker.head = new GameObject("Head").AddComponent<Image>();
-			speaker.SetHead(new GameObject("Sam").AddComponent<NPCPD>());
-			Assert.Equal("Sam", speaker.head.sprite.name);
-		}
-
 		static void OpenCreator()
 		{
 			Do("click Create Project", "click New Project/Edit", "click Create Scene", "click Scene 1/Layout");
