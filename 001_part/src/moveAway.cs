@@ -10,10 +10,9 @@ public class moveAway : MonoBehaviour
 			tempPos.z = StartZ;
 			transform.position = tempPos;
 		} else {
-			int StartZOther = 0;
-			Vector3 tempPosOther = transform.position;
-			tempPosOther.z = StartZOther;
-			transform.position = tempPosOther;
+			Vector3 tempPos = transform.position;
+			tempPos.z = 0;
+			transform.position = tempPos;
 		}
 	}
 	void  Start (){}
