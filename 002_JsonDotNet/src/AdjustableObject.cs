@@ -137,7 +137,7 @@ public class AdjustableObject : MonoBehaviour
 					}
 				} else {
 					//Got non-collider object
-					SpriteRenderer spr = (SpriteRenderer)gameObject.transform.GetComponent<SpriteRenderer> ();
+					SpriteRenderer spr = gameObject.transform.GetComponent<SpriteRenderer> ();
 					if (spr != null) {
 						Bounds b = spr.bounds;
 						if (b.Contains (new Vector3 (point.x, point.y, gameObject.transform.position.z))) {
@@ -182,7 +182,7 @@ public class AdjustableObject : MonoBehaviour
 					colB = col.bounds;
 				} else {
 					//Got non-collider object
-					SpriteRenderer spr = (SpriteRenderer) gameObject.transform.GetComponent<SpriteRenderer>();
+					SpriteRenderer spr = gameObject.transform.GetComponent<SpriteRenderer>();
 					if(spr != null){
 						colB = spr.bounds;
 					}

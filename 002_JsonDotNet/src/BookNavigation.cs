@@ -370,7 +370,7 @@ public class BookNavigation : MonoBehaviour
             holding = false;
             created2.transform.position = new Vector3(created2.transform.position.x, created2.transform.position.y, maxZ);
             maxZ -= layerSize;
-            AdjustableObject adju = (AdjustableObject)created2.GetComponent<AdjustableObject>();
+            AdjustableObject adju = created2.GetComponent<AdjustableObject>();
             adju.placed = true;
 
             if (grabbedGO != null)
