@@ -188,10 +188,9 @@ public static class AllSceneProps
 
 	public static bool getFurniture(string name, out GameObject go)
 	{
-		var nme = name;
-		if(AllFurnitureDict.ContainsKey(nme))
+		if(AllFurnitureDict.ContainsKey(name))
 		{
-			go = AllFurnitureDict[nme];
+			go = AllFurnitureDict[name];
 			return true;
 		}
 		else
@@ -204,10 +203,9 @@ public static class AllSceneProps
 
 	public static bool getCharacter(string name, out GameObject go)
 	{
-		var nme = name;
-    if (AllCharacterDict.ContainsKey(nme))
+    if (AllCharacterDict.ContainsKey(name))
 		{
-			go = AllCharacterDict[nme];
+			go = AllCharacterDict[name];
 			return true;
 		}
 		else

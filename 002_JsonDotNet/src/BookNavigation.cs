@@ -1082,8 +1082,7 @@ public class BookNavigation : MonoBehaviour
     public static GameObject CreateLoadedObject(GameObject g, Transform furnitureParent, bool fromBook = true)
     {
         GameObject loaded;
-        bool chaar = AllSceneProps.getCharacter(g.name.Replace("(Clone)", string.Empty), out loaded);
-        if (!chaar)
+        if (!AllSceneProps.getCharacter(g.name.Replace("(Clone)", string.Empty), out loaded))
         {
             AllSceneProps.getFurniture(g.name.Replace("(Clone)", string.Empty), out loaded);
         }

@@ -31,8 +31,7 @@ public class CharacterSpeakScript : MonoBehaviour {
     /***** utility *****/
     private string convertStrTag(string inputStr) {
         string tmp = convertBracket(inputStr, 0);
-        string tmmp = convertBrace(tmp);
-        return tmmp;
+        return convertBrace(tmp);
     }
 
     private string convertBracket(string inputStr, int beginIndex) {

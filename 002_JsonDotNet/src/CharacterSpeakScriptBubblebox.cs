@@ -177,8 +177,7 @@ public class CharacterSpeakScriptBubblebox : MonoBehaviour
 	string convertStrTag (string inputStr)
 	{
 		string temp = convertBracket (inputStr, 0);
-		string output = convertBrace (temp);
-		return output;
+		return convertBrace (temp);
 	}
 
 	// 處理所有YYYY.Text之Tag

@@ -110,8 +110,7 @@ public class ChoiceStateNode : StateNode {
 
 		if (dict.ContainsKey ("once"))
 		{
-			string onceString = dict ["once"];
-			bool.TryParse (onceString, out once);
+			bool.TryParse (dict ["once"], out once);
 		}
 		else
 		{
@@ -137,8 +136,7 @@ public class ChoiceStateNode : StateNode {
 
 				if (sItems.Length > 2)
 				{
-					bool newOnce = bool.Parse (sItems [sItems.Length - 1]);
-					newIAC.once = newOnce;
+					newIAC.once = bool.Parse (sItems [sItems.Length - 1]);
 				}
 
 				choices.Add (newIAC);
@@ -147,8 +145,7 @@ public class ChoiceStateNode : StateNode {
 
 		if (dict.ContainsKey ("openResponse"))
 		{
-			string openResponseString = dict ["openResponse"];
-			openResponseHuh = bool.Parse (openResponseString);
+			openResponseHuh = bool.Parse (dict ["openResponse"]);
 		}
 
 		base.fromDict (dict);
