@@ -875,12 +875,12 @@ public class BookNavigation : MonoBehaviour
 
         //SET RENDERED AND PLAYABLE
         
-        DetectableAndPlayable[] detAndPlay = created.GetComponentsInChildren<DetectableAndPlayable>();
-        if (detAndPlay != null)
+        DetectableAndPlayable[] detectables = created.GetComponentsInChildren<DetectableAndPlayable>();
+        if (detectables != null)
         {
-            foreach (DetectableAndPlayable detAndPla in detAndPlay)
+            foreach (DetectableAndPlayable detAndPlay in detectables)
             {
-                detAndPla.enabled = true;
+                detAndPlay.enabled = true;
             }
         }
 
@@ -1107,12 +1107,12 @@ public class BookNavigation : MonoBehaviour
 
         //SET RENDERED AND PLAYABLE
 
-        DetectableAndPlayable[] detAndPlay = created.GetComponentsInChildren<DetectableAndPlayable>();
-        if (detAndPlay != null)
+        DetectableAndPlayable[] detectables = created.GetComponentsInChildren<DetectableAndPlayable>();
+        if (detectables != null)
         {
-            foreach (DetectableAndPlayable detAndPla in detAndPlay)
+            foreach (DetectableAndPlayable detAndPlay in detectables)
             {
-                detAndPla.enabled = true;
+                detAndPlay.enabled = true;
             }
         }
 
@@ -1389,12 +1389,12 @@ public class BookNavigation : MonoBehaviour
 
 
 
-        int oLPP = 10;
+        int objectsPerPage = 10;
 
         replacePage.Clear();
         foreach (Transform g in objects)
         {
-            if (newObjectsPerPage >= oLPP)
+            if (newObjectsPerPage >= objectsPerPage)
             {
                 replacePage.Add(new List<Transform>(toAdd));
                 toAdd = new List<Transform>();
