@@ -105,16 +105,16 @@ public class BGDrag : MonoBehaviour {
 		// horizontal
 		int gridIndex;
 		if (mode == dragMode.dragWidth) {
-			float num = Mathf.Abs (Camera.main.ScreenToWorldPoint (Input.mousePosition).x) *2 / sc.blockWidth;
-			gridIndex = (num % 2d < 1d) ? (int)num : (int)num + 1;
+			float blockCount = Mathf.Abs (Camera.main.ScreenToWorldPoint (Input.mousePosition).x) *2 / sc.blockWidth;
+			gridIndex = (blockCount % 2d < 1d) ? (int)blockCount : (int)blockCount + 1;
 			gridIndex = (gridIndex > sc.widthCut) ? sc.widthCut : gridIndex;
 
 			transform.localScale = new Vector3 (sc.blockWidth * gridIndex, transform.localScale.y, transform.localScale.z );
 			bgSizeWidth = gridIndex;
 			sc.bgWidthMargin = (sc.widthCut - bgSizeWidth) / 2;//bg的锁定
 		} else {
-			float num = Mathf.Abs (Camera.main.ScreenToWorldPoint (Input.mousePosition).y) *2 / sc.blockHeight;
-			gridIndex = (num % 2d < 1d) ? (int)num : (int)num + 1;
+			float blockCount = Mathf.Abs (Camera.main.ScreenToWorldPoint (Input.mousePosition).y) *2 / sc.blockHeight;
+			gridIndex = (blockCount % 2d < 1d) ? (int)blockCount : (int)blockCount + 1;
 			gridIndex = (gridIndex > sc.heightCut) ? sc.heightCut : gridIndex;
 			transform.localScale = new Vector3 (transform.localScale.x, sc.blockHeight * gridIndex, transform.localScale.z);
 			bgSizeHeight = gridIndex;
