@@ -145,10 +145,10 @@ public class ActionContentInput : MonoBehaviour {
 
     public void ParametersForAction(int i)
     {
-        string s = actionDropDown.options[i].text;
-        string action = ownerDropDown.options[ownerDropDown.value].text;
-        asn.actionName = s;
-        BringUpParameters(ScriptorControl.instance.panel.Parameters(action, s));
+        string actionName = actionDropDown.options[i].text;
+        string objectName = ownerDropDown.options[ownerDropDown.value].text;
+        asn.actionName = actionName;
+        BringUpParameters(ScriptorControl.instance.panel.Parameters(objectName, actionName));
     }
 
     public void setParam1(string s) {
