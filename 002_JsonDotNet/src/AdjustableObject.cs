@@ -50,8 +50,8 @@ public class AdjustableObject : MonoBehaviour
 		held = true;
 		listIndex = -1;
 		wMouse = GameObject.Find("mouse");
-		GameObject SC = GameObject.Find ("Screen Canvas");
-		VariableAssigner[] vaArray = SC.GetComponentsInChildren<VariableAssigner> (true);
+		GameObject screenCanvas = GameObject.Find ("Screen Canvas");
+		VariableAssigner[] vaArray = screenCanvas.GetComponentsInChildren<VariableAssigner> (true);
 		if (vaArray.Length > 0)
 		{
 			va = vaArray [0];
@@ -86,19 +86,19 @@ public class AdjustableObject : MonoBehaviour
 		// With a BoxCollider2D, its unscaled size is used as is; otherwise the renderer's world
 		// bounds are divided by the absolute lossy scale to undo the current scaling.
 		Bounds scaleBounds;
-		bool flippedY = false;
+		bool usesRendererBounds = false;
 
 		if (gameObject.GetComponent<BoxCollider2D>() != null) {
 			BoxCollider2D col = gameObject.GetComponent<BoxCollider2D>();
 			scaleBounds = new Bounds(gameObject.transform.position, col.size);
 		} else {
 			scaleBounds = gameObject.GetComponent<Renderer>().bounds;
-			flippedY = true;
+			usesRendererBounds = true;
 		}
 
 		Vector2 scaleBoundsSize = new Vector2(scaleBounds.extents.x, scaleBounds.extents.y);
 
-		if (flippedY) {
+		if (usesRendererBounds) {
 			scaleBoundsSize = new Vector2 (scaleBounds.extents.x / Mathf.Abs (transform.lossyScale.x), scaleBounds.extents.y / Mathf.Abs (transform.lossyScale.y));
 		}
 
