@@ -215,7 +215,7 @@ public class DialogCanvas : MonoBehaviour {
         //create new pagers
         for (int i = 0; i < choices.Count; i++)
         {
-            GameObject indicatorObject = Instantiate(pagerPref) as GameObject;
+            GameObject indicatorObject = Instantiate(pagerPref);
             indicatorObject.transform.parent = indicator.transform;
             indicatorObject.name = "Pager" + i;
 

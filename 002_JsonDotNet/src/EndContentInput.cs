@@ -229,7 +229,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 		if(variablePasses == 0) {
 			passVariables.SetActive(true);
 		} else {
-			toUse = (GameObject)Instantiate(passVariables);
+			toUse = Instantiate(passVariables);
 			toUse.transform.parent = passVariables.transform.parent;
 			toUse.transform.localScale = new Vector3(1,1,1);
 			toUse.transform.localPosition = passVariables.transform.localPosition + new Vector3(0,-20*variablePasses,0);

@@ -159,7 +159,7 @@ public class FurnitureCreator : MonoBehaviour
 		}
 		
 		// Create creator item
-		creatorItem = (GameObject)Object.Instantiate (furn);
+		creatorItem = Object.Instantiate (furn);
 		creatorItem.transform.parent = GameObject.Find("FurnitureHolder").transform;
 		creatorItem.transform.localPosition = new Vector3 (0, 0, furn.transform.position.z);
 		creatorItem.tag = "CreatorItem";
