@@ -47,7 +47,7 @@ using System.Linq;
         so.SetInputFieldContent(content, once);
         choicesOutputNodes.Add (so);
 
-        offsetOfButton = (Vector2)(addChoiceButton.position - firstChoice.position);
+        offsetOfButton = addChoiceButton.position - firstChoice.position;
 
         setup = true;
     }

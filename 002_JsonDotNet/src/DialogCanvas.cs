@@ -220,7 +220,7 @@ public class DialogCanvas : MonoBehaviour {
             indicatorObject.name = "Pager" + i;
 
             //position the pager
-            indicatorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(pagerInterval * (((float)1 - choices.Count) / 2.0f + i), 0);
+            indicatorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(pagerInterval * ((1f - choices.Count) / 2.0f + i), 0);
             indicatorObject.GetComponent<Image>().color = inactiveColor;
         }
 

@@ -271,7 +271,7 @@ public class FurnitureCreator : MonoBehaviour
 		
 
 		// The overlap check receives the clamped index as a Vector3 with z set to 0.
-		bool notOverlap = sc.checkObjNotOverlap ((Vector3)adjustedIndex, creatorItem.GetComponent<AdjustableObject>());
+		bool notOverlap = sc.checkObjNotOverlap (adjustedIndex, creatorItem.GetComponent<AdjustableObject>());
 		
 		
 		// On a rejected drop, the item goes back into the machine at the holder's origin. It keeps
