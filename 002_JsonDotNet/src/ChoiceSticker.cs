@@ -157,12 +157,12 @@ using System.Linq;
 		state.choices [this.editingIndex].once = toggle;
     }
     public void SetEditing(Transform choice){
-        int dummyCounter = 0;
+        int index = 0;
         foreach(Transform t in choices) {
             if (t==choice) {
-                editingIndex = dummyCounter;
+                editingIndex = index;
             }
-            ++dummyCounter;
+            ++index;
         }
     }
 
