@@ -12,11 +12,11 @@ public static class DictionaryExtensions {
 		}
 		return ret;
 	} 
-	public static List<MyKeyValue> ToDisplayable(this List<List<UnityEngine.Transform>> dict) {
+	public static List<MyKeyValue> ToDisplayable(this List<List<UnityEngine.Transform>> lists) {
 		List<MyKeyValue> ret = new List<MyKeyValue>();
 		// Indexes start at 0, so the first list is paired with 0.
 		int index = 0;
-		foreach(List<UnityEngine.Transform> val in dict) {
+		foreach(List<UnityEngine.Transform> val in lists) {
 			ret.Add(new MyKeyValue(index,val));
 			index++;
 		}
@@ -33,8 +33,8 @@ public static class DictionaryExtensions {
 			string key1 = key+":";
 			foreach(string key2 in dict[key].Keys) {
 				string combinedKey = key1+key2;
-				ValueAndType calue = dict[key][key2];
-				string stringValue = calue.value;
+				ValueAndType valueAndType = dict[key][key2];
+				string stringValue = valueAndType.value;
 				ret.Add(combinedKey, stringValue);
 			}
 		}

@@ -78,15 +78,15 @@ public class EndStateNode : StateNode {
 			string value =IteratorUtilities.replaceVariables("[" + variable + "]");
 
 			//only save floats
-			float calue = 0.0f;
+			float floatValue = 0.0f;
 			string key = variablePairs[variable];
 			Debug.Log(key+" "+value);
 			// Only values that parse as floats are stored, and an existing float key is never
 			// overwritten: "3.5" is stored the first time, while "abc" is skipped.
-			if(float.TryParse(value,out calue)) {
+			if(float.TryParse(value,out floatValue)) {
 				if(GameControl.instance.FloatHasKey(key) == false) {
 					Debug.Log("Saving variables: "+key+" "+value);
-					GameControl.instance.SetFloat(key,calue);
+					GameControl.instance.SetFloat(key,floatValue);
 				}
 			}
 		}
