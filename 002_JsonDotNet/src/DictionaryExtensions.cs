@@ -34,8 +34,7 @@ public static class DictionaryExtensions {
 			foreach(string key2 in dict[key].Keys) {
 				string combinedKey = key1+key2;
 				ValueAndType valueAndType = dict[key][key2];
-				string stringValue = valueAndType.value;
-				ret.Add(combinedKey, stringValue);
+				ret.Add(combinedKey, valueAndType.value);
 			}
 		}
 		return ret;
