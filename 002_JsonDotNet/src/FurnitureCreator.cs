@@ -134,7 +134,6 @@ public class FurnitureCreator : MonoBehaviour
 	}
 
 
-	// Method 1
 	private void changeFurnInMachine()
 	{
 		// Reads, through reflection, the public prefab field whose name equals nextFurn.
@@ -167,7 +166,6 @@ public class FurnitureCreator : MonoBehaviour
 	}
 
 
-	// Method 3
 	public void moveIn()
 	{
 		// A request made while the opposite move is playing is queued in continueMove and replayed
