@@ -212,7 +212,7 @@ public class EndContentInput : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public void AddVariablePass(string vari2 = "None", string vari1="None") {
 		RefreshMyVariables();
-		RectTransform rt = base.gameObject.GetComponent<RectTransform>();
+		RectTransform rt = gameObject.GetComponent<RectTransform>();
 		Vector2 size = rt.sizeDelta;
 		size.y += 20;
 		rt.sizeDelta = size;
