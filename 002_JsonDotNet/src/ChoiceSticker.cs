@@ -90,7 +90,7 @@ using System.Linq;
         else {
             var choice = Instantiate (firstChoice.gameObject);
             choice.transform.position = choices[choices.Count - 1].position
-                                        + new Vector3(0f, -0.68f, 0f);;
+                                        + new Vector3(0f, -0.68f, 0f);
             choice.transform.parent = choiceHolder;
             choice.transform.localScale = new Vector3 (1f, 1f, 1f);
             choices.Add(choice.transform);
