@@ -47,7 +47,7 @@ using System.Linq;
         so.SetInputFieldContent(content, once);
         choicesOutputNodes.Add (so);
 
-        offsetOfButton = (Vector2)(addChoiceButton.position - firstChoice.position);
+        offsetOfButton = addChoiceButton.position - firstChoice.position;
 
         setup = true;
     }
@@ -90,7 +90,7 @@ using System.Linq;
         else {
             var choice = Instantiate (firstChoice.gameObject);
             choice.transform.position = choices[choices.Count - 1].position
-                                        + new Vector3(0f, -0.68f, 0f);;
+                                        + new Vector3(0f, -0.68f, 0f);
             choice.transform.parent = choiceHolder;
             choice.transform.localScale = new Vector3 (1f, 1f, 1f);
             choices.Add(choice.transform);
@@ -157,12 +157,12 @@ using System.Linq;
 		state.choices [this.editingIndex].once = toggle;
     }
     public void SetEditing(Transform choice){
-        int dummyCounter = 0;
+        int index = 0;
         foreach(Transform t in choices) {
             if (t==choice) {
-                editingIndex = dummyCounter;
+                editingIndex = index;
             }
-            ++dummyCounter;
+            ++index;
         }
     }
 

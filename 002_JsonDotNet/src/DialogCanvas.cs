@@ -215,12 +215,12 @@ public class DialogCanvas : MonoBehaviour {
         //create new pagers
         for (int i = 0; i < choices.Count; i++)
         {
-            GameObject indicatorObject = Instantiate(pagerPref) as GameObject;
+            GameObject indicatorObject = Instantiate(pagerPref);
             indicatorObject.transform.parent = indicator.transform;
             indicatorObject.name = "Pager" + i;
 
             //position the pager
-            indicatorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(pagerInterval * (((float)1 - choices.Count) / 2.0f + i), 0);
+            indicatorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(pagerInterval * ((1f - choices.Count) / 2.0f + i), 0);
             indicatorObject.GetComponent<Image>().color = inactiveColor;
         }
 

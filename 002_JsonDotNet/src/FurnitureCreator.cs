@@ -134,7 +134,6 @@ public class FurnitureCreator : MonoBehaviour
 	}
 
 
-	// Method 1
 	private void changeFurnInMachine()
 	{
 		// Reads, through reflection, the public prefab field whose name equals nextFurn.
@@ -159,7 +158,7 @@ public class FurnitureCreator : MonoBehaviour
 		}
 		
 		// Create creator item
-		creatorItem = (GameObject)Object.Instantiate (furn);
+		creatorItem = Object.Instantiate (furn);
 		creatorItem.transform.parent = GameObject.Find("FurnitureHolder").transform;
 		creatorItem.transform.localPosition = new Vector3 (0, 0, furn.transform.position.z);
 		creatorItem.tag = "CreatorItem";
@@ -167,7 +166,6 @@ public class FurnitureCreator : MonoBehaviour
 	}
 
 
-	// Method 3
 	public void moveIn()
 	{
 		// A request made while the opposite move is playing is queued in continueMove and replayed
@@ -271,7 +269,7 @@ public class FurnitureCreator : MonoBehaviour
 		
 
 		// The overlap check receives the clamped index as a Vector3 with z set to 0.
-		bool notOverlap = sc.checkObjNotOverlap ((Vector3)adjustedIndex, creatorItem.GetComponent<AdjustableObject>());
+		bool notOverlap = sc.checkObjNotOverlap (adjustedIndex, creatorItem.GetComponent<AdjustableObject>());
 		
 		
 		// On a rejected drop, the item goes back into the machine at the holder's origin. It keeps
