@@ -32,7 +32,7 @@ public class GenericMeterPD : DetectableAndPlayable {
 	}
 	
 	override public object getObject() {
-		return (object)genericMeter;
+		return genericMeter;
 	}
 	
 	override public void playAction(int actionIndex, List<string> pList) {
@@ -196,8 +196,6 @@ public class GenericMeterPD : DetectableAndPlayable {
 	}
 	public override bool runDetection(int detectionIndex)
 	{
-		DetectableAndPlayable d = transform.GetComponent<DetectableAndPlayable>();
-
 		return genericMeter.actionComplete;
 	}
 }
