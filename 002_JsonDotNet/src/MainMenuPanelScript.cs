@@ -18,8 +18,8 @@ public class MainMenuPanelScript : MonoBehaviour {
 	}
 
 	private void resizePanel(){
-		float paneleight=(float)Screen.height*0.129f;
-		float panelwidth=(float)Screen.width*0.681f;
+		float paneleight=Screen.height*0.129f;
+		float panelwidth=Screen.width*0.681f;
 		this.GetComponent<RectTransform>().sizeDelta=new Vector2(-panelwidth,-paneleight);
 	
 	}
