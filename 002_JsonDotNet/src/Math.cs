@@ -40,8 +40,7 @@ public class Math : MonoBehaviour
     public static float parseEquationStringWithVariables(string eqn) {
         Dictionary<string, string> variables = IteratorUtilities.allVariables();
         string res = eqn.Replace("[","").Replace("]", "");
-        float ans = parseEquationString(res, variables);
-        return ans;
+        return parseEquationString(res, variables);
     }
  
 
