@@ -18,9 +18,9 @@ public class MainMenuPanelScript : MonoBehaviour {
 	}
 
 	private void resizePanel(){
-		float paneleight=Screen.height*0.129f;
+		float panelheight=Screen.height*0.129f;
 		float panelwidth=Screen.width*0.681f;
-		this.GetComponent<RectTransform>().sizeDelta=new Vector2(-panelwidth,-paneleight);
+		this.GetComponent<RectTransform>().sizeDelta=new Vector2(-panelwidth,-panelheight);
 	
 	}
 
