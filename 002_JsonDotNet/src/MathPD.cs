@@ -27,30 +27,30 @@ public class MathPD : DetectableAndPlayable {
         {
             string savedName = pList[0];
             Dictionary<string, string> dictionary = IteratorUtilities.allVariables();
-            float num = Math.parseEquationString(pList[1], dictionary);
-            float a = Math.parseEquationString(savedName, dictionary);
+            float operand = Math.parseEquationString(pList[1], dictionary);
+            float current = Math.parseEquationString(savedName, dictionary);
             if (GameControl.instance.session.HasInt(savedName))
             {
-                a = GameControl.instance.session.GetInt(savedName);
+                current = GameControl.instance.session.GetInt(savedName);
             }
             // Action indexes 0 to 4 are add, subtract, multiply, divide and assign; for example,
             // stored 5 with action 0 and "3" gives 8. Any other index leaves ans at 0.
             switch (actionIndex)
             {
                 case 0:
-                    ans = a + num;
+                    ans = current + operand;
                     break;
                 case 1:
-                    ans = a - num;
+                    ans = current - operand;
                     break;
                 case 2:
-                    ans = a * num;
+                    ans = current * operand;
                     break;
                 case 3:
-                    ans = a / num;
+                    ans = current / operand;
                     break;
                 case 4:
-                    ans = num;
+                    ans = operand;
                     break;
 
             }
