@@ -200,8 +200,8 @@ public class IfStateNode : StateNode {
 		string tmpChoices = dict["choicesFalse"];
 		choicesFalse = new List<int> ();
 		if (!String.IsNullOrEmpty (tmpChoices)) {
-			string[] cNumTables = tmpChoices.Split (',');
-			foreach (string s in cNumTables) {
+			string[] choiceNumbers = tmpChoices.Split (',');
+			foreach (string s in choiceNumbers) {
 				int i = int.Parse (s);
 				choicesFalse.Add (i);
 			}
