@@ -79,14 +79,14 @@ public class GenericMeterPD : DetectableAndPlayable {
 			break;
 		case 1:
 
-			int incAmot = 0;
+			int incAmount = 0;
 
 			if(pList.Count >= 1)
 			{
 				// The result of parseEquationStringWithVariables is turned into text and written
 				// back into pList, and it must then parse as an int for the increase to happen.
 				pList[0] = Math.parseEquationStringWithVariables(pList[0]) + "";
-				bool gotIt = int.TryParse(pList[0], out incAmot);
+				bool gotIt = int.TryParse(pList[0], out incAmount);
 
 				if(gotIt)
 				{
@@ -94,23 +94,23 @@ public class GenericMeterPD : DetectableAndPlayable {
 					foreach(string varName in d.variables.Keys) {
 						string name = varName;
 						if(name.Contains("value")) {
-							d.variables[name].value = incAmot.ToString();
+							d.variables[name].value = incAmount.ToString();
 						}
 					}
 				
 				
-					genericMeter.IncreaseValue(incAmot);
+					genericMeter.IncreaseValue(incAmount);
 				}
 			}
 			break;
 		case 2:
 
-			int decAmot = 0;
+			int decAmount = 0;
 			
 			if(pList.Count >= 1)
 			{
 				pList[0] = Math.parseEquationStringWithVariables(pList[0]) + "";
-				bool gotDec = int.TryParse(pList[0], out decAmot);
+				bool gotDec = int.TryParse(pList[0], out decAmount);
 				
 				if(gotDec)
 				{
@@ -123,12 +123,12 @@ public class GenericMeterPD : DetectableAndPlayable {
 						}
 
 						if(name.Contains("amount")) {
-							d.variables[varName].value = decAmot.ToString();
+							d.variables[varName].value = decAmount.ToString();
 						}
 					}
 					
 					
-					genericMeter.DecreaseValue(decAmot);
+					genericMeter.DecreaseValue(decAmount);
 				}
 			}
 			break;
