@@ -22,7 +22,7 @@ public class PageButtonsManager : MonoBehaviour {
         {
             float num = book.currentPageNum + 3;
             if (num > book.totalPageNum) {
-                num = (float)book.totalPageNum;
+                num = book.totalPageNum;
             }
 
             pageNum.text = (book.currentPageNum + 1) + "-" + num;

@@ -389,7 +389,7 @@
                 if (prefab.name == id)
                     if (prefab.prefab != null)
                     {
-                        GameObject gameObject = (GameObject) GameObject.Instantiate(prefab.prefab);
+                        GameObject gameObject = GameObject.Instantiate(prefab.prefab);
                         gameObject.name = id;
                         return (gameObject);
                     }
