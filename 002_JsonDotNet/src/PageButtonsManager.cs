@@ -20,12 +20,12 @@ public class PageButtonsManager : MonoBehaviour {
 	void Update () {
         if (book.extended)
         {
-            float num = book.currentPageNum + 3;
-            if (num > book.totalPageNum) {
-                num = book.totalPageNum;
+            float lastShownPage = book.currentPageNum + 3;
+            if (lastShownPage > book.totalPageNum) {
+                lastShownPage = book.totalPageNum;
             }
 
-            pageNum.text = (book.currentPageNum + 1) + "-" + num;
+            pageNum.text = (book.currentPageNum + 1) + "-" + lastShownPage;
             
         }
         else

@@ -20,18 +20,18 @@ public class PageOrganization : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         objects = transform.GetComponent<PopulateFromFolder>().children;
-        int num = 0;
-        int jump = currentPageOn * objectsPerPage;
+        int objectIndex = 0;
+        int pageStart = currentPageOn * objectsPerPage;
         foreach (GameObject go in objects)
         {
-            if (num >= jump && num < jump + objectsPerPage) {
+            if (objectIndex >= pageStart && objectIndex < pageStart + objectsPerPage) {
                 go.SetActive(true);
             }
             else
             {
                 go.SetActive(false);
             }
-            num++;
+            objectIndex++;
         }
     }
 
