@@ -43,8 +43,8 @@ public class RNGPD : DetectableAndPlayable {
                 // value the roll lasts 2.3 seconds.
                 if(pList.Count >= 2)
                 {
-                    bool s1 = int.TryParse(pList[0], out min);
-                    bool s2 = int.TryParse(pList[1], out max);
+                    bool minParsed = int.TryParse(pList[0], out min);
+                    bool maxParsed = int.TryParse(pList[1], out max);
                     float time = -1;
                     bool timeValid = false;
                     if (pList.Count > 2)
@@ -52,7 +52,7 @@ public class RNGPD : DetectableAndPlayable {
                         timeValid=float.TryParse(pList[2], out time);
                     }
                     // If min or max fails to parse, nothing is rolled and no variable changes.
-                    if (s1 && s2 )
+                    if (minParsed && maxParsed )
                     {
                         DetectableAndPlayable dap = transform.GetComponent<DetectableAndPlayable>();
                         foreach (string key in dap.variables.Keys)
