@@ -85,20 +85,20 @@ public class OldPlayerScript : MonoBehaviour {
     }
 
     // Unique for iterator2 (move to bench)
-    public void moveAndSit(float targetY, bool toRight) {
+    public void moveAndSit(float targetX, bool toRight) {
         if (isSit) {
             standUp();
         }
         int sign = toRight ? 1 : -1;
-        moveToTarget(targetY + sign * 0.2f);
+        moveToTarget(targetX + sign * 0.2f);
         goSit = true;
         sitToRight = toRight;
 
     }
 
-    public void moveToTarget(float targetY) {
+    public void moveToTarget(float targetX) {
         isOnMouseMoving = true;
-        targetingPoint = targetY;
+        targetingPoint = targetX;
     }
 
     public void standUp() {

@@ -90,20 +90,20 @@ public class PlayerScript : MonoBehaviour
 	}
 
 
-    public void moveAndSit(float targetY, bool toRight){
+    public void moveAndSit(float targetX, bool toRight){
 		if (isSit) {
 			standUp();
 		}
 
         int mov = toRight ? 1 : -1;
-        moveToTarget(targetY + mov*0.2f);
+        moveToTarget(targetX + mov*0.2f);
 
 		goSit = true;
 		sitToRight = toRight;
     }
-    public void moveToTarget(float targetY){
+    public void moveToTarget(float targetX){
 		isOnMouseMoving = true;
-		targetingPoint = targetY;
+		targetingPoint = targetX;
 	}
 
 	public void standUp(){
