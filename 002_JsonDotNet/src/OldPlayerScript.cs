@@ -42,7 +42,7 @@ public class OldPlayerScript : MonoBehaviour {
             }
         }
 
-        Vector3 playerOnScreenPos = transform.position;
+        Vector3 playerPos = transform.position;
         if (Input.GetMouseButtonDown(1)) {
             // Mouse move only
             isOnMouseMoving = true;
@@ -52,17 +52,17 @@ public class OldPlayerScript : MonoBehaviour {
             }
 
             // translate mouse xy to player xy
-            Vector3 showPos = Camera.main.WorldToScreenPoint(playerOnScreenPos);
+            Vector3 showPos = Camera.main.WorldToScreenPoint(playerPos);
             showPos.x = Input.mousePosition.x;
             targetingPoint = Camera.main.ScreenToWorldPoint(showPos).x;
         }
 
         if (isOnMouseMoving) {
-            bool atLeft = -transform.localScale.x / 2 - playerOnScreenPos.x > bottomGround.transform.localScale.x / 2;
-            bool atRight = playerOnScreenPos.x + transform.localScale.x / 2 > bottomGround.transform.localScale.x / 2;
-            if ((Mathf.Abs(targetingPoint - playerOnScreenPos.x) < maxSpeed * Time.deltaTime)
-                || (atLeft && targetingPoint < playerOnScreenPos.x)
-                || (atRight && targetingPoint > playerOnScreenPos.x)) {
+            bool atLeft = -transform.localScale.x / 2 - playerPos.x > bottomGround.transform.localScale.x / 2;
+            bool atRight = playerPos.x + transform.localScale.x / 2 > bottomGround.transform.localScale.x / 2;
+            if ((Mathf.Abs(targetingPoint - playerPos.x) < maxSpeed * Time.deltaTime)
+                || (atLeft && targetingPoint < playerPos.x)
+                || (atRight && targetingPoint > playerPos.x)) {
                 // arrive
                 isOnMouseMoving = false;
                 if (goSit) {
@@ -75,7 +75,7 @@ public class OldPlayerScript : MonoBehaviour {
                     goSit = false;
                 }
             } else {
-                if (targetingPoint < playerOnScreenPos.x) {
+                if (targetingPoint < playerPos.x) {
                     moveLeft();
                 } else {
                     moveRight();
@@ -106,8 +106,8 @@ public class OldPlayerScript : MonoBehaviour {
     }
 
     void moveLeft() {
-        Vector3 playerOnScreenPos = transform.position;
-        if (-transform.localScale.x / 2 - playerOnScreenPos.x > bottomGround.transform.localScale.x / 2) {
+        Vector3 playerPos = transform.position;
+        if (-transform.localScale.x / 2 - playerPos.x > bottomGround.transform.localScale.x / 2) {
             return;
         }
 
@@ -115,13 +115,13 @@ public class OldPlayerScript : MonoBehaviour {
             faceRight = false;
             transform.localScale = new Vector3(transform.localScale.x * -1, transform.localScale.y, transform.localScale.z);
         }
-        transform.position = new Vector3(playerOnScreenPos.x - maxSpeed * Time.deltaTime, playerOnScreenPos.y, playerOnScreenPos.z);
+        transform.position = new Vector3(playerPos.x - maxSpeed * Time.deltaTime, playerPos.y, playerPos.z);
     }
 
     void moveRight() {
-        Vector3 playerOnScreenPos = transform.position;
+        Vector3 playerPos = transform.position;
         
-        if (playerOnScreenPos.x + transform.localScale.x / 2 > bottomGround.transform.localScale.x / 2) {
+        if (playerPos.x + transform.localScale.x / 2 > bottomGround.transform.localScale.x / 2) {
             return;
         }
 
@@ -129,6 +129,6 @@ public class OldPlayerScript : MonoBehaviour {
             faceRight = true;
             transform.localScale = new Vector3(transform.localScale.x * -1, transform.localScale.y, transform.localScale.z);
         }
-        transform.position = new Vector3(playerOnScreenPos.x + maxSpeed * Time.deltaTime, playerOnScreenPos.y, playerOnScreenPos.z);
+        transform.position = new Vector3(playerPos.x + maxSpeed * Time.deltaTime, playerPos.y, playerPos.z);
     }
 }
