@@ -92,14 +92,14 @@ public class ProjectScreenControl : MonoBehaviour {
 	/// reset to one because SetParent keeps the world scale and would otherwise alter the local
 	/// scale under a scaled canvas.
 	/// </summary>
-	public SceneButtonControl createSceneButton( SceneInfo myPI){
+	public SceneButtonControl createSceneButton( SceneInfo mySI){
         GameObject newButton = Instantiate( Resources.Load("UI/SceneButton")) as GameObject;
         SceneButtonControl sbc = newButton.GetComponent<SceneButtonControl> ();
         sbc.myRect.SetParent (buttonHolder);
         newButton.SetActive (true);
         newButton.transform.localScale = Vector3.one;
         sbc.psc = this;
-		sbc.setMe ( myPI.title, myPI.lastEdit, myPI.thumbnail);
+		sbc.setMe ( mySI.title, mySI.lastEdit, mySI.thumbnail);
 		return sbc;
 	}
 
@@ -117,9 +117,9 @@ public class ProjectScreenControl : MonoBehaviour {
         return sbc;
     }
 
-    private void centerOnScene( string projName){
+    private void centerOnScene( string sceneName){
         for ( int i = sceneButtonList.Count - 1; i >= 0; i--){
-            if ( sceneButtonList[i].titleText != null && sceneButtonList[i].titleText.text == projName){
+            if ( sceneButtonList[i].titleText != null && sceneButtonList[i].titleText.text == sceneName){
                 break;
             }
         }

@@ -24,9 +24,9 @@ public class RequestParameters : MonoBehaviour
         return parameters[key];
     }
 
-    public static void SetKey(string key, string goingTo)
+    public static void SetKey(string key, string value)
     {
-        parameters[key] = goingTo;
+        parameters[key] = value;
     }
 
     void Start()

@@ -302,9 +302,9 @@ public class SaveToPrefs : ScriptableObject
     }
 
 
-    public static void deleteProject(ProjectInfo newPI)
+    public static void deleteProject(ProjectInfo thePI)
     {
-        projectList.Remove(newPI);
+        projectList.Remove(thePI);
     }
 
     public static ProjectInfo grabProjectByName(string titleIs)
@@ -428,11 +428,11 @@ public class SaveToPrefs : ScriptableObject
     }
 
 
-    public static void deleteScene(string projName, SceneInfo newSI)
+    public static void deleteScene(string projName, SceneInfo theSI)
     {
         ProjectInfo thePJ = grabProjectByName(projName);
-        thePJ.sceneList.Remove(newSI);
-        if (thePJ.initialSceneName == newSI.title) thePJ.initialSceneName = string.Empty;
+        thePJ.sceneList.Remove(theSI);
+        if (thePJ.initialSceneName == theSI.title) thePJ.initialSceneName = string.Empty;
         projectList[grabProjectIntByName(projName)] = thePJ;
     }
 
