@@ -20,8 +20,8 @@ public class ParamsInput : MonoBehaviour {
 			foreach (string p in content.Split(' ')) {
 				tempList.Add (p);
 			}
-            ActionStateNode param = (ActionStateNode) ScriptorControl.instance.stickerManager.onFocusStickers[0].GetComponent<DraggableSticker>().state;
-            param.pList = tempList;
+            ActionStateNode actionNode = (ActionStateNode) ScriptorControl.instance.stickerManager.onFocusStickers[0].GetComponent<DraggableSticker>().state;
+            actionNode.pList = tempList;
 			this.prevStr = content;
 		}
 	}

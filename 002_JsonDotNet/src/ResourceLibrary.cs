@@ -181,14 +181,14 @@
          */
         public List<Image> GetImageList()
         {
-            List<Image> StringImages = new List<Image>();
+            List<Image> imageList = new List<Image>();
 
             foreach (Image image in images)
             {
-                StringImages.Add(image);
+                imageList.Add(image);
             }
 
-            return StringImages;
+            return imageList;
         }
 
         /* Summary: Returns the Background sprite with the given name */
