@@ -36,8 +36,7 @@ public class PageButtonsManager : MonoBehaviour {
 
     public void GoToPage(Transform t)
     {
-        int indexInHierarchy = t.GetComponent<pageButton>().index;
-        book.currentPageNum = indexInHierarchy;
+        book.currentPageNum = t.GetComponent<pageButton>().index;
     }
 
     public void Center(Transform t)
