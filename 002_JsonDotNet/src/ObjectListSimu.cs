@@ -163,9 +163,9 @@ public class ObjectListSimu: MonoBehaviour
 				}
 			}
 
-			Dictionary<string, ValueAndType> Dict = dap.getVariables ();
+			Dictionary<string, ValueAndType> variables = dap.getVariables ();
 			List<string> varNames = new List<string> ();
-			foreach (string s in Dict.Keys) {
+			foreach (string s in variables.Keys) {
 				varNames.Add (s);
 			}
 			
