@@ -20,12 +20,12 @@ public class PageButtonsManager : MonoBehaviour {
 	void Update () {
         if (book.extended)
         {
-            float num = book.currentPageNum + 3;
-            if (num > book.totalPageNum) {
-                num = (float)book.totalPageNum;
+            float lastShownPage = book.currentPageNum + 3;
+            if (lastShownPage > book.totalPageNum) {
+                lastShownPage = book.totalPageNum;
             }
 
-            pageNum.text = (book.currentPageNum + 1) + "-" + num;
+            pageNum.text = (book.currentPageNum + 1) + "-" + lastShownPage;
             
         }
         else
@@ -36,8 +36,7 @@ public class PageButtonsManager : MonoBehaviour {
 
     public void GoToPage(Transform t)
     {
-        int indexInHierarchy = t.GetComponent<pageButton>().index;
-        book.currentPageNum = indexInHierarchy;
+        book.currentPageNum = t.GetComponent<pageButton>().index;
     }
 
     public void Center(Transform t)

@@ -181,14 +181,14 @@
          */
         public List<Image> GetImageList()
         {
-            List<Image> StringImages = new List<Image>();
+            List<Image> imageList = new List<Image>();
 
             foreach (Image image in images)
             {
-                StringImages.Add(image);
+                imageList.Add(image);
             }
 
-            return StringImages;
+            return imageList;
         }
 
         /* Summary: Returns the Background sprite with the given name */
@@ -389,7 +389,7 @@
                 if (prefab.name == id)
                     if (prefab.prefab != null)
                     {
-                        GameObject gameObject = (GameObject) GameObject.Instantiate(prefab.prefab);
+                        GameObject gameObject = GameObject.Instantiate(prefab.prefab);
                         gameObject.name = id;
                         return (gameObject);
                     }
