@@ -133,19 +133,19 @@ public class SceneStates {
     {
         if(manipulator != null)
         {
-            foreach (string n in manipulator.characterManipulations.Keys)
+            foreach (string initialCharacter in manipulator.characterManipulations.Keys)
             {
-                int r = Random.Range(0, manipulator.characterManipulations[n].Count + 2);
+                int r = Random.Range(0, manipulator.characterManipulations[initialCharacter].Count + 2);
                 if (r >= 2)
                 {
-                    string nName = manipulator.characterManipulations[n][r-2];
+                    string newCharacter = manipulator.characterManipulations[initialCharacter][r-2];
                     foreach (Furniture fur in scene.furniture)
                     {
-                        if (fur.name == n)
+                        if (fur.name == initialCharacter)
                         {
-                            int sessionIndex = fur.name.LastIndexOf("(");
-                            string an = fur.name.Remove(0, sessionIndex);
-                            fur.name = nName+an;
+                            int suffixIndex = fur.name.LastIndexOf("(");
+                            string suffix = fur.name.Remove(0, suffixIndex);
+                            fur.name = newCharacter+suffix;
                             Debug.Log(fur.name);
                         }
                     }
