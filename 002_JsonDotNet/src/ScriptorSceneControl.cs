@@ -173,11 +173,11 @@ public class ScriptorSceneControl : MonoBehaviour {
 							}
 
 							else if (sceneStates.currentState.getType () == "if") {
-								bool b = sceneStates.currentState.tru;
+								bool wasTrue = sceneStates.currentState.tru;
 								sceneStates.currentState.run (null);
 								if (!sceneStates.currentState.tru) {
-									IfStateNode myChoiceNode = (sceneStates.currentState as IfStateNode);
-									sceneStates.currentState = sceneStates.dictNodes[myChoiceNode.nextF];
+									IfStateNode myIfNode = (sceneStates.currentState as IfStateNode);
+									sceneStates.currentState = sceneStates.dictNodes[myIfNode.nextF];
 									sceneStates.currentState.done = false;
 									Debug.Log ("Went to next false");
 								} else if (sceneStates.dictNodes.ContainsKey (sceneStates.currentState.next)) {
@@ -188,7 +188,7 @@ public class ScriptorSceneControl : MonoBehaviour {
 									Debug.LogError ("Missing state: " + sceneStates.currentState.next);
 								}
 
-								Debug.Log ("if was " + b + " went to " + sceneStates.currentState.index);
+								Debug.Log ("if was " + wasTrue + " went to " + sceneStates.currentState.index);
 
 
 							} else {
