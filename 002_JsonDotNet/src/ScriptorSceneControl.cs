@@ -116,7 +116,7 @@ public class ScriptorSceneControl : MonoBehaviour {
 				if (this.sceneStates.started && SceneSaveLoad.doneLoading) {
 
 					if (sceneStates.currentState.getType () == "if") {
-						(sceneStates.currentState ).done = true;
+						sceneStates.currentState.done = true;
 					}
 
 					if (sceneStates.currentState.done 

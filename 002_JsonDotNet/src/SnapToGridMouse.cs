@@ -24,7 +24,7 @@ public class SnapToGridMouse : MonoBehaviour
 
     void FixedUpdate()
     {
-        Vector2 screenPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 screenPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         if (snap && grid != null)
         {
             transform.position = snapToGrid(new Vector3(screenPos.x, screenPos.y, z));
