@@ -51,8 +51,7 @@ public class SceneGeneratorCallBack : MonoBehaviour {
 	public void generateNewExperiment(Vector3 poz, SceneUnit.EnvironmentType environmentType, bool generateRight) {
 		if (!ScenePool.getInstance ().isSceneUnitExist (poz)) {
 			ArrayList list = ExperimentSceneUnitCatalog.getInstance().getSceneByType(environmentType);
-			int count = list.Count;
-			int r = Random.Range(0, count);
+			int r = Random.Range(0, list.Count);
 			Debug.Log(r);
 			SceneUnit su = (SceneUnit)list[r];
 			Debug.Log(su.ObjectList.Count);

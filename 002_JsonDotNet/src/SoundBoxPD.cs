@@ -57,9 +57,7 @@ public class SoundBoxPD : DetectableAndPlayable {
 			bool.TryParse(pList[1], out wait);
 		}
 
-		string n = getName(actionIndex);
-
-		soundBox.PlaySound(n, wait, loop);
+		soundBox.PlaySound(getName(actionIndex), wait, loop);
 
 		// runDetection then reports the SoundBox flag, which stays false until a waited-for clip
 		// has had time to end.
