@@ -667,9 +667,9 @@ public class SceneSaveLoadInstance : MonoBehaviour {
 	}
 
 	// temp to get over this issue
-	void loadJsonFile (string s) {
+	void loadJsonFile (string fileName) {
 		UnityEngine.Debug.Log ("loading once");
-		StartCoroutine ("LoadJsonScript", s);
+		StartCoroutine ("LoadJsonScript", fileName);
 	}
 
 	public void LoadJsonFile (Text fileName) {

@@ -34,8 +34,8 @@ public class ScriptorPanel : MonoBehaviour {
         var dropdownItems = new List<Dropdown.OptionData>();
         dropdownItems.Add(new Dropdown.OptionData("None"));
 		for (int i = 0; i < simu.charNameList.Count; ++i) {
-			string t = simu.GetReferenceName(simu.charNameList[i]);
-			Transform character = GameObject.Find ("SceneControl").transform.GetChild(0).FindChild (t);
+			string referenceName = simu.GetReferenceName(simu.charNameList[i]);
+			Transform character = GameObject.Find ("SceneControl").transform.GetChild(0).FindChild (referenceName);
 			Sprite head = null;
 			if (character != null) {
 				PlayerPD pd = character.GetComponent <PlayerPD> ();
@@ -47,7 +47,7 @@ public class ScriptorPanel : MonoBehaviour {
 				}
 			}
 
-			Dropdown.OptionData d = new Dropdown.OptionData (t, head);
+			Dropdown.OptionData d = new Dropdown.OptionData (referenceName, head);
 
 			dropdownItems.Add (d);
 		}

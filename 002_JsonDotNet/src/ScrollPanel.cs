@@ -36,12 +36,12 @@ public class ScrollPanel : MonoBehaviour {
 
             foreach (string name in bNames)
             {
-                string name2 = name.Replace(Application.streamingAssetsPath, string.Empty)
+                string fileName = name.Replace(Application.streamingAssetsPath, string.Empty)
                     .Replace(f, string.Empty).Replace("/", string.Empty);
-                if (name2.Contains(".meta")) {
+                if (fileName.Contains(".meta")) {
                     continue;
                 }
-                string simplified = name2.Replace("\\", string.Empty)
+                string simplified = fileName.Replace("\\", string.Empty)
                     .Replace(".json", string.Empty)
                     .Replace("/Scenes", string.Empty)
                     .Replace(path, string.Empty)

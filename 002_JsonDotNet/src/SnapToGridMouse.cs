@@ -51,21 +51,21 @@ public class SnapToGridMouse : MonoBehaviour
 
         foreach(Transform g in gridX)
         {
-            float diff2 = Mathf.Abs(pos.x - g.position.x);
-            if (diff2 < diff.x)
+            float distance = Mathf.Abs(pos.x - g.position.x);
+            if (distance < diff.x)
             {
                 newPos.x = g.position.x;
-                diff.x = diff2;
+                diff.x = distance;
             }
         }
 
         foreach (Transform g in gridY)
         {
-            float diff2 = Mathf.Abs(pos.y - g.position.y);
-            if (diff2 < diff.y)
+            float distance = Mathf.Abs(pos.y - g.position.y);
+            if (distance < diff.y)
             {
                 newPos.y = g.position.y;
-                diff.y = diff2;
+                diff.y = distance;
             }
         }
 

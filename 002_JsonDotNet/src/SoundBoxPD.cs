@@ -30,12 +30,12 @@ public class SoundBoxPD : DetectableAndPlayable {
 
 		if(AllSceneProps.CustomSounds != null && actions.Count <= 0) {
 
-			foreach(string n in AllSceneProps.CustomSounds.Keys) {
-				List<string> ts = new List<string>();
-				ts.Add("loop TOG");
-				ts.Add("wait TOG");
+			foreach(string soundName in AllSceneProps.CustomSounds.Keys) {
+				List<string> paramNames = new List<string>();
+				paramNames.Add("loop TOG");
+				paramNames.Add("wait TOG");
 
-				MadAction ma = new MadAction(n, ts.ToArray());
+				MadAction ma = new MadAction(soundName, paramNames.ToArray());
 				actions.Add(ma);
 			}
 		}
