@@ -28,16 +28,16 @@ namespace TELVOZO.ExpressionParser
 		private IValue[] m_Values;
 		public OperationSum(params IValue[] aValues)
 		{
-			List<IValue> ParticularValues = new List<IValue>(aValues.Length);
+			List<IValue> values = new List<IValue>(aValues.Length);
 			// Nested sums are flattened into one list, so Sum(a, Sum(b, c)) holds a, b and c and
 			// prints "( a + b + c )".
 			foreach (IValue v in aValues) 
 			{
-				OperationSum OperationSumVal = v as OperationSum;
-				if(OperationSumVal == null) { ParticularValues.Add(v); } 
-				else { ParticularValues.AddRange(OperationSumVal.m_Values); }
+				OperationSum sum = v as OperationSum;
+				if(sum == null) { values.Add(v); } 
+				else { values.AddRange(sum.m_Values); }
 			}
-			m_Values = ParticularValues.ToArray();
+			m_Values = values.ToArray();
 		}
 		public double Value { get { return m_Values.Select(v => v.Value).Sum(); } }
 		public override string ToString() { return "( " + string.Join(" + ", m_Values.Select(v => v.ToString()).ToArray()) + " )"; }
