@@ -98,10 +98,10 @@ public class VariableManager : MonoBehaviour {
     public void SetNewValueForVariableAndUpdate(string variableName, string newValue) {
         string[] vars = variableName.Split(':');
         string owner = vars[0];
-        string ualname = vars[1];
+        string varName = vars[1];
         if (variables.ContainsKey(owner)) {
             Dictionary<string, ValueAndType> actionVars = variables[owner];
-            if (actionVars.ContainsKey(ualname)) {
+            if (actionVars.ContainsKey(varName)) {
                 Dictionary<string, string> allVars = AllVariables();
                 foreach (string var in allVars.Keys.OrderByDescending(k => k.Length)) {
                     if (newValue.Contains(var)) {
@@ -110,9 +110,9 @@ public class VariableManager : MonoBehaviour {
                 }
 
                 var ep = new TELVOZO.ExpressionParser.ExpressionParser();
-                ValueAndType vt = actionVars[ualname];
+                ValueAndType vt = actionVars[varName];
                 vt.value = vt.type == VariableType.Number ? ep.EvaluateExpression(newValue).Value + "" : newValue;
-                actionVars[ualname] = vt;
+                actionVars[varName] = vt;
                 variables[owner] = actionVars;
             }
         }
@@ -307,9 +307,9 @@ public class VariableManager : MonoBehaviour {
         string owner = vars[0];
         if (variables.ContainsKey(owner)) {
             Dictionary<string, ValueAndType> actionVars = variables[owner];
-            string ualname = vars[1];
-            if (actionVars.ContainsKey(ualname)) {
-                value = actionVars[ualname].value;
+            string varName = vars[1];
+            if (actionVars.ContainsKey(varName)) {
+                value = actionVars[varName].value;
             }
         }
         return value;
