@@ -271,7 +271,7 @@ public class StickerManager : MonoBehaviour
 	public void connect (GameObject sourceSticker, GameObject targetSticker, bool then = true, bool variable = false)
 	{
 		framesSinceConnected = 5;
-		int code = -1;
+		int choiceIndex = -1;
 		if (sourceSticker == targetSticker)
 			return;
 		if (hasLine (sourceSticker, targetSticker)) {
@@ -296,7 +296,7 @@ public class StickerManager : MonoBehaviour
 						else {
 							actualSource = cs.choicesOutputNodes [cs.choiceIndex].gameObject;	
 							Debug.Log (cs.choiceIndex);
-							code = cs.choiceIndex;
+							choiceIndex = cs.choiceIndex;
 						}
 					} 
 					else if (sourceSticker.GetComponentInChildren<StringNode> () != null && then)
@@ -324,10 +324,10 @@ public class StickerManager : MonoBehaviour
 
 				if (sourceState != null && targetState != null) {
 					
-					if (code >= 0) {
+					if (choiceIndex >= 0) {
 						ChoiceStateNode choiceState = sourceState as ChoiceStateNode;
 						if (choiceState != null) {
-							choiceState.choices [code].index = targetState.index;
+							choiceState.choices [choiceIndex].index = targetState.index;
 						}
 
 					} else if (sourceState.getType () == "if") {
@@ -355,7 +355,7 @@ public class StickerManager : MonoBehaviour
 
 		temp.GetComponent<Line> ().variable = variable;
 		if (actualSource != null && !variable) {
-			if (actualSource.GetComponent<StringNode> ().connectedLine != null && code == -1 && actualSource.GetComponent<StringNode> ().connectedLine.target != null)
+			if (actualSource.GetComponent<StringNode> ().connectedLine != null && choiceIndex == -1 && actualSource.GetComponent<StringNode> ().connectedLine.target != null)
 				actualSource.GetComponent<StringNode> ().connectedLine.disconnect ();
 			
 			actualSource.GetComponent<StringNode> ().connectedLine = temp.GetComponent<Line> ();
@@ -392,7 +392,7 @@ public class StickerManager : MonoBehaviour
 				GameObject[] array = new GameObject[2];
 
 				array [0] = sourceSticker;
-				if (code >= 0) {
+				if (choiceIndex >= 0) {
 					array [0] = actualSource.transform.parent.gameObject;
 				}
 
