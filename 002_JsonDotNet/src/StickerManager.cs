@@ -598,7 +598,7 @@ public class StickerManager : MonoBehaviour
 			if (targetLine != null) {
 				if (varTwo.variable != null) {
 
-					VariableStateNode vst = (varTwo.variable.transform).GetComponent<DraggableSticker> ().state as VariableStateNode;
+					VariableStateNode vst = varTwo.variable.transform.GetComponent<DraggableSticker> ().state as VariableStateNode;
 					if (vst == null) {
 						//is math
 						MathStateNode mst = varTwo.variable.GetComponent<DraggableSticker> ().state as MathStateNode;
