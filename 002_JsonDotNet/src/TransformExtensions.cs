@@ -16,9 +16,8 @@ public static class TransformExtensions
 
     public static T GetComponentInClosestParent<T>(this Transform tr)
     {
-        T ret = default(T);
-        bool found = false;
-        while (!found)
+        bool reachedTop = false;
+        while (!reachedTop)
         {
             if (tr.GetComponent<T>() != null)
             {
@@ -27,7 +26,7 @@ public static class TransformExtensions
 
             if (tr.parent == null)
             {
-                found = true;
+                reachedTop = true;
             }
             else
             {
@@ -35,13 +34,13 @@ public static class TransformExtensions
             }
 
         }
-		return ret;
+		return default(T);
     }
 
-    public static Transform FindInAllChildren(this Transform t, string nam)
+    public static Transform FindInAllChildren(this Transform t, string name)
     {
         Transform tr;
-        tr = t.Find(nam);
+        tr = t.Find(name);
         if (tr != null)
         {
             return tr;
@@ -49,7 +48,7 @@ public static class TransformExtensions
 
         for (int i = 0; i < t.childCount; i++)
         {
-            tr = t.GetChild(i).FindInAllChildren(nam);
+            tr = t.GetChild(i).FindInAllChildren(name);
 
             if (tr != null)
             {
