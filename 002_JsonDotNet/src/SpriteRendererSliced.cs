@@ -21,9 +21,9 @@ public class SpriteRendererSliced : MonoBehaviour
         SetScaleForOnlyParent(size.XYSetZ(1));
     }
 
-    void SetScaleForOnlyParent(Vector3 sze)
+    void SetScaleForOnlyParent(Vector3 scale)
     {
-        transform.localScale = sze;
+        transform.localScale = scale;
 
         foreach(Transform t in children)
         {
@@ -49,9 +49,9 @@ public class SpriteRendererSliced : MonoBehaviour
             slice.parent = holder;
             slice.localPosition = new Vector3(i-1, 2-j-1, 0) * 0.1f;
             slice.localScale = new Vector3(1,1,1);
-            SpriteRenderer rSpren = slice.gameObject.AddComponent<SpriteRenderer>();
-            rSpren.color = color;
-            rSpren.sprite = s;
+            SpriteRenderer sliceRenderer = slice.gameObject.AddComponent<SpriteRenderer>();
+            sliceRenderer.color = color;
+            sliceRenderer.sprite = s;
             slices[i, j] = slice;
             i++;
             if (i >= 3)
