@@ -11,7 +11,7 @@ public class WaitTimerPD : DetectableAndPlayable {
     public TextMesh textM;
     public ScriptorSceneControl ssc;
     public Slider meter;
-    private float tim;
+    private float duration;
     private UnityEngine.UI.Button button;
 
     // Use this for initialization
@@ -19,7 +19,7 @@ public class WaitTimerPD : DetectableAndPlayable {
         actionComplete = false;
         actionRunning = false;
         startTime = 0.0f;
-        tim = 0;
+        duration = 0;
         ssc = GameObject.Find("SceneControl").GetComponent<ScriptorSceneControl>();
         if (GameObject.Find("DC") != null) {
             button = GameObject.Find("DC").GetComponentInChildren<DialogBox>().nextButton;
@@ -30,7 +30,7 @@ public class WaitTimerPD : DetectableAndPlayable {
     // Update is called once per frame
     void Update() {
         if (actionRunning) {
-            float t = startTime + tim - Time.time;
+            float t = startTime + duration - Time.time;
             variables["TimeLeft"].value = t.ToString();
             textM.text = t.ToString(".#");
             meter.value = t;
@@ -47,7 +47,7 @@ public class WaitTimerPD : DetectableAndPlayable {
                 getVariables();
                 meter.maxValue = time;
                 meter.value = time;
-                tim = time;
+                duration = time;
                 startTime = Time.time;
                 actionRunning = true;
                 actionComplete = false;
