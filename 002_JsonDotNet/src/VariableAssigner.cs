@@ -68,18 +68,18 @@ public class VariableAssigner : MonoBehaviour
                     text.transform.localScale = new Vector3(.75f, .75f, 1f);
                     if (varName.Contains("."))
                     {
-                        string[] splt = varName.Split('.');
-                        text.text = splt[1];
+                        string[] parts = varName.Split('.');
+                        text.text = parts[1];
                     }
                     else
                     {
                         text.text = varName;
                     }
-                    GameObject ingo = Instantiate(inputFieldInstance);
-                    ingo.transform.parent = start.transform.parent.Find("Varis");
-                    ingo.transform.localPosition = new Vector3(text.transform.localPosition.x + 210, text.transform.localPosition.y, 0);
-                    ingo.transform.localScale = new Vector3(.75f, .75f, 1f);
-                    InputField inp = ingo.GetComponent<InputField>();
+                    GameObject inputObject = Instantiate(inputFieldInstance);
+                    inputObject.transform.parent = start.transform.parent.Find("Varis");
+                    inputObject.transform.localPosition = new Vector3(text.transform.localPosition.x + 210, text.transform.localPosition.y, 0);
+                    inputObject.transform.localScale = new Vector3(.75f, .75f, 1f);
+                    InputField inp = inputObject.GetComponent<InputField>();
                     inp.text = variables[varName];
                     //and variable value
                     currentVaris.Add(text, inp);
