@@ -50,10 +50,10 @@ public class VariableNode : MonoBehaviour {
     }
 
     public void RefreshConnection() {
-        GameObject oc = connected.gameObject;
+        GameObject otherObject = connected.gameObject;
         bool then = connected.then;
         ScriptorControl.instance.stickerManager.disconnect(this.gameObject, connected.gameObject, true);
-        ScriptorControl.instance.stickerManager.connect(this.gameObject, oc, then, true);
+        ScriptorControl.instance.stickerManager.connect(this.gameObject, otherObject, then, true);
     }
     DraggableSticker TopSticker(Transform g) {
         if (g == null)
