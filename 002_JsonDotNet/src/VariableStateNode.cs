@@ -63,8 +63,7 @@ public class VariableStateNode : StateNode {
         done = true;
     }
     private string[] getSegments(string var) {
-        string[] vars = var.Split(':');
-        return vars;
+        return var.Split(':');
     }
     public string Equation() {
         return owner + ":" + displayName + "$" + index + "$";
