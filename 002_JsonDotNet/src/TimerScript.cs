@@ -47,7 +47,7 @@ public class TimerScript : MonoBehaviour
 			textbox.text = minText + ":" + secText;
 			float newLength = barLengthScale * ((int)timeLeft / (float)totalTime);
 			bar.transform.localScale = new Vector3 (newLength, bar.transform.localScale.y, bar.transform.localScale.z);
-			bar.transform.position = new Vector3(initXPos - (barLengthScale - newLength) / 2, bar.transform.transform.position.y, bar.transform.position.z);
+			bar.transform.position = new Vector3(initXPos - (barLengthScale - newLength) / 2, bar.transform.position.y, bar.transform.position.z);
 		}
 		timeLeft = timeLeft - Time.deltaTime;
 		
