@@ -7,7 +7,7 @@ public class psBridgeScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		player = GameObject.Find ("Player");
+		player = GameObject.Find ("Player").gameObject;
 	}
 	
 	// Update is called once per frame
