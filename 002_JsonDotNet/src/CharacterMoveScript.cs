@@ -109,12 +109,12 @@ public class CharacterMoveScript : MonoBehaviour {
     }
 
     // Unique for iterator2
-    public void moveAndSit(float targetY, bool toRight) {
+    public void moveAndSit(float targetX, bool toRight) {
         if (isSit) {
             standUp();
         }
         int sign = toRight ? 1 : -1;
-        moveToTarget(targetY + sign * 0.2f);
+        moveToTarget(targetX + sign * 0.2f);
         sitToRight = toRight;
         goSit = true;
     }
